@@ -1,0 +1,11 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty class with no fields or behavior.
+/// </summary>
+public class BoxItem 
+{
+	public BoxItem()
+    {
+    }
+}
