@@ -1,0 +1,198 @@
+// Stand-in for the Unity engine, written for this project: the deep copy behind Object.Instantiate.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// Copies an object's tree: names, tags, layers, active flags, local transforms, and each component as a
+    /// new instance whose serialized fields are copied: public or [SerializeField], not [NonSerialized],
+    /// not readonly, not delegates. References to objects and components inside the tree point to their
+    /// copies, others stay; lists and arrays are copied, and so are [Serializable] classes of the project;
+    /// any other class keeps the new instance's own value.
+    /// </summary>
+    internal static class Cloner
+    {
+        const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+        const int MaxDepth = 10;
+
+        static readonly Dictionary<Type, List<FieldInfo>> s_fields = new Dictionary<Type, List<FieldInfo>>();
+
+        internal static Object Clone(Object original, Transform parent, bool worldPositionStays)
+        {
+            if (Object.IsNull(original))
+            {
+                throw new ArgumentException("The Object you want to instantiate is null.");
+            }
+            GameObject source = original as GameObject;
+            Component component = original as Component;
+            if (source == null && component != null)
+            {
+                source = component.gameObject;
+            }
+            if (source == null)
+            {
+                throw new ArgumentException("Instantiate copies objects and components, not " + original.GetType().Name);
+            }
+            Dictionary<object, object> map = new Dictionary<object, object>(ReferenceEqualityComparer.Instance);
+            GameObject root = CopyTree(source, map);
+            foreach (KeyValuePair<object, object> pair in new List<KeyValuePair<object, object>>(map))
+            {
+                if (pair.Key is Component && !(pair.Key is Transform))
+                {
+                    CopyFields(pair.Key, pair.Value, map, 0);
+                }
+            }
+            root.name = source.name + "(Clone)";
+            if (parent == null || worldPositionStays)
+            {
+                root.transform.localPosition = source.transform.position;
+                root.transform.localRotation = source.transform.rotation;
+            }
+            if (parent != null)
+            {
+                root.transform.SetParent(parent, worldPositionStays);
+            }
+            if (parent == null || parent.gameObject.inWorld)
+            {
+                World.Enter(root);
+            }
+            return (Object)map[original];
+        }
+
+        static GameObject CopyTree(GameObject source, Dictionary<object, object> map)
+        {
+            GameObject go = new GameObject(source.name, false);
+            go.tag = source.tag;
+            go.layer = source.layer;
+            go.m_active = source.m_active;
+            Transform from = source.transform;
+            Transform to = go.transform;
+            to.localPosition = from.localPosition;
+            to.localRotation = from.localRotation;
+            to.localScale = from.localScale;
+            map[source] = go;
+            map[from] = to;
+            foreach (Component c in source.components)
+            {
+                if (c is Transform || c.destroyed)
+                {
+                    continue;
+                }
+                Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                copy.m_gameObject = go;
+                go.components.Add(copy);
+                map[c] = copy;
+            }
+            foreach (Transform child in from.m_children)
+            {
+                GameObject childCopy = CopyTree(child.m_gameObject, map);
+                childCopy.transform.m_parent = to;
+                to.m_children.Add(childCopy.transform);
+            }
+            return go;
+        }
+
+        static void CopyFields(object source, object target, Dictionary<object, object> map, int depth)
+        {
+            foreach (FieldInfo f in SerializedFields(source.GetType()))
+            {
+                object copy;
+                if (TryCopy(f.GetValue(source), map, depth, out copy))
+                {
+                    f.SetValue(target, copy);
+                }
+            }
+        }
+
+        static List<FieldInfo> SerializedFields(Type type)
+        {
+            List<FieldInfo> fields;
+            if (s_fields.TryGetValue(type, out fields))
+            {
+                return fields;
+            }
+            fields = new List<FieldInfo>();
+            for (Type t = type; t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
+            {
+                foreach (FieldInfo f in t.GetFields(Declared))
+                {
+                    if ((f.IsPublic || f.IsDefined(typeof(SerializeField), true)) && !f.IsDefined(typeof(NonSerializedAttribute), false) && !f.IsInitOnly
+                        && !typeof(Delegate).IsAssignableFrom(f.FieldType))
+                    {
+                        fields.Add(f);
+                    }
+                }
+            }
+            s_fields[type] = fields;
+            return fields;
+        }
+
+        static bool TryCopy(object value, Dictionary<object, object> map, int depth, out object copy)
+        {
+            copy = value;
+            if (value == null)
+            {
+                return true;
+            }
+            Object o = value as Object;
+            if ((object)o != null)
+            {
+                object mapped;
+                if (map.TryGetValue(o, out mapped))
+                {
+                    copy = mapped;
+                }
+                return true;
+            }
+            Type type = value.GetType();
+            if (type.IsValueType || type == typeof(string))
+            {
+                return true;
+            }
+            if (value is Delegate || depth >= MaxDepth)
+            {
+                return false;
+            }
+            if (type.IsArray && type.GetArrayRank() == 1)
+            {
+                Array from = (Array)value;
+                Array to = Array.CreateInstance(type.GetElementType(), from.Length);
+                for (int i = 0; i < from.Length; ++i)
+                {
+                    object element;
+                    if (TryCopy(from.GetValue(i), map, depth + 1, out element))
+                    {
+                        to.SetValue(element, i);
+                    }
+                }
+                copy = to;
+                return true;
+            }
+            if (type.IsGenericType && type.GetGenericTypeDefinition() == typeof(List<>))
+            {
+                IList from = (IList)value;
+                IList to = (IList)Activator.CreateInstance(type);
+                foreach (object item in from)
+                {
+                    object element;
+                    to.Add(TryCopy(item, map, depth + 1, out element) ? element : null);
+                }
+                copy = to;
+                return true;
+            }
+            if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly)
+            {
+                object instance = type.GetConstructor(Declared & ~BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null
+                    ? Activator.CreateInstance(type, true)
+                    : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
+                CopyFields(value, instance, map, depth + 1);
+                copy = instance;
+                return true;
+            }
+            return false;
+        }
+    }
+}

@@ -1,0 +1,75 @@
+// Stand-in for the Unity engine, written for this project: the host's entry into the engine (not a Unity API).
+using System;
+using System.Collections.Generic;
+using System.IO;
+
+namespace UnityEngine
+{
+    /// <summary>
+    /// What the engine player does and the host must now drive: a world reset, scene builders and frames.
+    /// Application.LoadLevel takes effect at the end of the frame (Step) in which it is called, or of the
+    /// next Step when called between frames.
+    /// </summary>
+    public static class Engine
+    {
+        public const float FrameTime = 1f / 30f;
+
+        /// <summary>Folder of the views, textures and other resources.</summary>
+        public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
+
+        /// <summary>A new world: every object goes without callbacks; scenes, coroutines, invokes, time,
+        /// input, resource cache, log and the quit state are cleared (Quitting loses its handlers).</summary>
+        public static void Reset()
+        {
+            World.Reset();
+            Log.Clear();
+            HasQuit = false;
+            Quitting = null;
+        }
+
+        public static void RegisterScene(string name, Action build)
+        {
+            World.scenes[name] = build;
+        }
+
+        /// <summary>One frame: time, Start and Update (then animators and LateUpdate), coroutines and
+        /// Invokes, physics triggers, end-of-frame coroutines, destruction, then a requested level load.</summary>
+        public static void Step()
+        {
+            World.Step();
+        }
+
+        /// <summary>Steps frames for that many seconds of unscaled game time.</summary>
+        public static void Run(float seconds)
+        {
+            int frames = (int)Math.Ceiling(seconds / FrameTime - 1e-3);
+            for (int i = 0; i < frames; ++i)
+            {
+                Step();
+            }
+        }
+
+        /// <summary>Root objects of the world, in creation order (an object that becomes a root again goes last).</summary>
+        public static List<GameObject> Roots
+        {
+            get { return World.roots; }
+        }
+
+        /// <summary>Every Debug.Log line (LogWarning lines start "Warning: ", LogError lines "Error: ").</summary>
+        public static List<string> Log { get; } = new List<string>();
+
+        public static bool HasQuit { get; private set; }
+
+        public static event Action Quitting;
+
+        internal static void Quit()
+        {
+            HasQuit = true;
+            Action quitting = Quitting;
+            if (quitting != null)
+            {
+                quitting();
+            }
+        }
+    }
+}
