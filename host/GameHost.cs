@@ -11,33 +11,67 @@ using UnityEngine;
 /// </summary>
 public class GameHost
 {
+    public const string SplashScene = "Splash";
     public const string GameScene = "Game";
+
+    private static Server.GameServer ms_server;
 
     public bool Quit { get; private set; }
 
-    /// <summary>Starts the program afresh: a new world holding the first scene.</summary>
+    /// <summary>Starts the program afresh: a new world holding the splash scene.</summary>
     public void Boot()
     {
         Engine.Reset();
+        Android.PhoneActivity.Reset();
         Quit = false;
+        if (ms_server == null)
+            ms_server = Server.GameServer.Start();
+        GameDef.ServerUrl = ms_server.Url;
+        Engine.RegisterScene(SplashScene, BuildSplashScene);
         Engine.RegisterScene(GameScene, BuildGameScene);
-        Application.LoadLevel(GameScene);
+        Application.LoadLevel(SplashScene);
         Engine.Step();
     }
 
-    /// <summary>The game scene: the UI root with its camera, and the FPS label.</summary>
-    private static void BuildGameScene()
+    private static GameObject BuildUIRoot()
     {
         GameObject root = new GameObject("UI Root");
         GameObject camera = new GameObject("Camera");
         camera.transform.parent = root.transform;
         camera.AddComponent<Camera>();
         camera.AddComponent<UICamera>();
+        return root;
+    }
 
+    private static void Instantiate(string view, GameObject parent)
+    {
+        GameObject go = (GameObject)UnityEngine.Object.Instantiate(Resources.Load(view));
+        go.name = go.name.Replace("(Clone)", string.Empty);
+        go.transform.parent = parent.transform;
+    }
+
+    private static void BuildSplashScene()
+    {
+        Instantiate("ui/SplashScreen", BuildUIRoot());
+    }
+
+    /// <summary>
+    /// The game scene: the UI root with its camera and the FPS label, the object tagged Game,
+    /// the phone's bridge objects, and the loading and login windows.
+    /// </summary>
+    private static void BuildGameScene()
+    {
+        GameObject root = BuildUIRoot();
         GameObject fps = new GameObject("FPS");
         fps.transform.parent = root.transform;
         UILabel label = fps.AddComponent<UILabel>();
         fps.AddComponent<FPS>().InfoLabel = label;
+
+        new GameObject("Game").tag = "Game";
+        new GameObject("PluginResponse").AddComponent<PluginResponse>();
+        new GameObject("PluginRequest").AddComponent<PluginRequest>();
+        Instantiate("ui/LoadingWindow", root);
+        Instantiate("ui/LoginWindow", root);
     }
 
     /// <summary>Runs one typed command and returns what it prints.</summary>
@@ -66,6 +100,12 @@ public class GameHost
         catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException || e is ArgumentException)
         {
             return "error: " + e.Message;
+        }
+        catch (Exception e)
+        {
+            // As the engine does, an exception in a handler is logged and the program goes on.
+            Debug.LogError(e.ToString());
+            return string.Empty;
         }
     }
 

@@ -175,7 +175,7 @@ public class CityPlayer : MonoBehaviour
         
     }
 
-    public void PlaySkill(bool needEff, bool playOnce)
+    public void PlaySkill(bool needEff = false, bool playOnce = false)
     {
         // isStart makes the first skill pick a non-default idle, and the skill rounds that follow
         // use the SkillRandom roll.

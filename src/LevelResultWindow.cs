@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 
 using UnityEngine;
-using Analytics;
 public class LevelResultWindow : SingletonWindow<LevelResultWindow>
 {
     GameObject m_ResultPanel;

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
-using KenyanFramework;
 using System;
 
 public class PluginRequest : MonoBehaviour

@@ -1,0 +1,9 @@
+/// <summary>
+/// The blessings a blessing item can roll: one of buffs is drawn.
+/// </summary>
+public class ConfigBlessData
+{
+    public int id;
+    public int item_id;
+    public int[] buffs;
+}

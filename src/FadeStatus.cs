@@ -1,0 +1,7 @@
+public enum FadeStatus
+{
+    None,
+    FadeIn,
+    FadeWaiting,
+    FadeOut,
+}

@@ -1,0 +1,9 @@
+using System;
+
+public class GameException : Exception
+{
+    public GameException(string message)
+        : base(message)
+    {
+    }
+}

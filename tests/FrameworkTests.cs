@@ -1,0 +1,56 @@
+using UnityEngine;
+using Xunit;
+
+public class FrameworkTests
+{
+    [Fact]
+    public void UnknownStateIsRefusedAndTheCurrentStateStays()
+    {
+        Play.ToLogin();
+        GameStateMgr states = Singleton<GameStateMgr>.Instance;
+        string before = states.CurrentStateName;
+        Assert.Throws<GameException>(() => states.ChangeState("NoSuchState"));
+        Assert.Equal(before, states.CurrentStateName);
+    }
+
+    [Fact]
+    public void WindowRegistersOpensUpdatesClosesAndIsDestroyed()
+    {
+        GameHost host = Play.ToLogin();
+        WindowManager.Instance.Register("ExchangeWindow");
+        ExchangeWindow window = SingletonWindow<ExchangeWindow>.Instance;
+        Assert.False(window.IsOpened);
+        Assert.Equal(30, window.Wnd.GetComponent<UIPanel>().depth);
+        window.Open();
+        Assert.True(window.IsOpened);
+        Assert.Contains("Label \"请输入兑换码\"", host.Show());
+        window.ChangeToLayer(WindowDef.LayerType.Message1);
+        Assert.Equal(60, window.Wnd.GetComponent<UIPanel>().depth);
+        window.Close();
+        Assert.DoesNotContain("BtnOk", host.Show());
+        GameObject view = window.Wnd;
+        WindowManager.Instance.UnregisterAndDestroy("ExchangeWindow");
+        host.Execute("frames 1");
+        Assert.True(view == null);
+        Assert.Null(SingletonWindow<ExchangeWindow>.Instance);
+    }
+
+    [Fact]
+    public void ReportsReachTheAnalyticsSdk()
+    {
+        Play.ToLogin();
+        PluginRequest request = PluginRequest.Instance;
+        request.BeginLevel("1001001");
+        request.CompleteLevel("1001001");
+        request.FailLevel("1001002", "dead");
+        request.GetItem("5", "prop", 2, "box");
+        request.SetCoinNum(300, "gold");
+        request.CancelLevel("1001003");
+        Assert.True(Play.Logged("DCLevels.begin 1001001"));
+        Assert.True(Play.Logged("DCLevels.complete 1001001"));
+        Assert.True(Play.Logged("DCLevels.fail 1001002 dead"));
+        Assert.True(Play.Logged("DCItem.get 5 prop 2 box"));
+        Assert.True(Play.Logged("DCCoin.setCoinNum 300 gold"));
+        Assert.True(Play.Logged("DCEvent.onEvent 玩家退出"));
+    }
+}
