@@ -2,12 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Net.Http;
 using System.Text;
-using System.Threading.Tasks;
 using CodeTitans.JSon;
 
 /// <summary>
 /// The session with the game server. SendPost posts a packet's GetRequire() body to
-/// GameDef.ServerUrl + the packet's action on a background task; the answers wait in a queue
+/// GameDef.ServerUrl + the packet's action (the local server answers at once); the answers wait in a queue
 /// until Update (called each frame by GameMgr) turns each into a packet through the factory
 /// registered for its action and gives it to the handle registered for that action.
 /// A failed post (no connection, no JSON answer) is logged and handled as an answer with
@@ -54,30 +53,27 @@ public class HttpSession : Singleton<HttpSession>
         string url = GameDef.ServerUrl + action;
         string body = packet.GetRequire();
         Logger.Debug("HttpSession post {0} {1}", url, body);
-        Task.Run(async () =>
+        Answer answer = new Answer();
+        answer.action = action;
+        try
         {
-            Answer answer = new Answer();
-            answer.action = action;
-            try
+            using (StringContent content = new StringContent(body, Encoding.UTF8, "application/json"))
+            using (HttpResponseMessage response = client_.PostAsync(url, content).Result)
             {
-                using (StringContent content = new StringContent(body, Encoding.UTF8, "application/json"))
-                using (HttpResponseMessage response = await client_.PostAsync(url, content))
-                {
-                    answer.text = await response.Content.ReadAsStringAsync();
-                    if (!response.IsSuccessStatusCode)
-                        answer.error = "HTTP " + (int)response.StatusCode;
-                }
+                answer.text = response.Content.ReadAsStringAsync().Result;
+                if (!response.IsSuccessStatusCode)
+                    answer.error = "HTTP " + (int)response.StatusCode;
             }
-            catch (Exception e)
-            {
-                answer.text = null;
-                answer.error = e.Message;
-            }
-            lock (answers_)
-            {
-                answers_.Enqueue(answer);
-            }
-        });
+        }
+        catch (Exception e)
+        {
+            answer.text = null;
+            answer.error = e.Message;
+        }
+        lock (answers_)
+        {
+            answers_.Enqueue(answer);
+        }
     }
 
     public void Update()
