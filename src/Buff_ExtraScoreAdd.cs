@@ -1,11 +1,21 @@
-/// <summary>
-/// Stand-in until the Combat issue: only the members its callers need.
-/// </summary>
+using UnityEngine;
+
 public class Buff_ExtraScoreAdd : Buff
 {
     public Buff_ExtraScoreAdd(int buffId)
         : base(buffId)
     {
-        throw new System.NotImplementedException("Combat issue");
+    }
+
+    protected override void OnStart()
+    {
+        base.OnStart();
+        Singleton<KupaoData>.Instance.buffParms.extraScoreAdd = value;
+    }
+
+    protected override void OnEnd()
+    {
+        base.OnEnd();
+        Singleton<KupaoData>.Instance.buffParms.extraScoreAdd = 0;
     }
 }

@@ -1,11 +1,27 @@
+using UnityEngine;
+
 /// <summary>
-/// Stand-in until the Combat issue: only the members its callers need.
+/// Raises the hero's defence by a share of it while it lasts: value 0.2 with 50 gives 10.
 /// </summary>
 public class Buff_HeroDefAdd : Buff
 {
+    private int m_add;
+
     public Buff_HeroDefAdd(int buffId)
         : base(buffId)
     {
-        throw new System.NotImplementedException("Combat issue");
+    }
+
+    protected override void OnStart()
+    {
+        base.OnStart();
+        m_add = (int)(Player.Instance.playerInfo.def * value);
+        Player.Instance.playerInfo.def += m_add;
+    }
+
+    protected override void OnEnd()
+    {
+        base.OnEnd();
+        Player.Instance.playerInfo.def -= m_add;
     }
 }

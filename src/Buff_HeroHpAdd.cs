@@ -1,11 +1,17 @@
-/// <summary>
-/// Stand-in until the Combat issue: only the members its callers need.
-/// </summary>
-public class Buff_HeroHpAdd : Buff
+using UnityEngine;
+
+public class Buff_HeroHpAdd : Buff_ExtraHp
 {
     public Buff_HeroHpAdd(int buffId)
         : base(buffId)
     {
-        throw new System.NotImplementedException("Combat issue");
+    }
+
+    /// <summary>
+    /// A share of the hero's most hp: value 0.2 with 10 gives 2.
+    /// </summary>
+    protected override int Amount()
+    {
+        return (int)(Player.Instance.playerInfo.hp * value);
     }
 }

@@ -1,11 +1,15 @@
-/// <summary>
-/// Stand-in until the Combat issue: only the members its callers need.
-/// </summary>
+using UnityEngine;
+
 public class Buff_HpAdd : Buff
 {
     public Buff_HpAdd(int buffId)
         : base(buffId)
     {
-        throw new System.NotImplementedException("Combat issue");
+    }
+
+    protected override void OnStart()
+    {
+        base.OnStart();
+        Player.Instance.AddHp((int)value);
     }
 }

@@ -1,11 +1,18 @@
-/// <summary>
-/// Stand-in until the Combat issue: only the members its callers need.
-/// </summary>
+using UnityEngine;
+
 public class Buff_HpAdd2 : Buff
 {
     public Buff_HpAdd2(int buffId)
         : base(buffId)
     {
-        throw new System.NotImplementedException("Combat issue");
+    }
+
+    /// <summary>
+    /// Heals a share of the most hp: value 0.5 with 10 hp at most gives 5.
+    /// </summary>
+    protected override void OnStart()
+    {
+        base.OnStart();
+        Player.Instance.AddHp((int)(Player.Instance.playerInfo.hp * value));
     }
 }

@@ -1,11 +1,17 @@
+using UnityEngine;
+
 /// <summary>
-/// Stand-in until the Combat issue: only the members its callers need.
+/// While it lasts, the obstacles that come within value metres ahead of the runner turn into coins.
 /// </summary>
-public class Buff_ObstacleConverter : Buff
+public class Buff_ObstacleConverter : Buff_ScenePropConverter
 {
     public Buff_ObstacleConverter(int buffId)
         : base(buffId)
     {
-        throw new System.NotImplementedException("Combat issue");
+    }
+
+    protected override bool IsConverted(ConfigItemData cid)
+    {
+        return cid.type == ItemDef.Types.Obstacle;
     }
 }

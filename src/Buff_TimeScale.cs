@@ -1,11 +1,21 @@
-/// <summary>
-/// Stand-in until the Combat issue: only the members its callers need.
-/// </summary>
+using UnityEngine;
+
 public class Buff_TimeScale : Buff
 {
     public Buff_TimeScale(int buffId)
         : base(buffId)
     {
-        throw new System.NotImplementedException("Combat issue");
+    }
+
+    protected override void OnStart()
+    {
+        base.OnStart();
+        Time.timeScale = value;
+    }
+
+    protected override void OnEnd()
+    {
+        base.OnEnd();
+        Time.timeScale = 1.0f;
     }
 }

@@ -1,11 +1,17 @@
+using UnityEngine;
+
 /// <summary>
-/// Stand-in until the Combat issue: only the members its callers need.
+/// While it lasts, the obstacles that come within value metres ahead of the runner are swept away.
 /// </summary>
-public class Buff_WaterWall : Buff
+public class Buff_WaterWall : Buff_ObstacleConverter
 {
     public Buff_WaterWall(int buffId)
         : base(buffId)
     {
-        throw new System.NotImplementedException("Combat issue");
+    }
+
+    protected override void Convert(Item item)
+    {
+        item.Remove();
     }
 }

@@ -1,21 +1,36 @@
 using UnityEngine;
 
 /// <summary>
-/// Stand-in until the Run issue: only the members its callers need.
+/// Keeps offset from the runner, shaken by shake.
 /// </summary>
 public class CameraController : MonoBehaviour
 {
-    public static CameraController Instance { get { throw new System.NotImplementedException("Run issue"); } }
+    public static CameraController Instance;
 
-    public float shake { get { throw new System.NotImplementedException("Run issue"); } set { throw new System.NotImplementedException("Run issue"); } }
+    public Vector3 offset = new Vector3(0, 4, -7);
+
+    public float shake;
+
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    void LateUpdate()
+    {
+        Vector3 pos = Player.Instance.cachedTr.position + offset;
+        pos.x += Random.Range(-shake, shake);
+        pos.y += Random.Range(-shake, shake);
+        transform.position = pos;
+    }
 
     public void PushState(string state)
     {
-        throw new System.NotImplementedException("Run issue");
+        Logger.Debug("Camera state {0} on", state);
     }
 
     public void PopState(string state)
     {
-        throw new System.NotImplementedException("Run issue");
+        Logger.Debug("Camera state {0} off", state);
     }
 }

@@ -9,4 +9,6 @@ public class ConfigPlayerLvData
     public int defense;
     public int hp;
     public int change_pay;
+    // Paid to leave this level: gold id|num|prop id|num; empty at the highest level.
+    public int[] cost;
 }

@@ -41,6 +41,11 @@ public class ConfigPurchaseDataMgr
         return List.Find(d => d.id == id);
     }
 
+    public static List<ConfigPurchaseData> FindAll(System.Predicate<ConfigPurchaseData> match)
+    {
+        return List.FindAll(match);
+    }
+
     /// <summary>
     /// The purchase sold as the store's product id; 0 when none is.
     /// </summary>

@@ -34,6 +34,15 @@ public class ConfigStrengthenDataMgr
         return max;
     }
 
+    /// <summary>
+    /// Null past the prop's highest level.
+    /// </summary>
+    public static ConfigStrengthenData Get(int propId, int lv)
+    {
+        Load();
+        return m_list.Find(d => d.prop_id == propId && d.lv == lv);
+    }
+
     private static void Load()
     {
         if (m_list != null)

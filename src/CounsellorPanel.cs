@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// Stand-in until the Results issue: only the members its callers need.
+/// The counsellor shown on the result's background once the result is settled.
 /// </summary>
 public class CounsellorPanel : DialogBase
 {
@@ -12,6 +12,6 @@ public class CounsellorPanel : DialogBase
 
     public void ShowCounsellorPanel(bool show)
     {
-        throw new System.NotImplementedException("Results issue");
+        panel.SetActive(show);
     }
 }

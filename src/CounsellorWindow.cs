@@ -1,8 +1,17 @@
+using UnityEngine;
+using System.Collections.Generic;
+
 /// <summary>
-/// Stand-in until the Progress issue: only the members its callers need.
+/// The counsellors: each is bought (its level 1) and levelled with the items its next level costs;
+/// short, the bundle offers, whose purchases finish the buy or the level up. Sharing grants the
+/// share reward once a day.
 /// </summary>
 public class CounsellorWindow : SingletonWindow<CounsellorWindow>
 {
+    // The counsellor whose purchase is on its way.
+    private int m_id;
+    private Dictionary<int, GameObject> m_items = new Dictionary<int, GameObject>();
+
     public CounsellorWindow()
         : base(WindowDef.LayerType.Panel2)
     {
@@ -10,18 +19,95 @@ public class CounsellorWindow : SingletonWindow<CounsellorWindow>
 
     public override string Bundle { get { return "CounsellorWindow"; } }
 
+    protected override void OnStart()
+    {
+        base.OnStart();
+        Register("AnchorCenter/btn_close").onClick = go => Close();
+        Register("AnchorCenter/btn_share").onClick = OnClickShare;
+        GameObject template = Find("AnchorCenter/Item");
+        foreach (ConfigCounsellorData data in ConfigCounsellorDataMgr.GetAll())
+        {
+            if (data.lv != 1)
+                continue;
+            int id = data.id;
+            GameObject item = Utils.Instantiate(template, template.transform.parent);
+            item.name = "Counsellor_" + id;
+            Utils.Find<UILabel>(item, "name").text = data.name;
+            Register(Utils.Find(item, "btn_buy")).onClick = go => OnClickBuy(id);
+            m_items.Add(id, item);
+        }
+        template.SetActive(false);
+    }
+
+    protected override void OnActive(bool active)
+    {
+        base.OnActive(active);
+        if (active)
+        {
+            Reflesh();
+        }
+    }
+
+    private void Reflesh()
+    {
+        foreach (KeyValuePair<int, GameObject> pair in m_items)
+        {
+            int lv = GameData.GetCounsellorLv(pair.Key);
+            ConfigCounsellorData next = ConfigCounsellorDataMgr.Get(pair.Key, lv + 1);
+            Utils.Find<UILabel>(pair.Value, "lv").text = lv.ToString();
+            Utils.Find<UILabel>(pair.Value, "cost").text = next == null ? ConfigMultilingualDataMgr.Get(63).value : next.cost[1].ToString();
+            Utils.Find(pair.Value, "btn_buy").SetActive(next != null);
+        }
+        Find("AnchorCenter/btn_share/tanhao").SetActive(GameData.globalData.CanOtherShareReward());
+    }
+
+    private void OnClickBuy(int id)
+    {
+        AudioManager.PlayBtnClickSnd();
+        m_id = id;
+        int lv = GameData.GetCounsellorLv(id);
+        ConfigCounsellorData next = ConfigCounsellorDataMgr.Get(id, lv + 1);
+        if (Payment.Pay(next.cost[0], next.cost[1], lv == 0 ? PluginResponse.PurchaseAction.Action_BuyCounsellor : PluginResponse.PurchaseAction.Action_CounsellorLevelUp))
+        {
+            GameData.SetCounsellorLv(id, lv + 1);
+            Reflesh();
+            SingletonWindow<MainWindow>.Instance.player.RefleshTaoHao();
+        }
+    }
+
+    private void OnClickShare(GameObject go)
+    {
+        AudioManager.PlayBtnClickSnd();
+        PluginResponse.Instance.curShareRewardType = PluginResponse.ShareRewardType.Type_OtherShare;
+        PluginRequest.Instance.OnWechatShare(ConfigMultilingualDataMgr.Get(107).value, ConfigMultilingualDataMgr.Get(100).value, ConfigMultilingualDataMgr.Get(106).value);
+    }
+
+    /// <summary>
+    /// The bundle bought: its items are granted and the buy goes on.
+    /// </summary>
     public void RewardForBuyCounsellor(ConfigPurchaseData data)
     {
-        throw new System.NotImplementedException("Progress issue");
+        GameData.AddItem(ConfigReader.ToItems(data.items));
+        OnClickBuy(m_id);
     }
 
     public void RewardForCounsellorLevelUp(ConfigPurchaseData data)
     {
-        throw new System.NotImplementedException("Progress issue");
+        RewardForBuyCounsellor(data);
     }
 
+    /// <summary>
+    /// share_reward holds [item id, count], granted while the day's share reward is left.
+    /// </summary>
     public void RewardForShareSuc()
     {
-        throw new System.NotImplementedException("Progress issue");
+        if (GameData.globalData.CanOtherShareReward())
+        {
+            List<int> reward = ConfigConstantDataMgr.GetInts("share_reward");
+            GameData.AddItem(reward[0], reward[1]);
+            SingletonWindow<RewardWindow>.Instance.Open(new List<ItemData> { new ItemData(reward[0], reward[1]) }, ConfigMultilingualDataMgr.Get(17).value);
+        }
+        GameData.globalData.RefleshOtherShareReward();
+        Reflesh();
     }
 }

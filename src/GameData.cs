@@ -52,6 +52,9 @@ public static class GameData
         public int monthcard_flag;
         public int monthcard_reward_timestamp;
         public int IntoMainPanelTimes;
+        // The day of the task counters and the tasks whose reward was taken that day.
+        public int taskTimestamp;
+        public List<int> taskRewarded = new List<int>();
 
         private int m_tili_infinite;
         private bool dungeonGoldDoubled;
@@ -93,8 +96,10 @@ public static class GameData
             return Today("ad_gold_" + type) < AdsPerDay && !(type == IKupaoMode.Types.Task && dungeonGoldDoubled);
         }
 
+        public void RefleshAdForBoxFree() { Count("ad_box"); }
         public void RefleshAdForDiamondFree() { Count("ad_diamond"); }
         public void RefleshAdFreeTiliReward() { Count("ad_tili"); }
+        public void RefleshShareReward() { Count("share"); }
         public void RefleshOtherShareReward() { Count("share_other"); }
 
         public void RefleshAdForDoubleGold(IKupaoMode.Types type)
@@ -193,6 +198,7 @@ public static class GameData
     private static Dictionary<int, PurchaseData> purchases;
     private static Dictionary<string, int> giftBagBuyNums;
     private static Dictionary<int, int> strengthenLvs;
+    private static Dictionary<int, int> counsellorLvs;
     // Task counters by (type, id); id is the item or hero counted, else 0.
     private static Dictionary<(int, int), int> tasks;
 
@@ -211,6 +217,7 @@ public static class GameData
         purchases = new Dictionary<int, PurchaseData>();
         giftBagBuyNums = new Dictionary<string, int>();
         strengthenLvs = new Dictionary<int, int>();
+        counsellorLvs = new Dictionary<int, int>();
         tasks = new Dictionary<(int, int), int>();
 
         globalData.name = "玩家";
@@ -339,9 +346,40 @@ public static class GameData
         return false;
     }
 
-    // Counsellors and plots are not recorded yet: their windows' issues add them.
-    public static bool CanCounsellorCreateOrLevelup() { return false; }
-    public static void ClearAllCounsellor() { }
+    /// <summary>
+    /// 0 for a counsellor not bought.
+    /// </summary>
+    public static int GetCounsellorLv(int id)
+    {
+        int lv;
+        counsellorLvs.TryGetValue(id, out lv);
+        return lv;
+    }
+
+    public static void SetCounsellorLv(int id, int lv)
+    {
+        counsellorLvs[id] = lv;
+    }
+
+    /// <summary>
+    /// True when the items held pay a counsellor's next level (level 1: its purchase).
+    /// </summary>
+    public static bool CanCounsellorCreateOrLevelup()
+    {
+        foreach (ConfigCounsellorData data in ConfigCounsellorDataMgr.GetAll())
+        {
+            if (data.lv == GetCounsellorLv(data.id) + 1 && GetItemNum(data.cost[0]) >= data.cost[1])
+                return true;
+        }
+        return false;
+    }
+
+    public static void ClearAllCounsellor()
+    {
+        counsellorLvs.Clear();
+    }
+
+    // No plot is ever shown (PlotWindow), so there is none to clear.
     public static void ClearPlot() { }
     #endregion
 
@@ -485,6 +523,13 @@ public static class GameData
         purchases[id] = new PurchaseData { purchase_id = id, buy_num = buy_num, buy_timestamp = buy_timestamp };
     }
 
+    public static int GetGiftBagDataBuyNum(string key)
+    {
+        int num;
+        giftBagBuyNums.TryGetValue(key, out num);
+        return num;
+    }
+
     public static void SetGiftBagDataBuyNum(string key, int num)
     {
         giftBagBuyNums[key] = num;
@@ -498,6 +543,13 @@ public static class GameData
     public static void SetPropStrengthenData(int propId, int lv)
     {
         strengthenLvs[propId] = lv;
+    }
+
+    public static int GetPropStrengthenLv(int propId)
+    {
+        int lv;
+        strengthenLvs.TryGetValue(propId, out lv);
+        return lv;
     }
 
     public static void ClearAllStrengthenDatas()
@@ -519,6 +571,13 @@ public static class GameData
         int cur;
         tasks.TryGetValue(((int)type, 0), out cur);
         tasks[((int)type, 0)] = Math.Max(cur, num);
+    }
+
+    public static int GetTaskNum(TaskType type, int id)
+    {
+        int num;
+        tasks.TryGetValue(((int)type, id), out num);
+        return num;
     }
 
     public static void SetTaskNum(int type, int num)

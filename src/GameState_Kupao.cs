@@ -1,25 +1,51 @@
+using UnityEngine;
+
 /// <summary>
-/// Stand-in until the Run issue: only the members its callers need.
+/// A run: entering builds the run scene for the mode Module&lt;KupaoModeMgr&gt; holds and starts it,
+/// each frame updates it, leaving clears it and sets the mode back to infinite.
 /// </summary>
 public class GameState_Kupao : GameState
 {
+    private GameObject m_scene;
+
     public override string Name()
     {
-        throw new System.NotImplementedException("Run issue");
+        return "GameState_Kupao";
     }
 
     public override bool IsState(string stateName)
     {
-        throw new System.NotImplementedException("Run issue");
+        return stateName == Name();
     }
 
     public override void Update()
     {
-        throw new System.NotImplementedException("Run issue");
+    }
+
+    public override void OnEnter()
+    {
+        base.OnEnter();
+        Singleton<KupaoData>.Instance.Reset();
+        m_scene = (GameObject)Object.Instantiate(Resources.Load("scene/Kupao"));
+        SingletonWindow<HUDWindow>.Instance.Open();
+        Module<KupaoModeMgr>.Instance.To<KupaoModeInfinite>().Start();
+    }
+
+    public override void OnExit()
+    {
+        base.OnExit();
+        Object.Destroy(m_scene);
+        Module<KupaoModeMgr>.Instance.SetMode(IKupaoMode.Types.Infinite);
+        Time.timeScale = 1;
     }
 
     protected override void AddWindowList()
     {
-        throw new System.NotImplementedException("Run issue");
+        if (window_list_.Count > 0)
+            return;
+        // The result windows and those they open.
+        window_list_.AddRange(new string[] {
+            "HUDWindow", "KupaoResultWindow", "LevelResultWindow", "GuideWindow", "GiftBagWindow",
+            "BoxOpenWindow", "StrengthenWindow" });
     }
 }

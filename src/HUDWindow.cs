@@ -1,8 +1,13 @@
+using UnityEngine;
+
 /// <summary>
-/// Stand-in until the Run issue: only the members its callers need.
+/// The run's HUD: score, coins and hp, swipes to change lane, and the revive dialog when hp
+/// reaches 0: revive by an ad or a purchase, or give up and end the run.
 /// </summary>
 public class HUDWindow : SingletonWindow<HUDWindow>
 {
+    private const int RevivePurchaseId = 40060801;
+
     public HUDWindow()
         : base(WindowDef.LayerType.Menu1)
     {
@@ -12,38 +17,125 @@ public class HUDWindow : SingletonWindow<HUDWindow>
 
     public class ReviveDialog
     {
+        private GameObject m_root;
+        private GameObject m_btnFree;
+
+        public ReviveDialog(GameObject root)
+        {
+            m_root = root;
+            m_btnFree = Utils.Find(root, "btn_free");
+            UIEventListener.Get(m_btnFree).onClick = OnClickFree;
+            UIEventListener.Get(Utils.Find(root, "btn_buy")).onClick = OnClickBuy;
+            UIEventListener.Get(Utils.Find(root, "btn_giveup")).onClick = OnClickGiveUp;
+            Utils.Find<UILabel>(root, "btn_buy/Label").text = string.Format("{0}元", ConfigPurchaseDataMgr.Get(RevivePurchaseId).price / 100);
+        }
+
+        /// <summary>
+        /// The free revive is offered while a video is loaded.
+        /// </summary>
+        public void Show(bool show)
+        {
+            m_root.SetActive(show);
+            m_btnFree.SetActive(PluginRequest.Instance.IsAdsReady());
+        }
+
+        private void OnClickFree(GameObject go)
+        {
+            AudioManager.PlayBtnClickSnd();
+            PluginResponse.Instance.curAdRewardType = PluginResponse.AdRewardType.Type_FreeRevive;
+            PluginRequest.Instance.OnShowReward();
+        }
+
+        private void OnClickBuy(GameObject go)
+        {
+            AudioManager.PlayBtnClickSnd();
+            ConfigPurchaseData data = ConfigPurchaseDataMgr.Get(RevivePurchaseId);
+            ConfigPurchaseDataMgr.CurPurchaseData = data;
+            PluginResponse.Instance.purchaseAction = PluginResponse.PurchaseAction.Action_Revive;
+            PluginRequest.Instance.Purchase(data, string.Empty);
+        }
+
+        private void OnClickGiveUp(GameObject go)
+        {
+            AudioManager.PlayBtnClickSnd();
+            Show(false);
+            Module<KupaoModeMgr>.Instance.To<KupaoModeInfinite>().Over();
+        }
+
         public void RewardForFreeRevive()
         {
-            throw new System.NotImplementedException("Run issue");
+            PluginRequest.Instance.OnFreeRevive();
         }
 
         public void RewardForFreeReviveFail()
         {
-            throw new System.NotImplementedException("Run issue");
+            Show(true);
         }
     }
 
     public ReviveDialog reviveDlg;
 
-    public bool isTransition { get { throw new System.NotImplementedException("Run issue"); } }
+    /// <summary>
+    /// Set while the run moves between stages; piece triggers are ignored then.
+    /// </summary>
+    public bool isTransition;
+
+    private UILabel m_score;
+    private UILabel m_coins;
+    private UILabel m_hp;
+    private Vector3 m_dragStartPos;
+
+    protected override void OnStart()
+    {
+        base.OnStart();
+        m_score = Find<UILabel>("AnchorTop/lb_score");
+        m_coins = Find<UILabel>("AnchorTop/lb_coins");
+        m_hp = Find<UILabel>("AnchorTop/lb_hp");
+        reviveDlg = new ReviveDialog(Find("AnchorCenter/revive"));
+        Register("AnchorCenter/drag").onDragStart = OnDragStart;
+        Register("AnchorCenter/drag").onDragEnd = OnDragEnd;
+    }
+
+    protected override void OnUpdate()
+    {
+        base.OnUpdate();
+        m_score.text = Singleton<KupaoData>.Instance.GetTotalScore().ToString();
+        m_coins.text = Singleton<KupaoData>.Instance.GetTotalCoins().ToString();
+        m_hp.text = Player.Instance.hp.ToString();
+    }
+
+    private void OnDragStart(GameObject go)
+    {
+        m_dragStartPos = Input.mousePosition;
+    }
+
+    /// <summary>
+    /// A swipe of more than 20 pixels moves one lane its way.
+    /// </summary>
+    private void OnDragEnd(GameObject go)
+    {
+        float dragX = Input.mousePosition.x - m_dragStartPos.x;
+        if (Mathf.Abs(dragX) > 20)
+            Player.Instance.Turn(dragX > 0 ? 1 : -1);
+    }
 
     public void OnBossWin()
     {
-        throw new System.NotImplementedException("Run issue");
+        throw new System.NotImplementedException("Combat issue");
     }
 
     public void PurchaseForReviveFail()
     {
-        throw new System.NotImplementedException("Run issue");
+        reviveDlg.Show(true);
     }
 
     public void ReviveForPurchase(ConfigPurchaseData data)
     {
-        throw new System.NotImplementedException("Run issue");
+        Module<KupaoModeMgr>.Instance.To<KupaoModeInfinite>().ReviveContinuePlay();
     }
 
     public void RewardForPurchase(ConfigPurchaseData data)
     {
-        throw new System.NotImplementedException("Run issue");
+        throw new System.NotImplementedException("Combat issue");
     }
 }

@@ -1,5 +1,6 @@
 /// <summary>
-/// Stand-in until the Progress issue: only the members its callers need.
+/// The hero formation window. No button of the game opens it; the carousel only asks whether it is
+/// open.
 /// </summary>
 public class HeroFormationWindow : SingletonWindow<HeroFormationWindow>
 {

@@ -1,8 +1,16 @@
+using UnityEngine;
+using System.Collections.Generic;
+
 /// <summary>
-/// Stand-in until the Progress issue: only the members its callers need.
+/// The heroes: an owned one shows its level and slot and can lead (take slot 1); another can be
+/// bought, or got its other way (sign-in, fragments), through MainWindow_Player.CreatePlayer.
 /// </summary>
 public class HeroSetWindow : SingletonWindow<HeroSetWindow>
 {
+    // The hero whose purchase is on its way; PurchaseForCreate finishes it.
+    private static int ms_buyId;
+    private Dictionary<int, GameObject> m_items = new Dictionary<int, GameObject>();
+
     public HeroSetWindow()
         : base(WindowDef.LayerType.Panel2)
     {
@@ -10,13 +18,89 @@ public class HeroSetWindow : SingletonWindow<HeroSetWindow>
 
     public override string Bundle { get { return "HeroSetWindow"; } }
 
-    public static void PurchaseForCreate(ConfigPurchaseData data)
+    protected override void OnStart()
     {
-        throw new System.NotImplementedException("Progress issue");
+        base.OnStart();
+        Register("AnchorCenter/btn_close").onClick = go => OnClose();
+        GameObject template = Find("AnchorCenter/Item");
+        for (int id = 10001; id <= 10007; id++)
+        {
+            ConfigPlayerData data = ConfigPlayerDataMgr.Get(id);
+            if (data == null)
+                continue;
+            int heroId = id;
+            GameObject item = Utils.Instantiate(template, template.transform.parent);
+            item.name = "Hero_" + id;
+            Utils.Find<UILabel>(item, "name").text = data.name;
+            Register(Utils.Find(item, "btn_buy")).onClick = go => OnClickGet(heroId, true);
+            Register(Utils.Find(item, "btn_get")).onClick = go => OnClickGet(heroId, false);
+            Register(Utils.Find(item, "btn_lead")).onClick = go => OnClickLead(heroId);
+            m_items.Add(id, item);
+        }
+        template.SetActive(false);
+    }
+
+    protected override void OnActive(bool active)
+    {
+        base.OnActive(active);
+        if (active)
+        {
+            Reflesh();
+        }
+    }
+
+    private void Reflesh()
+    {
+        GameData.GlobalData g = GameData.globalData;
+        foreach (KeyValuePair<int, GameObject> pair in m_items)
+        {
+            int lv = GameData.GetPlayerLevel(pair.Key);
+            int slot = g.heroId1 == pair.Key ? 1 : g.heroId2 == pair.Key ? 2 : g.heroId3 == pair.Key ? 3 : 0;
+            Utils.Find<UILabel>(pair.Value, "lv").text = lv > 0 ? string.Format("Lv{0} [{1}]", lv, slot) : string.Empty;
+            Utils.Find(pair.Value, "btn_buy").SetActive(lv == 0);
+            Utils.Find(pair.Value, "btn_get").SetActive(lv == 0);
+            Utils.Find(pair.Value, "btn_lead").SetActive(slot > 1);
+        }
+    }
+
+    private void OnClickGet(int id, bool buy)
+    {
+        AudioManager.PlayBtnClickSnd();
+        ms_buyId = id;
+        MainWindow_Player.CreatePlayer(id, buy);
+    }
+
+    private void OnClickLead(int id)
+    {
+        AudioManager.PlayBtnClickSnd();
+        GameData.GlobalData g = GameData.globalData;
+        if (g.heroId2 == id)
+            g.heroId2 = g.heroId1;
+        else
+            g.heroId3 = g.heroId1;
+        g.heroId1 = id;
+        Reflesh();
+        SingletonWindow<MainWindow>.Instance.player.RefleshAllPlayer();
     }
 
     public void OnClose()
     {
-        throw new System.NotImplementedException("Progress issue");
+        Close();
+        SingletonWindow<MainWindow>.Instance.btns_tl.HeroBtnEff(false);
+    }
+
+    /// <summary>
+    /// The bundle offered for a hero short of currency was bought: its items are granted, then
+    /// the hero's price (for fragments, the missing ones) is paid and the hero is created.
+    /// </summary>
+    public static void PurchaseForCreate(ConfigPurchaseData data)
+    {
+        GameData.AddItem(ConfigReader.ToItems(data.items));
+        int[] cost = ConfigPlayerDataMgr.Get(ms_buyId).cost;
+        if (cost.Length > 2)
+            GameData.AddItem(cost[2], -(cost[1] - GameData.GetItemNum(cost[0])) * cost[3]);
+        else
+            GameData.AddItem(cost[0], -cost[1]);
+        GameData.SucceedCreatePlayer(ms_buyId);
     }
 }

@@ -35,6 +35,12 @@ public class HttpSession : Singleton<HttpSession>
     {
         RegisterFactory(new SyncTimePktFactory());
         RegisterHandle(new SyncTimeHandle());
+        RegisterFactory(new ExchangePktFactory());
+        RegisterHandle(new ExchangeHandle());
+        RegisterFactory(new RankPktFactory("rank/score"));
+        RegisterHandle(new RankHandle("rank/score"));
+        RegisterFactory(new RankPktFactory("rank/get"));
+        RegisterHandle(new RankHandle("rank/get"));
     }
 
     public void RegisterFactory(HttpPacketFactory factory)

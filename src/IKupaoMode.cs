@@ -1,7 +1,7 @@
 /// <summary>
-/// Stand-in until the Run issue: a run mode (a class, since callers name its nested enums).
+/// A run mode (a class, since callers name its nested enums).
 /// </summary>
-public class IKupaoMode
+public abstract class IKupaoMode
 {
     public enum Types
     {
@@ -16,5 +16,5 @@ public class IKupaoMode
 
     public TransmitTypes transmit;
 
-    public Types type { get { throw new System.NotImplementedException("Run issue"); } }
+    public abstract Types type { get; }
 }

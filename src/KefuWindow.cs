@@ -1,5 +1,5 @@
 /// <summary>
-/// Stand-in until the Progress issue: only the members its callers need.
+/// Customer support: the contact text of its view.
 /// </summary>
 public class KefuWindow : SingletonWindow<KefuWindow>
 {
@@ -9,4 +9,10 @@ public class KefuWindow : SingletonWindow<KefuWindow>
     }
 
     public override string Bundle { get { return "KefuWindow"; } }
+
+    protected override void OnStart()
+    {
+        base.OnStart();
+        Register("AnchorCenter/btn_close").onClick = go => Close();
+    }
 }

@@ -1,14 +1,15 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Stand-in until the Run issue: only the members its callers need.
+/// The counters of the current run, started anew by Reset at each run's start. Score and coins are
+/// scaled by the buff ratios when they are gained.
 /// </summary>
 public class KupaoData
 {
     public class BuffParms
     {
-        public float coinsRatio;
-        public float scoreRatio;
+        public float coinsRatio = 1;
+        public float scoreRatio = 1;
         public float magnetTimeAdd;
         public float shieldTimeAdd;
         public float rage;
@@ -18,13 +19,13 @@ public class KupaoData
         public float settlementScoreAdd;
     }
 
-    public BuffParms buffParms;
+    public BuffParms buffParms = new BuffParms();
 
-    public float monsterHpRatio;
+    public float monsterHpRatio = 1;
 
-    public float monsterAtkRatio;
+    public float monsterAtkRatio = 1;
 
-    public float monsterDefRatio;
+    public float monsterDefRatio = 1;
 
     public int infinteEnterBossCnt;
 
@@ -42,45 +43,102 @@ public class KupaoData
 
     public int maxCombo;
 
+    /// <summary>
+    /// Kills in a row and the score of the last one (Item.DoCombo).
+    /// </summary>
+    public int combo;
+
+    public int comboScore;
+
     public int numBlueChangeBody;
 
     public int numGreenChangeBody;
 
     public int numRedChangeBody;
 
-    public List<ItemData> itemDatas;
+    public List<ItemData> itemDatas = new List<ItemData>();
 
-    public Dictionary<int, int> playerChangeBodyDatas;
+    public Dictionary<int, int> playerChangeBodyDatas = new Dictionary<int, int>();
 
-    public Dictionary<int, int> playerChangeBodyKillMonsterDatas;
+    public Dictionary<int, int> playerChangeBodyKillMonsterDatas = new Dictionary<int, int>();
+
+    private float m_score;
+
+    private float m_coins;
+
+    private float m_distance;
+
+    public void Reset()
+    {
+        buffParms = new BuffParms();
+        monsterHpRatio = monsterAtkRatio = monsterDefRatio = 1;
+        infinteEnterBossCnt = taskKillBossCnt = numHurts = numKillMonsters = numJumps = numRolls = 0;
+        numSkillTimes = maxCombo = combo = comboScore = numBlueChangeBody = numGreenChangeBody = numRedChangeBody = 0;
+        itemDatas = new List<ItemData>();
+        playerChangeBodyDatas = new Dictionary<int, int>();
+        playerChangeBodyKillMonsterDatas = new Dictionary<int, int>();
+        m_score = m_coins = m_distance = 0;
+    }
 
     public int GetTotalScore()
     {
-        throw new System.NotImplementedException("Run issue");
+        return (int)m_score;
     }
 
     public int GetTotalCoins()
     {
-        throw new System.NotImplementedException("Run issue");
+        return (int)m_coins;
     }
 
     public float GetTotalDistance()
     {
-        throw new System.NotImplementedException("Run issue");
+        return m_distance;
     }
 
+    /// <summary>
+    /// Metres run; each metre scores one point.
+    /// </summary>
+    public void AddDistance(float metres)
+    {
+        m_distance += metres;
+        AddScore(metres);
+    }
+
+    public void AddScore(float score)
+    {
+        m_score += score * buffParms.scoreRatio;
+    }
+
+    public void AddCoins(int num)
+    {
+        m_coins += num * buffParms.coinsRatio;
+    }
+
+    /// <summary>
+    /// Counts one more of the item picked up or beaten; a coin also adds to the coins.
+    /// </summary>
     public void AddItems(int itemId)
     {
-        throw new System.NotImplementedException("Run issue");
+        ItemData data = itemDatas.Find(d => d.id == itemId);
+        if (data == null)
+            itemDatas.Add(new ItemData(itemId, 1));
+        else
+            ++data.num;
+
+        ConfigItemData cid = ConfigItemDataMgr.Get(itemId);
+        if (cid.type == ItemDef.Types.SceneProp && cid.sub_type == ItemDef.SubTypes.GoldCoin)
+            AddCoins(1);
     }
 
     public void AddBeatBackMonsters(int itemId, int num, int score)
     {
-        throw new System.NotImplementedException("Run issue");
+        AddScore(score);
     }
 
     public void AddPlayerChangeBodyKillMonster(int heroId, int num)
     {
-        throw new System.NotImplementedException("Run issue");
+        int n;
+        playerChangeBodyKillMonsterDatas.TryGetValue(heroId, out n);
+        playerChangeBodyKillMonsterDatas[heroId] = n + num;
     }
 }

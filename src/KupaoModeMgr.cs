@@ -1,16 +1,26 @@
 /// <summary>
-/// Stand-in until the Run issue: only the members its callers need.
+/// The mode of the next or current run: infinite unless the dungeon map sets the task mode.
 /// </summary>
 public class KupaoModeMgr
 {
-    public bool infiniteMode { get { throw new System.NotImplementedException("Run issue"); } }
+    private KupaoModeInfinite m_mode = new KupaoModeInfinite();
 
-    public bool taskMode { get { throw new System.NotImplementedException("Run issue"); } }
+    public bool infiniteMode { get { return m_mode.type == IKupaoMode.Types.Infinite; } }
 
-    public IKupaoMode KupaoMode { get { throw new System.NotImplementedException("Run issue"); } }
+    public bool taskMode { get { return m_mode.type == IKupaoMode.Types.Task; } }
+
+    public IKupaoMode KupaoMode { get { return m_mode; } }
 
     public T To<T>() where T : IKupaoMode
     {
-        throw new System.NotImplementedException("Run issue");
+        return m_mode as T;
+    }
+
+    /// <summary>
+    /// A fresh mode of that type; the task mode runs the dungeon MapWindow.curDungeonId.
+    /// </summary>
+    public void SetMode(IKupaoMode.Types type)
+    {
+        m_mode = type == IKupaoMode.Types.Task ? new KupaoModeTask() : new KupaoModeInfinite();
     }
 }

@@ -1,20 +1,33 @@
 using UnityEngine;
 
 /// <summary>
-/// Stand-in until the Run issue: only the members its callers need.
+/// The run scene's layers: roles, map items and effects.
 /// </summary>
 public class LayerDefine : MonoBehaviour
 {
-    public static LayerDefine Instance { get { throw new System.NotImplementedException("Run issue"); } }
+    public static LayerDefine Instance;
 
-    public Transform Roles { get { throw new System.NotImplementedException("Run issue"); } }
+    public Transform Roles;
 
-    public Transform Items { get { throw new System.NotImplementedException("Run issue"); } }
+    public Transform Items;
 
-    public Transform Effects { get { throw new System.NotImplementedException("Run issue"); } }
+    public Transform Effects;
 
+    void Awake()
+    {
+        Instance = this;
+    }
+
+    /// <summary>
+    /// Visits the active map items until visit returns true.
+    /// </summary>
     public void LoopItems(System.Func<Item, bool> visit)
     {
-        throw new System.NotImplementedException("Run issue");
+        Item[] items = Items.GetComponentsInChildren<Item>();
+        for (int i = 0; i < items.Length; ++i)
+        {
+            if (visit(items[i]))
+                return;
+        }
     }
 }

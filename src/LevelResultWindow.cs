@@ -355,6 +355,7 @@ public class LevelResultWindow : SingletonWindow<LevelResultWindow>
     {
         List<ItemData> itemdatas = new List<ItemData>();
         itemdatas.Add(new ItemData(int.Parse(ConfigConstantDataMgr.Get("firstplayer_item").value), 1));
+        GameData.AddPlayer(itemdatas[0].id);
         SingletonWindow<RewardWindow>.Instance.OpenByType(0, itemdatas, ConfigMultilingualDataMgr.Get(22).value, string.Empty) ;
         // Stars are saved only once the reward window closes. This keeps the guided flow in step
         // with the normal one in OpenFreeBoxReward.

@@ -11,6 +11,9 @@ public class MainWindow_GM : DialogBase
     private GameObject BtnSendGM;
     public MainWindow_GM(GameObject go) : base(go)
     {
+        InputGM = Find<UIInput>("InputGM");
+        BtnSendGM = Find("BtnSendGM");
+        Register(BtnSendGM).onClick = OnClickSendGM;
         Init();
     }
 

@@ -561,7 +561,7 @@ public class MainWindow_Player : DialogBase {
 
                     if (costItemId == 2)
                     {
-                        GameData.TaskAddSpendDiamond(costItemNum);
+                        GameData.TaskAddSpendGold(costItemNum);
                         PluginRequest.Instance.ConsumeItem("2", "金币", costItemNum, "角色购买");
                     }
                     else if (costItemId == 1)

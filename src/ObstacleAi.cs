@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Stand-in until the Run issue: only the members its callers need.
+/// The behaviour of an obstacle item: started by the item's Init, told of its Remove, and its
+/// animation updated each frame.
 /// </summary>
 public class ObstacleAi : MonoBehaviour
 {
@@ -11,21 +12,34 @@ public class ObstacleAi : MonoBehaviour
 
     protected virtual void Awake()
     {
-        throw new System.NotImplementedException("Run issue");
+        m_item = GetComponent<Item>();
+        m_animator = GetComponentInChildren<Animator>();
+    }
+
+    void Update()
+    {
+        UpdateAnim();
+    }
+
+    public void Init()
+    {
+        OnInit();
+    }
+
+    public void Remove()
+    {
+        OnRemove();
     }
 
     protected virtual void OnInit()
     {
-        throw new System.NotImplementedException("Run issue");
     }
 
     protected virtual void OnRemove()
     {
-        throw new System.NotImplementedException("Run issue");
     }
 
     protected virtual void UpdateAnim()
     {
-        throw new System.NotImplementedException("Run issue");
     }
 }

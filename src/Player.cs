@@ -1,78 +1,207 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// Stand-in until the Run issue: only the members its callers need.
+/// The runner: the hero in slot 1 at its level runs forward at speed times speedRatio1 and
+/// speedRatio2, changes lane on the arrow keys or a swipe, and carries the buffs. At hp 0 the run
+/// pauses and the HUD offers a revive.
 /// </summary>
 public class Player : MonoBehaviour
 {
     public class PlayerInfo
     {
+        public int hp;
         public int def;
     }
 
-    public static Player Instance { get { throw new System.NotImplementedException("Run issue"); } }
+    private const float LaneSpeed = 20;
 
-    public Transform cachedTr { get { throw new System.NotImplementedException("Run issue"); } }
+    public static Player Instance;
 
-    public Transform CenterPoint { get { throw new System.NotImplementedException("Run issue"); } }
+    public Transform cachedTr;
+    public Transform CenterPoint;
+    public Transform HeadPoint;
+    public float speed = 20;
+    public float speedRatio1 = 1;
+    public float speedRatio2 = 1;
 
-    public Transform HeadPoint { get { throw new System.NotImplementedException("Run issue"); } }
+    private PlayerInfo m_playerInfo = new PlayerInfo();
+    private BoxCollider m_collider;
+    private Animator m_animator;
+    private int m_hp;
+    private int m_track;
+    private int m_shield;
+    private bool m_stopped;
+    private List<Buff> m_buffs = new List<Buff>();
+    private List<int> m_lateBuffs = new List<int>();
 
-    public Bounds bounds { get { throw new System.NotImplementedException("Run issue"); } }
+    public Bounds bounds { get { return m_collider.bounds; } }
 
-    public PlayerInfo playerInfo { get { throw new System.NotImplementedException("Run issue"); } }
+    public PlayerInfo playerInfo { get { return m_playerInfo; } }
 
-    public int baseId { get { throw new System.NotImplementedException("Run issue"); } }
+    public int baseId { get { return GameData.globalData.heroId1; } }
 
-    public int curTrack { get { throw new System.NotImplementedException("Run issue"); } }
+    /// <summary>
+    /// The lane: -1 left, 0 middle, 1 right.
+    /// </summary>
+    public int curTrack { get { return m_track; } }
 
-    public bool isAttack { get { throw new System.NotImplementedException("Run issue"); } }
+    public int hp { get { return m_hp; } }
 
-    public bool isKing { get { throw new System.NotImplementedException("Run issue"); } }
+    public bool isAttack { get { return false; } }
 
-    public bool hasShield { get { throw new System.NotImplementedException("Run issue"); } }
+    public bool isKing { get { return false; } }
 
-    public float speedRatio1 { get { throw new System.NotImplementedException("Run issue"); } set { throw new System.NotImplementedException("Run issue"); } }
+    public bool hasShield { get { return m_shield > 0; } }
 
-    public float speedRatio2 { get { throw new System.NotImplementedException("Run issue"); } set { throw new System.NotImplementedException("Run issue"); } }
+    public float alpha { get; private set; }
 
+    void Awake()
+    {
+        Instance = this;
+        m_collider = GetComponent<BoxCollider>();
+        m_animator = GetComponent<Animator>();
+        ConfigPlayerLvData lv = ConfigPlayerLvDataMgr.GetData(baseId, GameData.GetPlayerLevel(baseId));
+        m_playerInfo.hp = lv.hp;
+        m_playerInfo.def = lv.defense;
+        m_hp = lv.hp;
+        alpha = 1;
+    }
+
+    void Update()
+    {
+        if (m_lateBuffs.Count > 0)
+        {
+            int[] ids = m_lateBuffs.ToArray();
+            m_lateBuffs.Clear();
+            for (int i = 0; i < ids.Length; ++i)
+                AddBuff(ids[i]);
+        }
+
+        for (int i = 0; i < m_buffs.Count; ++i)
+        {
+            m_buffs[i].OnUpdate();
+        }
+        for (int i = m_buffs.Count - 1; i >= 0; --i)
+        {
+            if (m_buffs[i].isEnd)
+            {
+                m_buffs[i].Destroy();
+                m_buffs.RemoveAt(i);
+            }
+        }
+
+        if (m_hp <= 0 || m_stopped)
+            return;
+
+        if (Input.GetKeyDown(KeyCode.LeftArrow))
+            Turn(-1);
+        else if (Input.GetKeyDown(KeyCode.RightArrow))
+            Turn(1);
+
+        Vector3 pos = cachedTr.position;
+        float dz = speed * speedRatio1 * speedRatio2 * Time.deltaTime;
+        pos.x = Mathf.MoveTowards(pos.x, m_track * Singleton<SceneHelper>.Instance.trackWidth, LaneSpeed * Time.deltaTime);
+        pos.z += dz;
+        cachedTr.position = pos;
+        Singleton<KupaoData>.Instance.AddDistance(dz);
+    }
+
+    /// <summary>
+    /// One lane to the right (dir 1) or left (-1), staying on the three lanes.
+    /// </summary>
+    public void Turn(int dir)
+    {
+        m_track = Mathf.Clamp(m_track + dir, -1, 1);
+    }
+
+    /// <summary>
+    /// Adds value to hp; at 0 the run pauses and the revive dialog shows.
+    /// </summary>
+    public void AddHp(int value)
+    {
+        m_hp = Mathf.Max(m_hp + value, 0);
+        if (m_hp == 0)
+        {
+            Time.timeScale = 0;
+            SingletonWindow<HUDWindow>.Instance.reviveDlg.Show(true);
+        }
+    }
+
+    public void Revive()
+    {
+        m_hp = m_playerInfo.hp;
+        Time.timeScale = 1;
+    }
+
+    public void Stop()
+    {
+        m_stopped = true;
+    }
+
+    /// <summary>
+    /// Starts the buff, keeping to its overlap flag when one of its type runs: Overlap adds a layer
+    /// to the running one, Replace ends it first, Alone runs beside it.
+    /// </summary>
     public void AddBuff(int buffId)
     {
-        throw new System.NotImplementedException("Run issue");
+        Buff buff = Buff.Create(buffId);
+        if (buff == null)
+            return;
+
+        Buff old = m_buffs.Find(b => b.type == buff.type && !b.isEnd);
+        if (old != null)
+        {
+            if (buff.overlapFlags == Buff.OverlapFlags.Overlap)
+            {
+                ++old.overlapLayers;
+                return;
+            }
+            if (buff.overlapFlags == Buff.OverlapFlags.Replace)
+            {
+                old.Destroy();
+                m_buffs.Remove(old);
+            }
+        }
+        m_buffs.Add(buff);
+        buff.Start();
     }
 
     public void AddBuff(Buff.Types type, int level)
     {
-        throw new System.NotImplementedException("Run issue");
+        AddBuff((int)type * 100 + level);
     }
 
+    /// <summary>
+    /// Added at the start of the next frame.
+    /// </summary>
     public void AddLateBuff(int buffId)
     {
-        throw new System.NotImplementedException("Run issue");
+        m_lateBuffs.Add(buffId);
     }
 
     public bool HasBuffs(Buff.Types type)
     {
-        throw new System.NotImplementedException("Run issue");
+        return m_buffs.Exists(b => b.type == type && !b.isEnd);
     }
 
     public void AddShield(int num)
     {
-        throw new System.NotImplementedException("Run issue");
+        m_shield = Mathf.Max(m_shield + num, 0);
     }
 
     public void SetTransparent(float alpha)
     {
-        throw new System.NotImplementedException("Run issue");
+        this.alpha = alpha;
     }
 
     public void SetScale(float scale)
     {
-        throw new System.NotImplementedException("Run issue");
+        cachedTr.localScale = Vector3.one * scale;
     }
 
     public void PlayAnim(string stateName)
     {
-        throw new System.NotImplementedException("Run issue");
+        m_animator.Play(stateName);
     }
 }

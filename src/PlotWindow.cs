@@ -1,15 +1,17 @@
 /// <summary>
-/// Stand-in until the Progress issue: only the members its callers need.
+/// The story dialogs. Nothing in the game starts a plot, so none is ever shown.
 /// </summary>
 public class PlotWindow
 {
+    private static PlotWindow ms_instance = new PlotWindow();
+
     public static PlotWindow Instance()
     {
-        throw new System.NotImplementedException("Progress issue");
+        return ms_instance;
     }
 
     public bool IsActive()
     {
-        throw new System.NotImplementedException("Progress issue");
+        return false;
     }
 }

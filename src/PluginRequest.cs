@@ -620,18 +620,46 @@ public class PluginRequest : MonoBehaviour
 
     public void OnQQShare(string text, string comment, string Url)
     {
+        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        {
+            using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            {
+                jo.Call("OnQQShare", text, comment, Url);
+            }
+        }
     }
 
     public void OnQQzoneShare(string text, string comment, string Url)
     {
+        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        {
+            using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            {
+                jo.Call("OnQQzoneShare", text, comment, Url);
+            }
+        }
     }
 
     public void OnWechatShare(string text, string comment, string Url)
     {
+        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        {
+            using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            {
+                jo.Call("OnWechatShare", text, comment, Url);
+            }
+        }
     }
 
     public void OnWechatMoments(string text, string comment, string Url)
     {
+        using (AndroidJavaClass jc = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
+        {
+            using (AndroidJavaObject jo = jc.GetStatic<AndroidJavaObject>("currentActivity"))
+            {
+                jo.Call("OnWechatMoments", text, comment, Url);
+            }
+        }
     }
 
     #endregion

@@ -1,8 +1,19 @@
+using System.Collections.Generic;
+using UnityEngine;
+
 /// <summary>
-/// Stand-in until the Shop issue: only the members its callers need.
+/// The purchases of one main type, bought through billing, and a free silver chest's reward for
+/// watching a video while the day's ads allow.
 /// </summary>
 public class PurchaseWindow : SingletonWindow<PurchaseWindow>
 {
+    private const int FreeBoxChestId = 1001;
+
+    private GameObject m_itemTemplate;
+    private List<GameObject> m_cells = new List<GameObject>();
+    private GameObject m_btnFreeBox;
+    private ConfigPurchaseDataMgr.PurchaseMainType m_mainType;
+
     public PurchaseWindow()
         : base(WindowDef.LayerType.Panel3)
     {
@@ -12,21 +23,66 @@ public class PurchaseWindow : SingletonWindow<PurchaseWindow>
 
     public void OpenByMainType(ConfigPurchaseDataMgr.PurchaseMainType mainType)
     {
-        throw new System.NotImplementedException("Shop issue");
+        m_mainType = mainType;
+        Reflesh();
+        Open();
     }
 
     public void RewardForPurchase(ConfigPurchaseData data)
     {
-        throw new System.NotImplementedException("Shop issue");
+        ShopWindow.Grant(data);
+        Reflesh();
     }
 
     public void RewardForFreeBox()
     {
-        throw new System.NotImplementedException("Shop issue");
+        GameData.globalData.RefleshAdForBoxFree();
+        List<ItemData> reward = ConfigChestDataMgr.Get(FreeBoxChestId).GetRewardList();
+        GameData.AddItem(reward);
+        SingletonWindow<RewardWindow>.Instance.Open(reward, ConfigMultilingualDataMgr.Get(22).value);
+        Reflesh();
+        if (SingletonWindow<MainWindow>.Instance != null && SingletonWindow<MainWindow>.Instance.IsOpened)
+        {
+            SingletonWindow<MainWindow>.Instance.btns_tr.Reflesh();
+        }
     }
 
     public void RewardForFreeBoxFail()
     {
-        throw new System.NotImplementedException("Shop issue");
+        Reflesh();
+    }
+
+    protected override void OnStart()
+    {
+        base.OnStart();
+        m_itemTemplate = Find("AnchorCenter/grid/Item");
+        m_itemTemplate.SetActive(false);
+        m_btnFreeBox = Find("AnchorCenter/btn_freebox");
+        Register(m_btnFreeBox).onClick = OnClickFreeBox;
+        Register("AnchorCenter/btn_close").onClick = OnClickClose;
+    }
+
+    private void Reflesh()
+    {
+        ShopWindow.ShowRows(m_itemTemplate, m_cells, ConfigPurchaseDataMgr.FindAll(d => d.main_type == m_mainType && ShopWindow.CanBuy(d)), OnClickBuy);
+        m_btnFreeBox.SetActive(GameData.globalData.CanAdForBoxFree());
+    }
+
+    private void OnClickBuy(GameObject go)
+    {
+        ShopWindow.Buy(ConfigPurchaseDataMgr.Get(int.Parse(go.name)), PluginResponse.PurchaseAction.Action_Purchase);
+    }
+
+    private void OnClickFreeBox(GameObject go)
+    {
+        AudioManager.PlayBtnClickSnd();
+        PluginResponse.Instance.curAdRewardType = PluginResponse.AdRewardType.Type_FreeBox;
+        PluginRequest.Instance.OnShowReward();
+    }
+
+    private void OnClickClose(GameObject go)
+    {
+        AudioManager.PlayBtnClickSnd();
+        Close();
     }
 }

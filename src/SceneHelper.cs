@@ -1,7 +1,7 @@
 /// <summary>
-/// Stand-in until the Run issue: only the members its callers need.
+/// The lanes: lane -1, 0 and 1 lie at x = lane * trackWidth.
 /// </summary>
 public class SceneHelper
 {
-    public float trackWidth { get { throw new System.NotImplementedException("Run issue"); } }
+    public float trackWidth = 2.5f;
 }

@@ -1,5 +1,6 @@
 /// <summary>
-/// Stand-in until the Progress issue: only the members its callers need.
+/// The settings window. The game has no setting left to change here (IsRelease and the platform
+/// are fixed; restoring purchases is the phone's side), so it only closes.
 /// </summary>
 public class SettingWindow : SingletonWindow<SettingWindow>
 {
@@ -9,4 +10,10 @@ public class SettingWindow : SingletonWindow<SettingWindow>
     }
 
     public override string Bundle { get { return "SettingWindow"; } }
+
+    protected override void OnStart()
+    {
+        base.OnStart();
+        Register("AnchorCenter/btn_close").onClick = go => Close();
+    }
 }

@@ -1,8 +1,16 @@
+using UnityEngine;
+using System.Collections.Generic;
+
 /// <summary>
-/// Stand-in until the Progress issue: only the members its callers need.
+/// Strengthens the start props level by level up to their highest, each level paid in gold (short:
+/// the gold bundle offer, whose purchase finishes it). The one-key purchase sets them all to max.
 /// </summary>
 public class StrengthenWindow : SingletonWindow<StrengthenWindow>
 {
+    // The prop whose purchase is on its way.
+    private int m_propId;
+    private Dictionary<int, GameObject> m_items = new Dictionary<int, GameObject>();
+
     public StrengthenWindow()
         : base(WindowDef.LayerType.Panel2)
     {
@@ -10,23 +18,93 @@ public class StrengthenWindow : SingletonWindow<StrengthenWindow>
 
     public override string Bundle { get { return "StrengthenWindow"; } }
 
+    protected override void OnStart()
+    {
+        base.OnStart();
+        Register("AnchorCenter/btn_close").onClick = go => Close();
+        GameObject template = Find("AnchorCenter/Item");
+        foreach (int propId in ConfigStrengthenDataMgr.StrengthenPropIdList)
+        {
+            int id = propId;
+            GameObject item = Utils.Instantiate(template, template.transform.parent);
+            item.name = "Prop_" + id;
+            Utils.Find<UILabel>(item, "name").text = ConfigItemDataMgr.Get(id).name;
+            Register(Utils.Find(item, "btn_strengthen")).onClick = go => OnClickStrengthen(id);
+            m_items.Add(id, item);
+        }
+        template.SetActive(false);
+    }
+
+    protected override void OnActive(bool active)
+    {
+        base.OnActive(active);
+        if (active)
+        {
+            Reflesh();
+        }
+    }
+
+    private void Reflesh()
+    {
+        foreach (KeyValuePair<int, GameObject> pair in m_items)
+        {
+            int lv = GameData.GetPropStrengthenLv(pair.Key);
+            ConfigStrengthenData next = ConfigStrengthenDataMgr.Get(pair.Key, lv + 1);
+            Utils.Find<UILabel>(pair.Value, "lv").text = lv.ToString();
+            Utils.Find<UILabel>(pair.Value, "price").text = next == null ? ConfigMultilingualDataMgr.Get(63).value : next.price.ToString();
+            Utils.Find(pair.Value, "btn_strengthen").SetActive(next != null);
+        }
+    }
+
+    private void OnClickStrengthen(int propId)
+    {
+        AudioManager.PlayBtnClickSnd();
+        m_propId = propId;
+        int lv = GameData.GetPropStrengthenLv(propId);
+        if (Payment.Pay(2, ConfigStrengthenDataMgr.Get(propId, lv + 1).price, PluginResponse.PurchaseAction.Action_Strengthen))
+        {
+            GameData.SetPropStrengthenData(propId, lv + 1);
+            Reflesh();
+            SingletonWindow<MainWindow>.Instance.player.RefleshTaoHao();
+        }
+    }
+
+    /// <summary>
+    /// True when the gold held pays the next level of a prop.
+    /// </summary>
     public static bool CanPayNextStrengthen()
     {
-        throw new System.NotImplementedException("Progress issue");
+        foreach (int propId in ConfigStrengthenDataMgr.StrengthenPropIdList)
+        {
+            ConfigStrengthenData next = ConfigStrengthenDataMgr.Get(propId, GameData.GetPropStrengthenLv(propId) + 1);
+            if (next != null && GameData.gold >= next.price)
+                return true;
+        }
+        return false;
     }
 
     public static bool IsAllMax()
     {
-        throw new System.NotImplementedException("Progress issue");
+        foreach (int propId in ConfigStrengthenDataMgr.StrengthenPropIdList)
+        {
+            if (GameData.GetPropStrengthenLv(propId) < ConfigStrengthenDataMgr.GetMaxStrengthenLv(propId))
+                return false;
+        }
+        return true;
     }
 
     public static void RewardForStrengthenAllSuc(ConfigPurchaseData data)
     {
-        throw new System.NotImplementedException("Progress issue");
+        foreach (int propId in ConfigStrengthenDataMgr.StrengthenPropIdList)
+            GameData.SetPropStrengthenData(propId, ConfigStrengthenDataMgr.GetMaxStrengthenLv(propId));
     }
 
+    /// <summary>
+    /// The gold bundle bought: its items are granted and the strengthening goes on.
+    /// </summary>
     public void RewardForPurchase(ConfigPurchaseData data)
     {
-        throw new System.NotImplementedException("Progress issue");
+        GameData.AddItem(ConfigReader.ToItems(data.items));
+        OnClickStrengthen(m_propId);
     }
 }

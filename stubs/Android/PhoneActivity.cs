@@ -1,4 +1,4 @@
-// Stands in for the phone's Java side (the game's activity: billing, sign-in, ads, channel, exit), written from the game's calls; it answers by SendMessage to PluginResponse.
+// Stands in for the phone's Java side (the game's activity: billing, sign-in, ads, share, channel, exit), written from the game's calls; it answers by SendMessage to PluginResponse.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -6,11 +6,7 @@ using UnityEngine;
 
 namespace Android
 {
-    /// <summary>
-    /// The activity behind UnityPlayer.currentActivity. Every call is recorded in Calls ("method args")
-    /// and logged; answers go at once to the object PluginResponse (dropped with a log line if missing).
-    /// Billing always answers unpaid: there is no way to make it answer paid.
-    /// </summary>
+    /// <summary>The activity behind UnityPlayer.currentActivity; answers go at once (dropped if PluginResponse is missing). Billing never answers paid.</summary>
     public class PhoneActivity
     {
         /// <summary>The activity the bridge reaches; Reset gives a new one.</summary>
@@ -58,6 +54,12 @@ namespace Android
                     {
                         Answer("SendAdRewardFail", "0");
                     }
+                    break;
+                case "OnQQShare":
+                case "OnQQzoneShare":
+                case "OnWechatShare":
+                case "OnWechatMoments":
+                    Answer("ShareSuc", "1");
                     break;
                 case "GetOwnChannelId":
                     string[] channel = ReadChannel();

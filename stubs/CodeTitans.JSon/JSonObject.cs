@@ -21,36 +21,6 @@ namespace CodeTitans.JSon
             }
         }
 
-        public IJSonObject this[int index]
-        {
-            get
-            {
-                if (e.ValueKind != JsonValueKind.Array) throw new InvalidOperationException("JSon value is not an array");
-                return new JSonObject(e[index]);
-            }
-        }
-
-        public bool Contains(string name)
-        {
-            JsonElement v;
-            return e.ValueKind == JsonValueKind.Object && e.TryGetProperty(name, out v);
-        }
-
-        public bool IsNull { get { return e.ValueKind == JsonValueKind.Null; } }
-        public bool IsArray { get { return e.ValueKind == JsonValueKind.Array; } }
-
-        public int Count
-        {
-            get
-            {
-                if (e.ValueKind == JsonValueKind.Array) return e.GetArrayLength();
-                int n = 0;
-                if (e.ValueKind == JsonValueKind.Object)
-                    foreach (JsonProperty p in e.EnumerateObject()) n++;
-                return n;
-            }
-        }
-
         public IEnumerable<IJSonObject> ArrayItems
         {
             get
@@ -59,28 +29,6 @@ namespace CodeTitans.JSon
                     foreach (JsonElement v in e.EnumerateArray()) yield return new JSonObject(v);
                 else if (e.ValueKind == JsonValueKind.Object)
                     foreach (JsonProperty p in e.EnumerateObject()) yield return new JSonObject(p.Value);
-            }
-        }
-
-        public IEnumerable<string> Names
-        {
-            get
-            {
-                if (e.ValueKind == JsonValueKind.Object)
-                    foreach (JsonProperty p in e.EnumerateObject()) yield return p.Name;
-            }
-        }
-
-        public string StringValue
-        {
-            get
-            {
-                switch (e.ValueKind)
-                {
-                    case JsonValueKind.String: return e.GetString();
-                    case JsonValueKind.Null: return null;
-                    default: return e.GetRawText();
-                }
             }
         }
 
@@ -111,25 +59,6 @@ namespace CodeTitans.JSon
                     case JsonValueKind.True: return 1;
                     case JsonValueKind.False: return 0;
                     default: throw new FormatException("JSon value is not a number: " + e.GetRawText());
-                }
-            }
-        }
-
-        public bool BooleanValue
-        {
-            get
-            {
-                switch (e.ValueKind)
-                {
-                    case JsonValueKind.True: return true;
-                    case JsonValueKind.False: return false;
-                    case JsonValueKind.Number: return DoubleValue != 0;
-                    case JsonValueKind.String:
-                        string s = e.GetString().Trim();
-                        bool b;
-                        if (bool.TryParse(s, out b)) return b;
-                        return DoubleValue != 0;
-                    default: throw new FormatException("JSon value is not a boolean: " + e.GetRawText());
                 }
             }
         }

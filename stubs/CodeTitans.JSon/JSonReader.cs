@@ -6,7 +6,6 @@ namespace CodeTitans.JSon
 {
     public class JSonReader
     {
-        // Parses JSON text; throws FormatException when the text is not JSON.
         public IJSonObject ReadAsJSonObject(string text)
         {
             if (string.IsNullOrEmpty(text))

@@ -13,10 +13,7 @@ namespace DG.Tweening
 
     public static class ShortcutExtensions
     {
-        /// <summary>
-        /// Moves target.localPosition in a straight line to endValue over duration seconds of game
-        /// time, from where it is now. A new move on the same transform replaces the running one.
-        /// </summary>
+        /// <summary>A straight move over duration seconds of game time; a new move on the same transform replaces the running one.</summary>
         public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration)
         {
             foreach (LocalMoveRunner old in target.gameObject.GetComponents<LocalMoveRunner>())

@@ -78,7 +78,6 @@ public static class DCVirtualCurrency
 
 internal static class DCLog
 {
-    // One line: the call's name, then its arguments separated by spaces.
     internal static void Write(string call, params object[] args)
     {
         string line = call;

@@ -1,10 +1,7 @@
 // Stands in for NGUI's UIEventListener and UICamera, written for this project from their callers.
 using UnityEngine;
 
-/// <summary>
-/// Holds an object's input handlers. Nothing here detects input: the host fires them by calling
-/// the delegates with the object.
-/// </summary>
+/// <summary>Holds an object's input handlers; the host fires them (nothing here detects input).</summary>
 public class UIEventListener : MonoBehaviour
 {
     public delegate void VoidDelegate(GameObject go);

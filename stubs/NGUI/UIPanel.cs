@@ -11,19 +11,15 @@ public class UIPanel : MonoBehaviour
     public Vector2 clipOffset;
 }
 
-/// <summary>A list scrolled by dragging inside its panel. No dragging is simulated.</summary>
+/// <summary>No dragging is simulated: the view is always at its start.</summary>
 public class UIScrollView : MonoBehaviour
 {
-    /// <summary>The view never scrolls here, so it is always at its start.</summary>
     public void ResetPosition()
     {
     }
 }
 
-/// <summary>
-/// Lays out its active children in cells, in child order, when it is enabled and then disables
-/// itself, so that setting enabled = true lays out again.
-/// </summary>
+/// <summary>Lays out its active children when enabled, then disables itself, so that enabled = true lays out again.</summary>
 public class UIGrid : MonoBehaviour
 {
     public enum Arrangement { Horizontal, Vertical }

@@ -2,20 +2,14 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-/// <summary>
-/// Moves a value from `from` to `to` over `duration` seconds of game time while enabled: each
-/// frame the factor grows by Time.deltaTime / duration and the value at that factor is applied.
-/// At factor 1 the tween disables itself and runs onFinished.
-/// </summary>
+/// <summary>Moves a value from `from` to `to` over `duration` seconds of game time while enabled;
+/// at the end it disables itself and runs onFinished.</summary>
 public abstract class UITweener : MonoBehaviour
 {
     public float duration = 1f;
     public List<EventDelegate> onFinished = new List<EventDelegate>();
 
     private float mFactor;
-
-    /// <summary>0 at `from`, 1 at `to`.</summary>
-    public float tweenFactor { get { return mFactor; } }
 
     /// <summary>Back to factor 0 with the value at `from`; does not start or stop playing.</summary>
     public void ResetToBeginning()
@@ -41,11 +35,9 @@ public abstract class UITweener : MonoBehaviour
         }
     }
 
-    /// <summary>Applies the value at factor f (0..1).</summary>
     protected abstract void Sample(float f);
 }
 
-/// <summary>Tweens transform.localPosition.</summary>
 public class TweenPosition : UITweener
 {
     public Vector3 from;

@@ -5,7 +5,6 @@ using UnityEngine;
 public class UIWidget : MonoBehaviour
 {
     public Color color = Color.white;
-    public int width = 100;
     public int height = 100;
 
     public float alpha
@@ -20,7 +19,6 @@ public class UIWidget : MonoBehaviour
     }
 }
 
-/// <summary>A text widget.</summary>
 public class UILabel : UIWidget
 {
     public string text = "";
@@ -41,7 +39,6 @@ public class UITexture : UIWidget
     public float fillAmount = 1f;
 }
 
-/// <summary>A bitmap font that labels can use.</summary>
 public class UIFont : MonoBehaviour
 {
 }

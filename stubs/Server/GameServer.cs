@@ -1,6 +1,5 @@
-// Stands in for the game's server, written from the client's calls (HttpSession, SendAgent,
-// PluginRequest.SumbitExchangeCode): an HTTP server on 127.0.0.1 that answers each POST, whose path
-// is the action and whose body is a JSON object, with a JSON object holding error_code (0 = ok).
+// Stands in for the game's server: an HTTP server on 127.0.0.1; a POST's path is the action, its body
+// a JSON object; the answer is a JSON object holding error_code (0 = ok).
 //   base/currentTime  {}                          -> {"error_code":0,"time":<Unix seconds>}
 //   exchange/code     {appId,code,imei,sign}      -> {"error_code":0,"items":[{"id":2,"num":100},...]}
 //                     error_code 1: bad sign, 2: unknown code, 3: code already used by this device
@@ -51,11 +50,6 @@ namespace Server
             server.listener.Start();
             Task.Run(server.Serve);
             return server;
-        }
-
-        public void Stop()
-        {
-            listener.Close();
         }
 
         private async Task Serve()

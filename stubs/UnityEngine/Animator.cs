@@ -6,17 +6,12 @@ using System.Globalization;
 namespace UnityEngine
 {
     /// <summary>
-    /// The states come from the list field clips, one entry a state: name[:length][:event[@seconds]]...[:loop]
-    ///   Base_Layer.in:1:inEnd                    state "Base Layer.in", 1 s, sends inEnd when it reaches its end
-    ///   attack:2:MissileExplode1@0.5:MissileExplode2@1.2
-    ///   idle_02:1.5:loop                         a looping state: its events come again every cycle
-    /// Underscores before the first '.' stand for spaces; a name without '.' is in "Base Layer".
-    /// The length (seconds) is 1 when missing; an event without @ is at the end. An event sends the method
-    /// to the animator's object (SendMessage, no error without a receiver), once per pass through that point.
-    /// The first entry is the default state (a list without entries: "Base Layer.Default", 1 s); an unknown
-    /// state name plays for 1 s. Disabling the animator (or its object) puts it back in the default state
-    /// at time 0. Each frame the engine advances an enabled animator of an active object by
-    /// Time.deltaTime * speed; normalizedTime = time in state / length, growing past 1.
+    /// States come from the list field clips, one a state: name[:length][:event[@seconds]]...[:loop], e.g.
+    /// Base_Layer.in:1:inEnd (sends inEnd at its end). '_' before the first '.' is a space; no '.' means
+    /// "Base Layer". Length 1 s when missing or unknown; an event without @ is at the end and is sent to the
+    /// object (no error without a receiver) once per pass, every cycle when looping. The first entry is the
+    /// default state ("Base Layer.Default" when none), which disabling restores at time 0.
+    /// normalizedTime = time in state / length, growing past 1.
     /// </summary>
     public class Animator : Behaviour
     {
@@ -95,8 +90,6 @@ namespace UnityEngine
             AnimatorStateInfo info = new AnimatorStateInfo();
             info.m_fullName = clip.fullName;
             info.m_shortName = clip.shortName;
-            info.m_length = clip.length;
-            info.m_loop = clip.loop;
             info.m_normalizedTime = (float)(m_time / clip.length);
             return info;
         }
@@ -260,8 +253,6 @@ namespace UnityEngine
     {
         internal string m_fullName;
         internal string m_shortName;
-        internal float m_length;
-        internal bool m_loop;
         internal float m_normalizedTime;
 
         /// <summary>Matches the full path ("Base Layer.attack") or the short name ("attack").</summary>
@@ -275,19 +266,9 @@ namespace UnityEngine
             get { return Animator.Hash(m_fullName ?? string.Empty); }
         }
 
-        public int shortNameHash
-        {
-            get { return Animator.Hash(m_shortName ?? string.Empty); }
-        }
-
         public float normalizedTime
         {
             get { return m_normalizedTime; }
-        }
-
-        public float length
-        {
-            get { return m_length; }
         }
     }
 }

@@ -6,9 +6,8 @@ namespace UnityEngine
 {
     public static class Application
     {
-        /// <summary>At the end of the current frame (or of the next Engine.Step when called between frames),
-        /// destroys every root object not marked DontDestroyOnLoad and calls the builder the host registered
-        /// with Engine.RegisterScene. An unregistered name logs an error and changes nothing.</summary>
+        /// <summary>At the end of the current (or, between frames, the next) Step: destroys the roots not marked
+        /// DontDestroyOnLoad and calls the builder registered for the name; an unknown name logs an error.</summary>
         public static void LoadLevel(string name)
         {
             World.LoadLevel(name);
@@ -25,7 +24,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Sets Engine.HasQuit and raises Engine.Quitting.</summary>
         public static void Quit()
         {
             Engine.Quit();

@@ -7,11 +7,9 @@ using System.Reflection;
 namespace UnityEngine
 {
     /// <summary>
-    /// Copies an object's tree: names, tags, layers, active flags, local transforms, and each component as a
-    /// new instance whose serialized fields are copied: public or [SerializeField], not [NonSerialized],
-    /// not readonly, not delegates. References to objects and components inside the tree point to their
-    /// copies, others stay; lists and arrays are copied, and so are [Serializable] classes of the project;
-    /// any other class keeps the new instance's own value.
+    /// Copies the tree and each component's serialized fields (public or [SerializeField], not [NonSerialized],
+    /// readonly or delegates). References into the tree point to the copies; lists, arrays and the project's
+    /// [Serializable] classes are copied; any other class keeps the new instance's own value.
     /// </summary>
     internal static class Cloner
     {

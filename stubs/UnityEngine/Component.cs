@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine, written for this project: Component, Behaviour and MonoBehaviour.
-using System;
 using System.Collections;
 
 namespace UnityEngine
@@ -44,24 +43,9 @@ namespace UnityEngine
             }
         }
 
-        public bool CompareTag(string tag)
-        {
-            return m_gameObject.CompareTag(tag);
-        }
-
         public T GetComponent<T>()
         {
             return m_gameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return m_gameObject.GetComponent(type);
-        }
-
-        public T[] GetComponents<T>()
-        {
-            return m_gameObject.GetComponents<T>();
         }
 
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
@@ -138,10 +122,7 @@ namespace UnityEngine
         }
     }
 
-    /// <summary>
-    /// A script: Awake, OnEnable, Start, Update, LateUpdate, OnDisable, OnDestroy and OnTriggerEnter(Collider)
-    /// are found by name, public or not, and called by the engine.
-    /// </summary>
+    /// <summary>A script: its life-cycle methods are found by name, public or not (World.Life).</summary>
     public class MonoBehaviour : Behaviour
     {
         internal bool engineStarted;
@@ -178,11 +159,6 @@ namespace UnityEngine
             {
                 World.StopCoroutines(this, routine);
             }
-        }
-
-        public void StopAllCoroutines()
-        {
-            World.StopCoroutines(this, null);
         }
 
         /// <summary>Calls the method by name after time seconds of scaled time (at the earliest in the next frame).</summary>

@@ -4,10 +4,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// A coroutine may yield null (next frame), WaitForSeconds (scaled time), WaitForEndOfFrame,
-    /// another IEnumerator (run nested until it ends) or a Coroutine (wait until it ends).
-    /// </summary>
+    /// <summary>A coroutine may yield null (next frame), WaitForSeconds (scaled time), WaitForEndOfFrame,
+    /// an IEnumerator (run nested) or a Coroutine (waited for).</summary>
     public class YieldInstruction
     {
     }

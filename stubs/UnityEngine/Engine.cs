@@ -5,11 +5,7 @@ using System.IO;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// What the engine player does and the host must now drive: a world reset, scene builders and frames.
-    /// Application.LoadLevel takes effect at the end of the frame (Step) in which it is called, or of the
-    /// next Step when called between frames.
-    /// </summary>
+    /// <summary>What the engine player does and the host must now drive: a world reset, scene builders and frames.</summary>
     public static class Engine
     {
         public const float FrameTime = 1f / 30f;
@@ -17,8 +13,7 @@ namespace UnityEngine
         /// <summary>Folder of the views, textures and other resources.</summary>
         public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 
-        /// <summary>A new world: every object goes without callbacks; scenes, coroutines, invokes, time,
-        /// input, resource cache, log and the quit state are cleared (Quitting loses its handlers).</summary>
+        /// <summary>A new world: every object goes without callbacks; all state is cleared, Quitting's handlers too.</summary>
         public static void Reset()
         {
             World.Reset();
@@ -55,7 +50,7 @@ namespace UnityEngine
             get { return World.roots; }
         }
 
-        /// <summary>Every Debug.Log line (LogWarning lines start "Warning: ", LogError lines "Error: ").</summary>
+        /// <summary>Every Debug.Log line (LogError lines start "Error: ").</summary>
         public static List<string> Log { get; } = new List<string>();
 
         public static bool HasQuit { get; private set; }

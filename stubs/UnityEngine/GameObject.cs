@@ -14,10 +14,6 @@ namespace UnityEngine
         internal bool dontDestroyOnLoad;
         string m_tag = "Untagged";
 
-        public GameObject() : this("New Game Object")
-        {
-        }
-
         public GameObject(string name) : this(name, true)
         {
         }
@@ -206,11 +202,6 @@ namespace UnityEngine
         }
 
         // ---- messages ----
-
-        public void SendMessage(string methodName)
-        {
-            World.SendMessage(this, methodName, null, false, true);
-        }
 
         public void SendMessage(string methodName, object value)
         {

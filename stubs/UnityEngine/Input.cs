@@ -3,12 +3,8 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// The host feeds input with the Set methods (not Unity API). A press or release fed between frames is
-    /// seen by GetKeyDown/GetKeyUp (and the mouse-button forms) from the next Engine.Step until the one after;
-    /// GetKey and GetMouseButton while held. Touches fed by SetTouches are seen for one Step likewise.
-    /// Mouse button n is the key Mouse0 + n.
-    /// </summary>
+    /// <summary>The host feeds input with the Set methods (not Unity API). A press or release fed between frames is
+    /// seen by GetKeyDown/GetKeyUp (and the mouse-button forms) for the next Engine.Step. Mouse button n is key Mouse0 + n.</summary>
     public static class Input
     {
         static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>();
@@ -45,16 +41,6 @@ namespace UnityEngine
             s_mousePosition = position;
         }
 
-        public static void SetTouches(Touch[] touches)
-        {
-            s_pendingTouches = touches == null ? new Touch[0] : (Touch[])touches.Clone();
-        }
-
-        public static bool GetKey(KeyCode key)
-        {
-            return s_held.Contains(key);
-        }
-
         public static bool GetKeyDown(KeyCode key)
         {
             return s_down.Contains(key);
@@ -63,11 +49,6 @@ namespace UnityEngine
         public static bool GetKeyUp(KeyCode key)
         {
             return s_up.Contains(key);
-        }
-
-        public static bool GetMouseButton(int button)
-        {
-            return GetKey(KeyCode.Mouse0 + button);
         }
 
         public static bool GetMouseButtonDown(int button)
@@ -126,14 +107,10 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None = 0,
-        Backspace = 8,
-        Tab = 9,
         Return = 13,
         Escape = 27,
         Space = 32,
-        Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+        A = 97, D = 100, S = 115, W = 119,
         UpArrow = 273,
         DownArrow = 274,
         RightArrow = 275,
@@ -144,17 +121,12 @@ namespace UnityEngine
     public enum TouchPhase
     {
         Began,
-        Moved,
-        Stationary,
         Ended,
-        Canceled,
     }
 
     public struct Touch
     {
-        public int fingerId { get; set; }
         public Vector2 position { get; set; }
-        public Vector2 deltaPosition { get; set; }
         public TouchPhase phase { get; set; }
     }
 }

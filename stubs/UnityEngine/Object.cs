@@ -1,11 +1,7 @@
 // Stand-in for the Unity engine, written for this project: the base of every engine object.
-using System;
-
 namespace UnityEngine
 {
-    /// <summary>
-    /// A destroyed object compares equal to null and converts to false, as in the engine.
-    /// </summary>
+    /// <summary>A destroyed object compares equal to null and converts to false, as in the engine.</summary>
     public class Object
     {
         static int s_nextId;
@@ -106,27 +102,6 @@ namespace UnityEngine
         public static Object Instantiate(Object original)
         {
             return Cloner.Clone(original, null, false);
-        }
-
-        /// <summary>The copy goes under parent, keeping the original's local position, rotation and scale.</summary>
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return Cloner.Clone(original, parent, false);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return Cloner.Clone(original, parent, instantiateInWorldSpace);
-        }
-
-        public static T Instantiate<T>(T original) where T : Object
-        {
-            return (T)Cloner.Clone(original, null, false);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Cloner.Clone(original, parent, false);
         }
 
         public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object

@@ -35,9 +35,7 @@ namespace UnityEngine
 
     public enum CollisionDetectionMode
     {
-        Discrete,
         Continuous,
-        ContinuousDynamic,
     }
 
     public class Rigidbody : Component
@@ -47,11 +45,8 @@ namespace UnityEngine
         public CollisionDetectionMode collisionDetectionMode;
     }
 
-    /// <summary>
-    /// Each frame, two enabled colliders of active objects that newly overlap (world boxes), one of them a
-    /// trigger and one with a Rigidbody on its object or a parent, send OnTriggerEnter(the other collider)
-    /// to every MonoBehaviour of both objects, once per overlap start.
-    /// </summary>
+    /// <summary>Each frame, two enabled colliders of active objects that newly overlap, one a trigger and one with a
+    /// Rigidbody on its object or a parent, send OnTriggerEnter(the other) to every MonoBehaviour of both.</summary>
     internal static class Triggers
     {
         static HashSet<long> s_overlaps = new HashSet<long>();

@@ -9,11 +9,8 @@ namespace UnityEngine
         static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
         static readonly HashSet<string> s_loading = new HashSet<string>();
 
-        /// <summary>
-        /// A prefab GameObject read from the view Engine.ResourcesPath/path.txt (see ViewParser), else a
-        /// Texture2D from path.png, else null. Prefabs are cached per path and kept out of the world
-        /// (no life cycle, not found); Object.Instantiate makes live copies.
-        /// </summary>
+        /// <summary>A prefab from the view path.txt, else a Texture2D from path.png, else null; cached per path.
+        /// Prefabs stay out of the world (no life cycle, not found); Instantiate makes live copies.</summary>
         public static Object Load(string path)
         {
             Object found;
@@ -44,11 +41,6 @@ namespace UnityEngine
             }
             s_cache[path] = found;
             return found;
-        }
-
-        public static T Load<T>(string path) where T : Object
-        {
-            return Load(path) as T;
         }
 
         public static void UnloadUnusedAssets()

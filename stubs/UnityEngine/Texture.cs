@@ -10,22 +10,10 @@ namespace UnityEngine
     {
         internal int m_width;
         internal int m_height;
-
-        public int width
-        {
-            get { return m_width; }
-        }
-
-        public int height
-        {
-            get { return m_height; }
-        }
     }
 
     public enum TextureFormat
     {
-        RGB24 = 3,
-        ARGB32 = 5,
         RGB565 = 7,
     }
 

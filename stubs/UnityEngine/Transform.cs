@@ -4,10 +4,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// World values compose through the parents: position = parent.position + parent.rotation * (parent scale * local).
-    /// Enumerating a Transform gives its children.
-    /// </summary>
+    /// <summary>World values compose through the parents: position = parent.position + parent.rotation * (parent scale * local).</summary>
     public class Transform : Component, IEnumerable
     {
         Vector3 m_localPosition = Vector3.zero;
@@ -24,11 +21,6 @@ namespace UnityEngine
         {
             get { return m_parent; }
             set { SetParent(value, true); }
-        }
-
-        public void SetParent(Transform parent)
-        {
-            SetParent(parent, true);
         }
 
         /// <summary>worldPositionStays keeps the world position, rotation and scale; otherwise the local ones.</summary>
@@ -168,7 +160,6 @@ namespace UnityEngine
             get { return m_parent == null ? m_localScale : Vector3.Scale(m_parent.lossyScale, m_localScale); }
         }
 
-        /// <summary>A point given in this transform's space, in world space.</summary>
         Vector3 ToWorld(Vector3 point)
         {
             Vector3 p = m_localPosition + m_localRotation * Vector3.Scale(m_localScale, point);

@@ -9,24 +9,14 @@ using System.Reflection;
 namespace UnityEngine
 {
     /// <summary>
-    /// A view is one line per object, parents before children; blank lines and lines starting with # are skipped.
-    ///   path [tag=.. layer=.. active=false] [Type [member=value ...]] ...
-    /// - path: "." is the root (named after the file), "a/b" the child b of a; missing parents are made.
-    ///   A path repeated on another line is the same object.
-    /// - Settings before the first type name are the object's: tag, layer (number or name), active.
-    /// - A word without '=' is a component type (by name, over all loaded assemblies: global namespace or
-    ///   UnityEngine); "Transform" is the object's own. member=value sets a public field, a [SerializeField]
-    ///   field or a public settable property of the last component named.
-    /// - Words are separated by spaces. A value in double quotes may hold spaces: text="Two words"
-    ///   (inside, \" is a quote, \\ a backslash, \n a new line).
-    /// - Values: numbers and bools as written (invariant culture), enums by name, text as is;
-    ///   Vector2/3/4, Color (r,g,b[,a] from 0 to 1), Quaternion (x,y,z,w, or Euler x,y,z), Rect (x,y,w,h): a,b,c;
-    ///   lists and arrays: elements separated by ',', or by ';' when the elements are themselves vectors or
-    ///   colors (0,0,0;1,2,3) or when the value holds a ';';
-    ///   an object or component: @path (an object of this view; the member gets that GameObject, its Transform
-    ///   or its component of the member's type), res:path (Resources.Load: another view's prefab or a texture),
-    ///   or null.
-    /// A mistake in a view throws InvalidDataException naming the file and line.
+    /// One line per object, parents first (# comments): path [tag=.. layer=.. active=false] [Type [member=value ...]] ...
+    /// "." is the root, "a/b" the child b of a (missing parents are made; a repeated path is the same object).
+    /// A word without '=' is a component type (global namespace or UnityEngine; "Transform" is the object's own);
+    /// member=value sets a public or [SerializeField] field or a public settable property of the last one.
+    /// A value in double quotes may hold spaces (\" \\ \n escapes). Values: invariant numbers, enums by name;
+    /// vectors, Color, Quaternion (x,y,z,w or Euler x,y,z), Rect as a,b,c; lists split by ',' (by ';' for
+    /// vector-like elements or when the value holds one); objects as @path (that object, its Transform or
+    /// component), res:path or null. A mistake throws InvalidDataException naming the file and line.
     /// </summary>
     internal static class ViewParser
     {

@@ -6,10 +6,7 @@ using System.Reflection;
 
 namespace UnityEngine
 {
-    /// <summary>
-    /// The objects in play and what runs them: life-cycle calls by reflection, coroutines, invokes,
-    /// delayed destruction and scene loads. Prefabs (views) stay out of it.
-    /// </summary>
+    /// <summary>The objects in play and what runs them; prefabs (views) stay out of it.</summary>
     internal static class World
     {
         internal static readonly List<GameObject> roots = new List<GameObject>();
@@ -297,8 +294,7 @@ namespace UnityEngine
 
         // ---- messages ----
 
-        /// <summary>Calls the method by name (public or not, with the value or without a parameter) on
-        /// every MonoBehaviour of an active object.</summary>
+        /// <summary>Calls the method by name (public or not, with the value or without a parameter) on each MonoBehaviour.</summary>
         internal static void SendMessage(GameObject go, string methodName, object value, bool hasValue, bool requireReceiver)
         {
             if (Object.IsNull(go) || !go.activeInHierarchy)

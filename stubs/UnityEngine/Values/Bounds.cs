@@ -27,12 +27,6 @@ namespace UnityEngine
             set { m_extents = value * 0.5f; }
         }
 
-        public Vector3 extents
-        {
-            get { return m_extents; }
-            set { m_extents = value; }
-        }
-
         public Vector3 min
         {
             get { return m_center - m_extents; }
@@ -59,17 +53,6 @@ namespace UnityEngine
                 && aMin.y <= bMax.y && aMax.y >= bMin.y
                 && aMin.z <= bMax.z && aMax.z >= bMin.z;
         }
-
-        public bool Contains(Vector3 point)
-        {
-            Vector3 lo = min, hi = max;
-            return point.x >= lo.x && point.x <= hi.x
-                && point.y >= lo.y && point.y <= hi.y
-                && point.z >= lo.z && point.z <= hi.z;
-        }
-
-        public static bool operator ==(Bounds a, Bounds b) { return a.m_center == b.m_center && a.m_extents == b.m_extents; }
-        public static bool operator !=(Bounds a, Bounds b) { return !(a == b); }
 
         public bool Equals(Bounds other) { return m_center.Equals(other.m_center) && m_extents.Equals(other.m_extents); }
         public override bool Equals(object obj) { return obj is Bounds && Equals((Bounds)obj); }

@@ -1,15 +1,9 @@
 // Stand-in for the Unity engine's Random value helpers, written for this project.
 namespace UnityEngine
 {
-    // One shared generator; InitState(seed) restarts it for repeatable runs.
     public static class Random
     {
         private static System.Random s_random = new System.Random();
-
-        public static void InitState(int seed)
-        {
-            s_random = new System.Random(seed);
-        }
 
         // From 0 to 1, both ends included.
         public static float value

@@ -1,0 +1,402 @@
+using System.IO;
+using Android;
+using UnityEngine;
+using Xunit;
+
+public class ProgressTests
+{
+    static GameHost ToMain()
+    {
+        GameHost host = Play.ToLogin();
+        GameData.guideData.guide_id = 2;
+        host.Execute("click btn_Login");
+        return host;
+    }
+
+    static bool Opened<T>() where T : Window
+    {
+        return SingletonWindow<T>.Instance.IsOpened;
+    }
+
+    [Fact]
+    public void CreateHeroPaysAfterConfirmShowsItBornAndShortOffersTheBundleWhosePurchaseFinishesIt()
+    {
+        GameHost host = ToMain();
+        GameData.diamond = 300;
+        host.Execute("click BTN-heroset");
+        host.Execute("click Hero_10002/btn_buy");
+        Assert.Contains("确定花费200", host.Show());
+        host.Execute("click MessageBox/AnchorCenter/btn_ok");
+        Assert.Equal(100, GameData.diamond);
+        Assert.Equal(1, GameData.GetPlayerLevel(10002));
+        Assert.Equal(10002, GameData.globalData.heroId2);
+        Assert.True(Opened<BornWindow>());
+        Assert.False(Opened<HeroSetWindow>());
+
+        host.Execute("wait 2");
+        host.Execute("click BornWindow/AnchorTR/btn_close");
+        host.Execute("click BTN-heroset");
+        host.Execute("click Hero_10003/btn_get");
+        Assert.Contains("超值礼包", host.Show());
+        host.Execute("click MessageBox/AnchorCenter/btn_ok");
+        Assert.Contains("onPurchase", string.Join("\n", PhoneActivity.Calls));
+        Assert.Equal(0, GameData.GetPlayerLevel(10003));
+        PluginResponse.Instance.PurchaseSuc("40060501");
+        Assert.Equal(0, GameData.diamond);
+        Assert.Equal(1, GameData.GetPlayerLevel(10003));
+        Assert.True(Opened<BornWindow>());
+    }
+
+    static bool Shown(int heroId)
+    {
+        Transform roles = GameObject.Find("roles").transform;
+        for (int i = 0; i < roles.childCount; ++i)
+        {
+            if (roles.GetChild(i).gameObject.activeSelf && roles.GetChild(i).name.Contains(heroId.ToString()))
+                return true;
+        }
+        return false;
+    }
+
+    [Fact]
+    public void BornWindowShowsNewHeroesInTurnAndShareWritesTheScreenshotAndRewardsOnceADay()
+    {
+        GameHost host = ToMain();
+        GameData.SucceedCreatePlayer(10002);
+        GameData.SucceedCreatePlayer(10003);
+        host.Execute("wait 2");
+        Assert.True(Shown(10002));
+        host.Execute("click BornWindow/AnchorTR/btn_close");
+        host.Execute("wait 2");
+        Assert.True(Shown(10003));
+        Assert.False(Shown(10002));
+
+        string shot = Application.persistentDataPath + "/Screenshot.png";
+        File.Delete(shot);
+        Assert.Contains("lb_share", host.Show());
+        host.Execute("click btn_shareWX");
+        host.Execute("frames 2");
+        Assert.True(File.Exists(shot));
+        Assert.Contains(PhoneActivity.Calls, c => c.StartsWith("OnWechatShare"));
+        Assert.Equal(120, GameData.diamond);
+        Assert.DoesNotContain("lb_share", host.Show());
+        host.Execute("click btn_shareQQ");
+        host.Execute("frames 2");
+        Assert.Contains(PhoneActivity.Calls, c => c.StartsWith("OnQQShare"));
+        Assert.Equal(120, GameData.diamond);
+        host.Execute("click BornWindow/AnchorTR/btn_close");
+        Assert.False(Opened<BornWindow>());
+        Assert.True(Opened<MainWindow>());
+    }
+
+    static GameHost ToChest(out int openTime)
+    {
+        GameHost host = ToMain();
+        GameData.SetDungeonStar(1001002, 1, 0, 0);
+        GameData.AddRandomChest();
+        openTime = GameData.GetAllChest()[0].id == 1001 ? 1800 : 3600;
+        host.Execute("click BTN-Chest");
+        return host;
+    }
+
+    [Fact]
+    public void ChestUnlocksOnFirstTapCountsDownAndSpeedsUpForDiamondsOrOffersTheShop()
+    {
+        GameHost host = ToChest(out int openTime);
+        Assert.True(Opened<BoxWindow>());
+        Assert.Contains("lock", host.Show());
+        host.Execute("click BoxWindow/AnchorCenter/btn_sure");
+        host.Execute("wait 1.1");
+        Assert.NotEqual(0, GameData.globalData.chestOpenTimeStamp);
+        Assert.Contains(openTime == 1800 ? "price \"15\"" : "price \"30\"", host.Show());
+        Assert.Contains("time \"0", host.Show());
+
+        GameData.diamond = 0;
+        host.Execute("click BoxWindow/AnchorCenter/btn_sure");
+        host.Execute("click MessageBox/AnchorCenter/btn_ok");
+        Assert.True(Opened<ShopWindow>());
+        Assert.Single(GameData.GetAllChest());
+
+        GameData.diamond = 100;
+        host.Execute("click BoxWindow/AnchorCenter/btn_sure");
+        host.Execute("click MessageBox/AnchorCenter/btn_ok");
+        Assert.Equal(openTime == 1800 ? 85 : 70, GameData.diamond);
+        Assert.Empty(GameData.GetAllChest());
+        Assert.True(Opened<BoxOpenWindow>());
+    }
+
+    [Fact]
+    public void ChestSpeedUpCostsFiveDiamondsPerTenMinutesLeftAndARunOutUnlockOpensFree()
+    {
+        GameHost host = ToChest(out int openTime);
+        int now = (int)Clock.Instance.seconds;
+        GameData.globalData.chestOpenTimeStamp = now - openTime + 660;
+        host.Execute("wait 1.1");
+        Assert.Contains("price \"6\"", host.Show());
+        GameData.globalData.chestOpenTimeStamp = now - openTime + 540;
+        host.Execute("wait 1.1");
+        Assert.Contains("price \"5\"", host.Show());
+        GameData.globalData.chestOpenTimeStamp = now - openTime - 1;
+        host.Execute("wait 1.1");
+        Assert.Contains("unprice", host.Show());
+        host.Execute("click BoxWindow/AnchorCenter/btn_sure");
+        Assert.Equal(100, GameData.diamond);
+        Assert.True(Opened<BoxOpenWindow>());
+        Assert.Equal(0, GameData.globalData.chestOpenTimeStamp);
+    }
+
+    [Fact]
+    public void BoxOpenGrantsAndReportsItsItemsThenOffersTheNextInfiniteReward()
+    {
+        GameHost host = ToChest(out int openTime);
+        int gold = ConfigChestDataMgr.Get(GameData.GetAllChest()[0].id).rewards[1];
+        GameData.globalData.chestOpenTimeStamp = 1;
+        host.Execute("wait 1.1");
+        host.Execute("click BoxWindow/AnchorCenter/btn_sure");
+        host.Execute("click BoxOpenWindow/AnchorCenter/btn_sure");
+        Assert.Equal(2000, GameData.gold);
+        host.Execute("wait 2.1");
+        Assert.Equal(2000 + gold, GameData.gold);
+        Assert.Contains("name \"金币\"", host.Show());
+        Assert.True(Play.Logged("DCItem.get 2 金币 " + gold + " 主界面开启宝箱奖励"));
+
+        host.Execute("click BoxWindow/AnchorCenter/btn_close");
+        GameData.resultData.LastKuapoHighScore = 1500;
+        host.Execute("click BoxOpenWindow/AnchorCenter/btn_sure");
+        Assert.Equal(1, GameData.resultData.CurInfiniteRewardLv);
+        host.Execute("wait 2.1");
+        Assert.Equal(2500 + gold, GameData.gold);
+        Assert.True(Play.Logged("无尽得分成就奖励"));
+        host.Execute("click BoxOpenWindow/AnchorCenter/btn_sure");
+        Assert.False(Opened<BoxOpenWindow>());
+    }
+
+    [Fact]
+    public void StarRewardsBrowseTiersAndClaimTheNextOnlyWhenTheStarsSuffice()
+    {
+        GameHost host = ToMain();
+        host.Execute("click btn_map");
+        host.Execute("click btn_star");
+        Assert.Contains("lb_star \"0/3\"", host.Show());
+        Assert.Contains("Btn_hasget", host.Show());
+        Assert.DoesNotContain("Btn_sure", host.Show());
+        host.Execute("click btn_reback");
+
+        GameData.SetDungeonStar(1001001, 1, 1, 1);
+        host.Execute("click btn_star");
+        host.Execute("click Btn_sure");
+        Assert.Equal(150, GameData.diamond);
+        Assert.Equal(4000, GameData.gold);
+        Assert.Equal(1, GameData.dungeonData.Cur_StarReward_Lv);
+        Assert.Contains("lb_star \"3/6\"", host.Show());
+        Assert.DoesNotContain("Btn_sure", host.Show());
+        host.Execute("click btn_right");
+        Assert.Contains("lb_star \"3/9\"", host.Show());
+        host.Execute("click btn_left");
+        host.Execute("click btn_left");
+        Assert.Contains("lb_star \"3/3\"", host.Show());
+        Assert.DoesNotContain("Btn_sure", host.Show());
+    }
+
+    static void Until(GameHost host, System.Func<bool> done)
+    {
+        for (int i = 0; i < 400 && !done(); ++i)
+        {
+            host.Execute("frames 1");
+            System.Threading.Thread.Sleep(5);
+        }
+        Assert.True(done());
+    }
+
+    [Fact]
+    public void TimeSyncAnswerOpensTheSignGiftButNotOverTheMonthCard()
+    {
+        GameHost host = ToMain();
+        host.Execute("click BTN-Shop");
+        Assert.True(Opened<MonthCardWindow>());
+        host.Execute("click BTN-Sign");
+        Until(host, () => Clock.Instance.IsTimeSynchronized());
+        host.Execute("frames 1");
+        Assert.False(Opened<NewSignGiftWindow>());
+
+        SingletonWindow<MonthCardWindow>.Instance.Close();
+        Clock.Instance.SyncServerTime();
+        Until(host, () => Opened<NewSignGiftWindow>());
+    }
+
+    [Fact]
+    public void SignGiftGivesTheDaysRewardOnceADayAndAHeroOnItsDay()
+    {
+        GameHost host = ToMain();
+        Clock.Instance.SetGameTime((int)Clock.Instance.ClientSeconds);
+        host.Execute("click BTN-Sign");
+        Assert.Contains("lb_reward \"金币 x500\"", host.Show());
+        host.Execute("click NewSignGiftWindow/AnchorCenter/btn_get");
+        Assert.Equal(2500, GameData.gold);
+        Assert.True(Opened<RewardWindow>());
+        Assert.DoesNotContain("btn_get", host.Show());
+        Assert.Contains("lb_day \"2\"", host.Show());
+
+        GameData.signData.Login_Reward_Day = 3;
+        GameData.signData.Login_Reward_TimeStamp -= 86400;
+        SingletonWindow<NewSignGiftWindow>.Instance.Close();
+        host.Execute("click BTN-Sign");
+        Assert.Contains("lb_reward \"关羽 x1\"", host.Show());
+        host.Execute("click NewSignGiftWindow/AnchorCenter/btn_get");
+        Assert.Equal(1, GameData.GetPlayerLevel(10002));
+        Assert.True(Opened<BornWindow>());
+        Assert.False(Opened<NewSignGiftWindow>());
+    }
+
+    [Fact]
+    public void HeroLevelUpCountsTheBarsFromTheOldLevelToTheNewThenOkCloses()
+    {
+        GameHost host = ToMain();
+        GameData.AddItem(106, 1);
+        host.Execute("click offset/hero");
+        host.Execute("wait 0.5");
+        Assert.Contains("lb_attack \"100\"", host.Show());
+        host.Execute("click btn_levelup");
+        Assert.Equal(1500, GameData.gold);
+        Assert.Equal(2, GameData.GetPlayerLevel(10001));
+        host.Execute("frames 6");
+        int attack = int.Parse(SingletonWindow<LevelupWindow>.Instance.Wnd.transform.Find("AnchorC/levelup/attack/cur").GetComponent<UILabel>().text);
+        Assert.InRange(attack, 101, 129);
+        host.Execute("click levelup/mask");
+        Assert.True(Opened<LevelupWindow>());
+        host.Execute("wait 1");
+        string show = host.Show();
+        Assert.Contains("cur \"130\"", show);
+        Assert.Contains("curSlider =1", show);
+        Assert.Contains("lb_lv \"2级\"", show);
+        host.Execute("click BtnOk");
+        Assert.False(Opened<LevelupWindow>());
+        Assert.Contains("lb_attack \"130\"", host.Show());
+
+        host.Execute("click btn_levelup");
+        Assert.Contains("道具不足", host.Show());
+        host.Execute("click MessageBox/AnchorCenter/btn_ok");
+        PluginResponse.Instance.PurchaseSuc("40060106");
+        Assert.Equal(3, GameData.GetPlayerLevel(10001));
+        Assert.Equal(3, GameData.GetItemNum(106));
+        Assert.Equal(500, GameData.gold);
+        Assert.True(Opened<LevelupWindow>());
+    }
+
+    [Fact]
+    public void MapOpensOnTheResultsDetailAndPlayingSpendsStaminaInTaskModeOrOffersStamina()
+    {
+        GameHost host = ToMain();
+        GameData.SetDungeonStar(1001001, 1, 0, 0);
+        MapWindow.curDungeonId = 1001002;
+        MapWindow.openWithDetail = true;
+        host.Execute("click btn_map");
+        string show = host.Show();
+        Assert.Contains("lb_name \"第二关\"", show);
+        Assert.Contains("Dungeon_1001002", show);
+        Assert.DoesNotContain("Dungeon_1001003", show);
+
+        GameData.globalData.tili = 3;
+        host.Execute("click btn_play");
+        Assert.Contains("btn_ads", host.Show());
+        host.Execute("click MessageBox/AnchorCenter/btn_close");
+        GameData.globalData.tili = 30;
+        host.Execute("click btn_play");
+        Assert.Equal(25, GameData.globalData.tili);
+        Assert.Equal("GameState_Kupao", Singleton<GameStateMgr>.Instance.CurrentStateName);
+        Assert.True(Module<KupaoModeMgr>.Instance.taskMode);
+    }
+
+    [Fact]
+    public void DrawerAndCarouselButtonsOpenTheirWindows()
+    {
+        GameHost host = ToMain();
+        foreach (string button in new[] { "BTN-Set", "BTN-heroset", "junzhu", "junshi", "items" })
+            host.Execute("click " + button);
+        Assert.True(Opened<SettingWindow>());
+        Assert.True(Opened<HeroSetWindow>());
+        Assert.True(Opened<KingWindow>());
+        Assert.True(Opened<CounsellorWindow>());
+        Assert.True(Opened<StrengthenWindow>());
+        host.Execute("click offset/hero");
+        host.Execute("wait 0.5");
+        Assert.True(Opened<HeroCardWindow>());
+        host.Execute("click HeroCardWindow/AnchorTR/btn_close");
+        host.Execute("wait 0.5");
+        Assert.False(Opened<HeroCardWindow>());
+        Assert.Equal(10001, SingletonWindow<MainWindow>.Instance.player.curPlayerId);
+    }
+
+    [Fact]
+    public void KingSkillsSpendTheExperiencePoolAndStrengtheningStopsAtMax()
+    {
+        GameHost host = ToMain();
+        GameData.kingData.king_exp_pool = 250;
+        host.Execute("click junzhu");
+        host.Execute("click skill1/btn_levelup");
+        host.Execute("click skill1/btn_levelup");
+        host.Execute("click skill2/btn_levelup");
+        Assert.Equal(1, GameData.kingData.king_skill1_lv);
+        Assert.Equal(1, GameData.kingData.king_skill2_lv);
+        Assert.Equal(50, GameData.kingData.king_exp_pool);
+
+        GameData.gold = 3000;
+        host.Execute("click items");
+        for (int i = 0; i < 4; ++i)
+            host.Execute("click Prop_101/btn_strengthen");
+        Assert.Equal(3, GameData.GetPropStrengthenLv(101));
+        Assert.Equal(0, GameData.gold);
+        Assert.DoesNotContain("Prop_101/btn_strengthen", host.Show());
+        host.Execute("click Prop_102/btn_strengthen");
+        Assert.Contains("超值礼包", host.Show());
+        host.Execute("click MessageBox/AnchorCenter/btn_ok");
+        PluginResponse.Instance.PurchaseSuc("40060502");
+        Assert.Equal(1, GameData.GetPropStrengthenLv(102));
+        Assert.Equal(9500, GameData.gold);
+        Assert.False(StrengthenWindow.IsAllMax());
+        StrengthenWindow.RewardForStrengthenAllSuc(null);
+        Assert.True(StrengthenWindow.IsAllMax());
+    }
+
+    [Fact]
+    public void CounsellorsAreBoughtAndLevelledAndTheirShareRewardsOnceADay()
+    {
+        GameHost host = ToMain();
+        host.Execute("click junshi");
+        host.Execute("click Counsellor_2/btn_buy");
+        host.Execute("click Counsellor_1/btn_buy");
+        Assert.Equal(1, GameData.GetCounsellorLv(2));
+        Assert.Equal(1, GameData.GetCounsellorLv(1));
+        Assert.Equal(50, GameData.diamond);
+        host.Execute("click Counsellor_1/btn_buy");
+        Assert.Contains("超值礼包", host.Show());
+        host.Execute("click MessageBox/AnchorCenter/btn_ok");
+        PluginResponse.Instance.PurchaseSuc("40060502");
+        Assert.Equal(2, GameData.GetCounsellorLv(1));
+        Assert.Equal(6000, GameData.gold);
+
+        host.Execute("click btn_share");
+        Assert.Equal(70, GameData.diamond);
+        host.Execute("click btn_share");
+        Assert.Equal(70, GameData.diamond);
+    }
+
+    [Fact]
+    public void DailyTasksGiveTheirRewardOnceAndRenewOnANewDay()
+    {
+        GameHost host = ToMain();
+        host.Execute("wait 1.1");
+        GameData.TaskAddJump(60);
+        SingletonWindow<TaskWindow>.Instance.Open();
+        Assert.Contains("progress \"50/50\"", host.Show());
+        host.Execute("click Task_1/btn_get");
+        Assert.Equal(2200, GameData.gold);
+        Assert.DoesNotContain("btn_get", host.Show());
+        Assert.Contains("done", host.Show());
+
+        GameData.globalData.taskTimestamp -= 86400;
+        host.Execute("wait 1.1");
+        Assert.Equal(0, GameData.GetTaskNum(GameData.TaskType.Jump, 0));
+        Assert.Empty(GameData.globalData.taskRewarded);
+    }
+}

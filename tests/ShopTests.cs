@@ -1,0 +1,238 @@
+using System.Linq;
+using Android;
+using UnityEngine;
+using Xunit;
+
+public class ShopTests
+{
+    static GameHost ToMain()
+    {
+        GameHost host = Play.ToLogin();
+        GameData.guideData.guide_id = 2;
+        host.Execute("click btn_Login");
+        return host;
+    }
+
+    static bool Opened<T>() where T : Window
+    {
+        return SingletonWindow<T>.Instance.IsOpened;
+    }
+
+    [Fact]
+    public void BillingAnswersUnpaidSoNothingIsGrantedUntilThePhoneSaysPaid()
+    {
+        GameHost host = ToMain();
+        host.Execute("click AnchorTC/stone/icon");
+        int diamond = GameData.diamond;
+        host.Execute("click 40060101");
+        Assert.Contains("onPurchase com.kupao.diamond60 600 60钻石 60钻石 40060101", PhoneActivity.Calls);
+        Assert.Contains("\"支付未完成\"", host.Show());
+        Assert.Equal(diamond, GameData.diamond);
+        PluginResponse.Instance.PurchaseSuc("40060101");
+        Assert.Equal(diamond + 60, GameData.diamond);
+        Assert.False(Opened<MessageBox>());
+        Assert.True(Opened<RewardWindow>());
+    }
+
+    [Fact]
+    public void APaidAnswerReachesTheWindowOfItsAction()
+    {
+        GameHost host = ToMain();
+        GameData.SetPlayerLevel(10001, 2);
+        int gold = GameData.gold, diamond = GameData.diamond;
+        host.Execute("click BTN-Gift");
+        host.Execute("click 40060201");
+        PluginResponse.Instance.PurchaseSuc("40060201");
+        Assert.Equal(gold += 5000, GameData.gold);
+        host.Execute("click PurchaseWindow/AnchorCenter/btn_close");
+
+        host.Execute("click BTN-JiJie");
+        host.Execute("click GiftBagWindow/AnchorCenter/btn_buy");
+        Assert.Equal(PluginResponse.PurchaseAction.Action_BuyGiftBag, PluginResponse.Instance.purchaseAction);
+        PluginResponse.Instance.PurchaseSuc("40060602");
+        Assert.Equal(gold + 10000, GameData.gold);
+        Assert.Equal(diamond += 200, GameData.diamond);
+        Assert.False(Opened<GiftBagWindow>());
+
+        host.Execute("click BTN-Shop");
+        host.Execute("click MonthCardWindow/AnchorCenter/btn_buy");
+        PluginResponse.Instance.PurchaseSuc("40070410");
+        Assert.Equal(1, GameData.globalData.monthcard_flag);
+        Assert.Contains("\"福利卡购买成功\"", host.Show());
+        Assert.Contains("btn_reward", host.Show());
+        host.Execute("click MonthCardWindow/AnchorCenter/btn_close");
+
+        host.Execute("click BTN-First");
+        host.Execute("click GiftBagWindow/AnchorCenter/btn_buy");
+        PluginResponse.Instance.PurchaseSuc("40060601");
+        Assert.Equal(1, GameData.GetPlayerLevel(10002));
+        Assert.Equal(diamond + 100, GameData.diamond);
+        Assert.True(Opened<BornWindow>());
+    }
+
+    [Fact]
+    public void RestoreGrantsEachListedPurchaseInTurn()
+    {
+        GameHost host = ToMain();
+        int tili = GameData.globalData.tili;
+        PluginResponse.Instance.RestorePurchaseSuc("com.kupao.monthcard#com.kupao.supertili");
+        host.Execute("click MessageBox/AnchorCenter/btn_ok");
+        Assert.Equal(1, GameData.globalData.monthcard_flag);
+        Assert.Equal(0, GameData.globalData.tili_infinite);
+        host.Execute("click MessageBox/AnchorCenter/btn_ok");
+        Assert.Equal(1, GameData.globalData.tili_infinite);
+        Assert.Equal(tili + 30, GameData.globalData.tili);
+    }
+
+    [Fact]
+    public void EachWatchedVideoGrantsItsRewardOnceAndAFailedOneChangesNothing()
+    {
+        GameHost host = ToMain();
+        int diamond = GameData.diamond;
+        host.Execute("click BTN-GG");
+        host.Execute("click btn_watch");
+        Assert.Equal(diamond += AdWindow.AdFreeDiamond, GameData.diamond);
+        host.Execute("click RewardWindow/AnchorCenter/btn_ok");
+        host.Execute("click btn_watch");
+        PluginResponse.Instance.SendAdRewardFail("0");
+        Assert.Equal(diamond, GameData.diamond);
+        Assert.Contains("btn_watch", host.Show());
+        host.Execute("click AdWindow/AnchorCenter/btn_close");
+
+        int gold = GameData.gold;
+        PluginRequest.Instance.InitAds();
+        host.Execute("click BTN-Gift");
+        host.Execute("click btn_freebox");
+        Assert.Equal(gold + 300, GameData.gold);
+        Assert.Equal(diamond + 5, GameData.diamond);
+
+        GameData.globalData.tili = 0;
+        PluginRequest.Instance.InitAds();
+        host.Execute("click btn_kupao");
+        host.Execute("wait 1");
+        host.Execute("click btn_start");
+        host.Execute("click btn_ads");
+        Assert.Equal(MessageBox.AdFreeTili, GameData.globalData.tili);
+        Assert.Equal(3, PhoneActivity.Calls.Count(c => c == "OnShowReward"));
+    }
+
+    [Fact]
+    public void TheDaysAdsRunOutAndTheirButtonsHide()
+    {
+        GameHost host = ToMain();
+        for (int i = 0; i < 3; i++)
+        {
+            GameData.globalData.RefleshAdForDiamondFree();
+            GameData.globalData.RefleshAdForBoxFree();
+        }
+        SingletonWindow<MainWindow>.Instance.btns_tr.Reflesh();
+        Assert.DoesNotContain("BTN-GG", host.Show());
+        host.Execute("click BTN-Gift");
+        Assert.DoesNotContain("btn_freebox", host.Show());
+    }
+
+    [Fact]
+    public void ShareReachesThePhoneAndRewardsTheMainShareOnceADay()
+    {
+        GameHost host = ToMain();
+        int diamond = GameData.diamond;
+        host.Execute("click BTN-Share");
+        host.Execute("click btn_share");
+        Assert.Contains(PhoneActivity.Calls, c => c.StartsWith("OnWechatMoments 英雄跑酷 "));
+        Assert.Equal(diamond + 20, GameData.diamond);
+        Assert.False(Opened<ShareWindow>());
+        Assert.DoesNotContain("BTN-Share", host.Show());
+        SingletonWindow<ShareWindow>.Instance.Open();
+        host.Execute("click btn_share");
+        Assert.Equal(diamond + 20, GameData.diamond);
+    }
+
+    [Fact]
+    public void TopBarPlusButtonsOpenTheShopOnTheirTabOrFirstAConfiguredGift()
+    {
+        GameHost host = ToMain();
+        host.Execute("click AnchorTC/gold/icon");
+        Assert.Contains("5000金币", host.Show());
+        host.Execute("click AnchorTC/tili/icon");
+        Assert.Contains("30仙桃", host.Show());
+        Assert.DoesNotContain("5000金币", host.Show());
+        host.Execute("click ShopWindow/AnchorCenter/btn_close");
+
+        PluginResponse.Instance.ClassifyDefaultInfo("gold=1");
+        host.Execute("click AnchorTC/gold/icon");
+        Assert.Contains("lb_name \"新手礼包\"", host.Show());
+        Assert.False(Opened<ShopWindow>());
+        host.Execute("click GiftBagWindow/AnchorCenter/btn_close");
+        Assert.Contains("5000金币", host.Show());
+        host.Execute("click ShopWindow/AnchorCenter/btn_close");
+        host.Execute("click AnchorTC/gold/icon");
+        Assert.False(Opened<GiftBagWindow>());
+        Assert.True(Opened<ShopWindow>());
+    }
+
+    [Fact]
+    public void TopRightButtonsOpenTheirWindows()
+    {
+        GameHost host = ToMain();
+        host.Execute("click BTN-Shop");
+        Assert.True(Opened<MonthCardWindow>());
+        host.Execute("click BTN-Gift");
+        Assert.Contains("5000金币", host.Show());
+        host.Execute("click BTN-First");
+        Assert.Contains("lb_name \"新手礼包\"", host.Show());
+        host.Execute("click GiftBagWindow/AnchorCenter/btn_close");
+        host.Execute("click BTN-Share");
+        Assert.True(Opened<ShareWindow>());
+        host.Execute("click BTN-GG");
+        Assert.True(Opened<AdWindow>());
+    }
+
+    [Fact]
+    public void GiftBagsWaitForTheirLevelAndStopAtTheirDailyQuotaOrOnceBought()
+    {
+        GameHost host = ToMain();
+        host.Execute("click BTN-JiJie");
+        Assert.False(Opened<GiftBagWindow>());
+        GameData.SetPlayerLevel(10001, 2);
+        host.Execute("click BTN-JiJie");
+        host.Execute("click GiftBagWindow/AnchorCenter/btn_close");
+        host.Execute("click BTN-JiJie");
+        Assert.True(Opened<GiftBagWindow>());
+        host.Execute("click GiftBagWindow/AnchorCenter/btn_buy");
+        PluginResponse.Instance.PurchaseSuc("40060602");
+        host.Execute("click BTN-JiJie");
+        Assert.False(Opened<GiftBagWindow>());
+        host.Execute("click BTN-First");
+        host.Execute("click GiftBagWindow/AnchorCenter/btn_close");
+        host.Execute("click BTN-First");
+        Assert.False(Opened<GiftBagWindow>());
+    }
+
+    [Fact]
+    public void BoughtOnceOffersLeaveTheShopAndSuperStaminaMakesStaminaInfinite()
+    {
+        GameHost host = ToMain();
+        host.Execute("click AnchorTC/tili/icon");
+        host.Execute("click 40060403");
+        PluginResponse.Instance.PurchaseSuc("40060403");
+        Assert.Equal(1, GameData.globalData.tili_infinite);
+        Assert.Contains("30仙桃", host.Show());
+        Assert.DoesNotContain("40060403", host.Show());
+    }
+
+    [Fact]
+    public void MonthCardRewardIsTakenOnceADay()
+    {
+        GameHost host = ToMain();
+        GameData.globalData.monthcard_flag = 1;
+        host.Execute("click BTN-Shop");
+        int diamond = GameData.diamond;
+        host.Execute("click btn_reward");
+        Assert.Equal(diamond + 300, GameData.diamond);
+        Assert.DoesNotContain("btn_reward", host.Show());
+        GameData.globalData.monthcard_reward_timestamp -= 86400;
+        host.Execute("click MonthCardWindow/AnchorCenter/btn_close");
+        host.Execute("click BTN-Shop");
+        Assert.Contains("btn_reward", host.Show());
+    }
+}
