@@ -1,9 +1,9 @@
 using UnityEngine;
 
 /// <summary>
-/// The stage boss: keeps its distance ahead of the runner and in turn summons a monster on a lane
-/// and fires a missile at the runner's lane. Each summon killed costs it one hp; at 0 it plays its
-/// death, and it has ended once that has played.
+/// The stage boss: keeps its distance ahead of the runner and in turn fires a missile at the
+/// runner's lane and summons a monster on a lane. Each summon killed costs it one hp; at 0 it plays
+/// its death, and it has ended once that has played.
 /// </summary>
 public class Boss : MonoBehaviour
 {
@@ -59,9 +59,9 @@ public class Boss : MonoBehaviour
             return;
         m_timer = Interval;
         if (m_round++ % 2 == 0)
-            Summon();
-        else
             Fire();
+        else
+            Summon();
     }
 
     private void Summon()

@@ -1,11 +1,12 @@
+using UnityEngine;
+
 /// <summary>
-/// Stand-in until the Combat issue: only the members its callers need.
+/// The run has no change of body to lengthen: only its effect, sound and camera state play.
 /// </summary>
 public class Buff_ChangeBodyTimeAdd : Buff
 {
     public Buff_ChangeBodyTimeAdd(int buffId)
         : base(buffId)
     {
-        throw new System.NotImplementedException("Combat issue");
     }
 }

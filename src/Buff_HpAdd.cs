@@ -7,9 +7,12 @@ public class Buff_HpAdd : Buff
     {
     }
 
+    /// <summary>
+    /// Heals value hp, up to the most hp.
+    /// </summary>
     protected override void OnStart()
     {
         base.OnStart();
-        Player.Instance.AddHp((int)value);
+        Player.Instance.AddHp(Mathf.Min((int)value, Player.Instance.playerInfo.hp - Player.Instance.hp));
     }
 }

@@ -1,11 +1,21 @@
-/// <summary>
-/// Stand-in until the Combat issue: only the members its callers need.
-/// </summary>
+using UnityEngine;
+
 public class Buff_RageTimeAdd : Buff
 {
     public Buff_RageTimeAdd(int buffId)
         : base(buffId)
     {
-        throw new System.NotImplementedException("Combat issue");
+    }
+
+    protected override void OnStart()
+    {
+        base.OnStart();
+        Singleton<KupaoData>.Instance.buffParms.rageTimeAdd = value;
+    }
+
+    protected override void OnEnd()
+    {
+        base.OnEnd();
+        Singleton<KupaoData>.Instance.buffParms.rageTimeAdd = 0;
     }
 }

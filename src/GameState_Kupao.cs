@@ -20,12 +20,14 @@ public class GameState_Kupao : GameState
 
     public override void Update()
     {
+        Module<KupaoModeMgr>.Instance.To<KupaoModeInfinite>().Update();
     }
 
     public override void OnEnter()
     {
         base.OnEnter();
         Singleton<KupaoData>.Instance.Reset();
+        LoginWindow.Instance.Close();
         m_scene = (GameObject)Object.Instantiate(Resources.Load("scene/Kupao"));
         SingletonWindow<HUDWindow>.Instance.Open();
         Module<KupaoModeMgr>.Instance.To<KupaoModeInfinite>().Start();

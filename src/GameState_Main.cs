@@ -51,6 +51,7 @@ public class GameState_Main : GameState
 
     private void OpenReturnWindow()
     {
+        KupaoResultWindow.ReturnToMain = false;
         if (LevelResultWindow.HasReturnToMap)
         {
             LevelResultWindow.HasReturnToMap = false;

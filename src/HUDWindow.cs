@@ -7,6 +7,7 @@ using UnityEngine;
 public class HUDWindow : SingletonWindow<HUDWindow>
 {
     private const int RevivePurchaseId = 40060801;
+    private const int SkillPurchaseId = 40060802;
 
     public HUDWindow()
         : base(WindowDef.LayerType.Menu1)
@@ -84,6 +85,10 @@ public class HUDWindow : SingletonWindow<HUDWindow>
     private UILabel m_coins;
     private UILabel m_hp;
     private Vector3 m_dragStartPos;
+    private GameObject m_btnSkill;
+    private UILabel m_skillNum;
+    private UILabel m_skillCd;
+    private GameObject m_bossWin;
 
     protected override void OnStart()
     {
@@ -94,6 +99,19 @@ public class HUDWindow : SingletonWindow<HUDWindow>
         reviveDlg = new ReviveDialog(Find("AnchorCenter/revive"));
         Register("AnchorCenter/drag").onDragStart = OnDragStart;
         Register("AnchorCenter/drag").onDragEnd = OnDragEnd;
+        Register("AnchorCenter/drag").onClick = OnClickDrag;
+        m_btnSkill = Find("AnchorBottom/btn_skill");
+        Register(m_btnSkill).onClick = OnClickSkill;
+        m_skillNum = Find<UILabel>("AnchorBottom/btn_skill/lb_num");
+        m_skillCd = Find<UILabel>("AnchorBottom/btn_skill/lb_cd");
+        m_bossWin = Find("AnchorCenter/boss_win");
+    }
+
+    protected override void OnActive(bool active)
+    {
+        base.OnActive(active);
+        if (active)
+            m_btnSkill.SetActive(Player.Instance.skill != null);
     }
 
     protected override void OnUpdate()
@@ -102,6 +120,44 @@ public class HUDWindow : SingletonWindow<HUDWindow>
         m_score.text = Singleton<KupaoData>.Instance.GetTotalScore().ToString();
         m_coins.text = Singleton<KupaoData>.Instance.GetTotalCoins().ToString();
         m_hp.text = Player.Instance.hp.ToString();
+        Skill skill = Player.Instance.skill;
+        if (skill != null)
+        {
+            m_skillNum.text = Player.Instance.skillTimes.ToString();
+            m_skillCd.text = skill.isCD ? Mathf.CeilToInt(skill.cdSeconds).ToString() : string.Empty;
+        }
+    }
+
+    /// <summary>
+    /// A tap attacks.
+    /// </summary>
+    private void OnClickDrag(GameObject go)
+    {
+        Player.Instance.Attack();
+    }
+
+    /// <summary>
+    /// Casts the hero's skill out of its cooldown while casts are left; with none left, offers more.
+    /// </summary>
+    private void OnClickSkill(GameObject go)
+    {
+        AudioManager.PlayBtnClickSnd();
+        Player player = Player.Instance;
+        if (player.skill.isCD)
+            return;
+
+        if (player.skillTimes <= 0)
+        {
+            ConfigPurchaseData data = ConfigPurchaseDataMgr.Get(SkillPurchaseId);
+            ConfigPurchaseDataMgr.CurPurchaseData = data;
+            PluginResponse.Instance.purchaseAction = PluginResponse.PurchaseAction.Action_BuySkill;
+            PluginRequest.Instance.Purchase(data, string.Empty);
+            return;
+        }
+
+        --player.skillTimes;
+        ++Singleton<KupaoData>.Instance.numSkillTimes;
+        player.skill.Cast();
     }
 
     private void OnDragStart(GameObject go)
@@ -121,7 +177,14 @@ public class HUDWindow : SingletonWindow<HUDWindow>
 
     public void OnBossWin()
     {
-        throw new System.NotImplementedException("Combat issue");
+        m_bossWin.SetActive(true);
+        StartCoroutine(HideBossWin());
+    }
+
+    private System.Collections.IEnumerator HideBossWin()
+    {
+        yield return new WaitForSeconds(3);
+        m_bossWin.SetActive(false);
     }
 
     public void PurchaseForReviveFail()
@@ -136,6 +199,6 @@ public class HUDWindow : SingletonWindow<HUDWindow>
 
     public void RewardForPurchase(ConfigPurchaseData data)
     {
-        throw new System.NotImplementedException("Combat issue");
+        Player.Instance.skillTimes += data.GetFirstItemNum();
     }
 }

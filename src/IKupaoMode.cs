@@ -12,8 +12,12 @@ public abstract class IKupaoMode
     public enum TransmitTypes
     {
         None,
+        Boss,
     }
 
+    /// <summary>
+    /// The stage the run is to be on: the portal sets Boss, the boss's victory None.
+    /// </summary>
     public TransmitTypes transmit;
 
     public abstract Types type { get; }

@@ -135,6 +135,15 @@ public class Item : MonoBehaviour
         {
             ++Singleton<KupaoData>.Instance.numHurts;
         }
+        else if (m_ai is MonsterAi && Player.Instance.isAttack)
+        {
+            Player.Instance.Hit((MonsterAi)m_ai);
+        }
+        else if (m_config.type == ItemDef.Types.Trigger && subType == ItemDef.SubTypes.BossPortal)
+        {
+            Module<KupaoModeMgr>.Instance.KupaoMode.transmit = IKupaoMode.TransmitTypes.Boss;
+            Remove();
+        }
     }
 
     public void Init()

@@ -9,10 +9,14 @@ public class KupaoData
     public class BuffParms
     {
         public float coinsRatio = 1;
+        public float coinsRatio2 = 1;
         public float scoreRatio = 1;
+        public float scoreRatio2 = 1;
+        public float scoreRatio3 = 1;
         public float magnetTimeAdd;
         public float shieldTimeAdd;
         public float rage;
+        public float rageTimeAdd;
         public float extraCoinsAdd;
         public float extraScoreAdd;
         public float settlementCoinAdd;
@@ -106,12 +110,12 @@ public class KupaoData
 
     public void AddScore(float score)
     {
-        m_score += score * buffParms.scoreRatio;
+        m_score += score * buffParms.scoreRatio * buffParms.scoreRatio2 * buffParms.scoreRatio3;
     }
 
     public void AddCoins(int num)
     {
-        m_coins += num * buffParms.coinsRatio;
+        m_coins += num * buffParms.coinsRatio * buffParms.coinsRatio2;
     }
 
     /// <summary>

@@ -11,10 +11,13 @@ public class Player : MonoBehaviour
     public class PlayerInfo
     {
         public int hp;
+        public int atk;
         public int def;
     }
 
     private const float LaneSpeed = 20;
+    private const float AttackSeconds = 0.5f;
+    private const int SkillTimes = 3;
 
     public static Player Instance;
 
@@ -25,6 +28,11 @@ public class Player : MonoBehaviour
     public float speedRatio1 = 1;
     public float speedRatio2 = 1;
 
+    /// <summary>
+    /// Casts of the skill left in this run.
+    /// </summary>
+    public int skillTimes = SkillTimes;
+
     private PlayerInfo m_playerInfo = new PlayerInfo();
     private BoxCollider m_collider;
     private Animator m_animator;
@@ -32,6 +40,8 @@ public class Player : MonoBehaviour
     private int m_track;
     private int m_shield;
     private bool m_stopped;
+    private float m_attackSeconds;
+    private Skill m_skill;
     private List<Buff> m_buffs = new List<Buff>();
     private List<int> m_lateBuffs = new List<int>();
 
@@ -48,7 +58,12 @@ public class Player : MonoBehaviour
 
     public int hp { get { return m_hp; } }
 
-    public bool isAttack { get { return false; } }
+    public bool isAttack { get { return m_attackSeconds > 0; } }
+
+    /// <summary>
+    /// The hero's skill at its level; null for a hero without one.
+    /// </summary>
+    public Skill skill { get { return m_skill; } }
 
     public bool isKing { get { return false; } }
 
@@ -63,7 +78,11 @@ public class Player : MonoBehaviour
         m_animator = GetComponent<Animator>();
         ConfigPlayerLvData lv = ConfigPlayerLvDataMgr.GetData(baseId, GameData.GetPlayerLevel(baseId));
         m_playerInfo.hp = lv.hp;
+        m_playerInfo.atk = lv.attack;
         m_playerInfo.def = lv.defense;
+        ConfigSkillData sd = ConfigSkillDataMgr.GetByJob_Lv(baseId, lv.lv);
+        if (sd != null)
+            m_skill = new Skill(sd.id);
         m_hp = lv.hp;
         alpha = 1;
     }
@@ -91,9 +110,13 @@ public class Player : MonoBehaviour
             }
         }
 
+        if (m_skill != null)
+            m_skill.OnUpdate();
+
         if (m_hp <= 0 || m_stopped)
             return;
 
+        m_attackSeconds -= Time.deltaTime;
         if (Input.GetKeyDown(KeyCode.LeftArrow))
             Turn(-1);
         else if (Input.GetKeyDown(KeyCode.RightArrow))
@@ -105,6 +128,23 @@ public class Player : MonoBehaviour
         pos.z += dz;
         cachedTr.position = pos;
         Singleton<KupaoData>.Instance.AddDistance(dz);
+    }
+
+    /// <summary>
+    /// Attacks for a moment: a monster met meanwhile is hurt and cannot hurt the runner.
+    /// </summary>
+    public void Attack()
+    {
+        m_attackSeconds = AttackSeconds;
+    }
+
+    /// <summary>
+    /// Hurts the monster by the hero's attack.
+    /// </summary>
+    public void Hit(MonsterAi monster)
+    {
+        monster.hurtValue = m_playerInfo.atk;
+        monster.isHurt = true;
     }
 
     /// <summary>
