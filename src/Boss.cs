@@ -11,7 +11,7 @@ public class Boss : MonoBehaviour
     private const float Interval = 3;
     private const int SummonItemId = 502;
     private const float SummonAhead = 60;
-    private const int MissileDamage = 2;
+    private const int MissileDamage = 1;
     private static readonly string[] Lanes = { "left", "mid", "right" };
 
     /// <summary>

@@ -39,6 +39,10 @@ public class PieceController
 
     public void Update()
     {
+        // A hidden stage neither lays nor recycles while the runner is on another stage.
+        if (!m_show)
+            return;
+
         while (m_laying && m_next.z < Player.Instance.cachedTr.position.z + Ahead)
         {
             Lay();

@@ -1,32 +1,11 @@
 using System;
 using System.Linq;
-using System.Threading;
 using Android;
 using UnityEngine;
 using Xunit;
 
 public class MenuTests
 {
-    /// <summary>Logs in as a player past the newbie dungeon run, with the heroes given.</summary>
-    static GameHost ToMain(params int[] heroes)
-    {
-        GameHost host = Play.ToLogin();
-        GameData.guideData.guide_id = 2;
-        foreach (int id in heroes)
-            GameData.AddPlayer(id);
-        host.Execute("click btn_Login");
-        return host;
-    }
-
-    static void Until(GameHost host, Func<bool> done)
-    {
-        for (int i = 0; i < 400 && !done(); ++i)
-        {
-            host.Execute("frames 1");
-            Thread.Sleep(5);
-        }
-        Assert.True(done());
-    }
 
     static GameObject Find(string path)
     {
@@ -52,7 +31,7 @@ public class MenuTests
     [Fact]
     public void LoginEntersTheMenuWithItsWindowsAndReenteringBuildsThemAnew()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         GameStateMgr states = Singleton<GameStateMgr>.Instance;
         Assert.Equal("GameState_Main", states.CurrentStateName);
         Assert.Equal(1, GameData.globalData.IntoMainPanelTimes);
@@ -103,7 +82,7 @@ public class MenuTests
     [Fact]
     public void TopBarFollowsGoldAndStaminaAndRegeneratesStaminaWithTheCountdown()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         host.Execute("click btn_gm");
         Gm(host, "-gold,100");
         Assert.Contains("num \"2100\"", host.Show());
@@ -121,7 +100,7 @@ public class MenuTests
     [Fact]
     public void DrawerSlidesBothWaysSignSyncsTimeExchangeNeedsItAndQuitExits()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         Transform sub = Find("Btns_TL/Down/Sub").transform;
         Transform arrow = Find("Btns_TL/Switch/BTN-Switch/arrow").transform;
         host.Execute("click BTN-Switch");
@@ -138,7 +117,7 @@ public class MenuTests
         Assert.Contains("请检查网络连接是否正常", host.Show());
         Assert.False(SingletonWindow<ExchangeWindow>.Instance.IsOpened);
         host.Execute("click BTN-Sign");
-        Until(host, () => Clock.Instance.IsTimeSynchronized());
+        Play.Until(host, () => Clock.Instance.IsTimeSynchronized());
         host.Execute("click BTN-Exchange");
         Assert.True(SingletonWindow<ExchangeWindow>.Instance.IsOpened);
         host.Execute("click BTN-Quit");
@@ -148,7 +127,7 @@ public class MenuTests
     [Fact]
     public void ChestAndRankWaitForTheirDungeonsThenRankIsAnsweredAndBadgesFollow()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         host.Execute("click BTN-Chest");
         Assert.Contains("通关第二关后开启宝箱", host.Show());
         host.Execute("click Btns_TR/BTN-Rank");
@@ -157,7 +136,7 @@ public class MenuTests
         GameData.SetDungeonStar(1001002, 1, 0, 0);
         GameData.resultData.LastKuapoHighScore = 500;
         host.Execute("click Btns_TR/BTN-Rank");
-        Until(host, () => GameData.globalData.lastRank == 1);
+        Play.Until(host, () => GameData.globalData.lastRank == 1);
         Assert.Contains("当前排名：1", host.Show());
         Assert.True(Find("Btns_TR/BTN-Rank/tanhao").activeSelf);
         for (int i = 0; i < 4; ++i)
@@ -169,7 +148,7 @@ public class MenuTests
     [Fact]
     public void GmCommandsChangeThePlayersDataAndAnUnknownOneClearsTheInput()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         Assert.DoesNotContain("BtnSendGM", host.Show());
         host.Execute("click btn_gm");
         Gm(host, "-additem,5,2,7");
@@ -188,7 +167,7 @@ public class MenuTests
     [Fact]
     public void ThreeHeroesStandInPlacesAndASwipeOverTwentyPixelsRotatesThem()
     {
-        GameHost host = ToMain(10002, 10003);
+        GameHost host = Play.ToMain(10002, 10003);
         Assert.True(State(Hero(10001), "stay1") && State(Hero(10002), "stay2") && State(Hero(10003), "stay3"));
         Assert.Equal(10001, SingletonWindow<MainWindow>.Instance.player.curPlayerId);
         host.Execute("drag drag 20");
@@ -203,7 +182,7 @@ public class MenuTests
     [Fact]
     public void CityHeroesPlayBornIdlesSkillIdlesAndGoOutAndInWithTheirEffects()
     {
-        GameHost host = ToMain(10002);
+        GameHost host = Play.ToMain(10002);
         CityPlayer hero = Hero(10001);
         Transform body = hero.transform.GetChild(0);
         GameObject idle01 = body.Find("idle01").gameObject, idle02 = body.Find("idle02").gameObject;
@@ -233,7 +212,8 @@ public class MenuTests
     [Fact]
     public void GuideShowsAStepOnlyOnItsWindowAndATapRunsItAndMovesOn()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
+        GameData.guideData.guide_id = 2;
         GuideWindow.DoGuide("LevelResultWindow");
         Assert.False(SingletonWindow<GuideWindow>.Instance.IsOpened);
         host.Execute("click btn_kupao");
@@ -249,9 +229,9 @@ public class MenuTests
     [Fact]
     public void ExchangeCodesAreGrantedOnceAndRefusalsShowTheReason()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         Clock.Instance.SyncServerTime();
-        Until(host, () => Clock.Instance.IsTimeSynchronized());
+        Play.Until(host, () => Clock.Instance.IsTimeSynchronized());
         Find("Btns_TL/Down/Sub/Grid/BTN-Exchange").SetActive(true);
         host.Execute("click BTN-Exchange");
         host.Execute("type AnchorCenter/Input");
@@ -259,14 +239,14 @@ public class MenuTests
         Assert.False(SingletonWindow<BusyWindow>.Instance.IsOpened);
         host.Execute("type AnchorCenter/Input GOLD888");
         host.Execute("click BtnOk");
-        Until(host, () => GameData.gold == 2888);
+        Play.Until(host, () => GameData.gold == 2888);
         Assert.False(SingletonWindow<BusyWindow>.Instance.IsOpened);
         Assert.True(SingletonWindow<RewardWindow>.Instance.IsOpened);
         host.Execute("click BtnOk");
-        Until(host, () => host.Show().Contains("兑换码已使用"));
+        Play.Until(host, () => host.Show().Contains("兑换码已使用"));
         host.Execute("type AnchorCenter/Input NOSUCHCODE");
         host.Execute("click BtnOk");
-        Until(host, () => host.Show().Contains("兑换码不存在"));
+        Play.Until(host, () => host.Show().Contains("兑换码不存在"));
         Assert.Equal(2888, GameData.gold);
     }
 }

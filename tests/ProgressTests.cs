@@ -5,23 +5,12 @@ using Xunit;
 
 public class ProgressTests
 {
-    static GameHost ToMain()
-    {
-        GameHost host = Play.ToLogin();
-        GameData.guideData.guide_id = 2;
-        host.Execute("click btn_Login");
-        return host;
-    }
 
-    static bool Opened<T>() where T : Window
-    {
-        return SingletonWindow<T>.Instance.IsOpened;
-    }
 
     [Fact]
     public void CreateHeroPaysAfterConfirmShowsItBornAndShortOffersTheBundleWhosePurchaseFinishesIt()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         GameData.diamond = 300;
         host.Execute("click BTN-heroset");
         host.Execute("click Hero_10002/btn_buy");
@@ -30,8 +19,8 @@ public class ProgressTests
         Assert.Equal(100, GameData.diamond);
         Assert.Equal(1, GameData.GetPlayerLevel(10002));
         Assert.Equal(10002, GameData.globalData.heroId2);
-        Assert.True(Opened<BornWindow>());
-        Assert.False(Opened<HeroSetWindow>());
+        Assert.True(Play.Opened<BornWindow>());
+        Assert.False(Play.Opened<HeroSetWindow>());
 
         host.Execute("wait 2");
         host.Execute("click BornWindow/AnchorTR/btn_close");
@@ -44,7 +33,7 @@ public class ProgressTests
         PluginResponse.Instance.PurchaseSuc("40060501");
         Assert.Equal(0, GameData.diamond);
         Assert.Equal(1, GameData.GetPlayerLevel(10003));
-        Assert.True(Opened<BornWindow>());
+        Assert.True(Play.Opened<BornWindow>());
     }
 
     static bool Shown(int heroId)
@@ -61,7 +50,7 @@ public class ProgressTests
     [Fact]
     public void BornWindowShowsNewHeroesInTurnAndShareWritesTheScreenshotAndRewardsOnceADay()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         GameData.SucceedCreatePlayer(10002);
         GameData.SucceedCreatePlayer(10003);
         host.Execute("wait 2");
@@ -85,13 +74,13 @@ public class ProgressTests
         Assert.Contains(PhoneActivity.Calls, c => c.StartsWith("OnQQShare"));
         Assert.Equal(120, GameData.diamond);
         host.Execute("click BornWindow/AnchorTR/btn_close");
-        Assert.False(Opened<BornWindow>());
-        Assert.True(Opened<MainWindow>());
+        Assert.False(Play.Opened<BornWindow>());
+        Assert.True(Play.Opened<MainWindow>());
     }
 
     static GameHost ToChest(out int openTime)
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         GameData.SetDungeonStar(1001002, 1, 0, 0);
         GameData.AddRandomChest();
         openTime = GameData.GetAllChest()[0].id == 1001 ? 1800 : 3600;
@@ -103,7 +92,7 @@ public class ProgressTests
     public void ChestUnlocksOnFirstTapCountsDownAndSpeedsUpForDiamondsOrOffersTheShop()
     {
         GameHost host = ToChest(out int openTime);
-        Assert.True(Opened<BoxWindow>());
+        Assert.True(Play.Opened<BoxWindow>());
         Assert.Contains("lock", host.Show());
         host.Execute("click BoxWindow/AnchorCenter/btn_sure");
         host.Execute("wait 1.1");
@@ -114,7 +103,7 @@ public class ProgressTests
         GameData.diamond = 0;
         host.Execute("click BoxWindow/AnchorCenter/btn_sure");
         host.Execute("click MessageBox/AnchorCenter/btn_ok");
-        Assert.True(Opened<ShopWindow>());
+        Assert.True(Play.Opened<ShopWindow>());
         Assert.Single(GameData.GetAllChest());
 
         GameData.diamond = 100;
@@ -122,7 +111,7 @@ public class ProgressTests
         host.Execute("click MessageBox/AnchorCenter/btn_ok");
         Assert.Equal(openTime == 1800 ? 85 : 70, GameData.diamond);
         Assert.Empty(GameData.GetAllChest());
-        Assert.True(Opened<BoxOpenWindow>());
+        Assert.True(Play.Opened<BoxOpenWindow>());
     }
 
     [Fact]
@@ -141,7 +130,7 @@ public class ProgressTests
         Assert.Contains("unprice", host.Show());
         host.Execute("click BoxWindow/AnchorCenter/btn_sure");
         Assert.Equal(100, GameData.diamond);
-        Assert.True(Opened<BoxOpenWindow>());
+        Assert.True(Play.Opened<BoxOpenWindow>());
         Assert.Equal(0, GameData.globalData.chestOpenTimeStamp);
     }
 
@@ -168,13 +157,13 @@ public class ProgressTests
         Assert.Equal(2500 + gold, GameData.gold);
         Assert.True(Play.Logged("无尽得分成就奖励"));
         host.Execute("click BoxOpenWindow/AnchorCenter/btn_sure");
-        Assert.False(Opened<BoxOpenWindow>());
+        Assert.False(Play.Opened<BoxOpenWindow>());
     }
 
     [Fact]
     public void StarRewardsBrowseTiersAndClaimTheNextOnlyWhenTheStarsSuffice()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         host.Execute("click btn_map");
         host.Execute("click btn_star");
         Assert.Contains("lb_star \"0/3\"", host.Show());
@@ -198,42 +187,33 @@ public class ProgressTests
         Assert.DoesNotContain("Btn_sure", host.Show());
     }
 
-    static void Until(GameHost host, System.Func<bool> done)
-    {
-        for (int i = 0; i < 400 && !done(); ++i)
-        {
-            host.Execute("frames 1");
-            System.Threading.Thread.Sleep(5);
-        }
-        Assert.True(done());
-    }
 
     [Fact]
     public void TimeSyncAnswerOpensTheSignGiftButNotOverTheMonthCard()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         host.Execute("click BTN-Shop");
-        Assert.True(Opened<MonthCardWindow>());
+        Assert.True(Play.Opened<MonthCardWindow>());
         host.Execute("click BTN-Sign");
-        Until(host, () => Clock.Instance.IsTimeSynchronized());
+        Play.Until(host, () => Clock.Instance.IsTimeSynchronized());
         host.Execute("frames 1");
-        Assert.False(Opened<NewSignGiftWindow>());
+        Assert.False(Play.Opened<NewSignGiftWindow>());
 
         SingletonWindow<MonthCardWindow>.Instance.Close();
         Clock.Instance.SyncServerTime();
-        Until(host, () => Opened<NewSignGiftWindow>());
+        Play.Until(host, () => Play.Opened<NewSignGiftWindow>());
     }
 
     [Fact]
     public void SignGiftGivesTheDaysRewardOnceADayAndAHeroOnItsDay()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         Clock.Instance.SetGameTime((int)Clock.Instance.ClientSeconds);
         host.Execute("click BTN-Sign");
         Assert.Contains("lb_reward \"金币 x500\"", host.Show());
         host.Execute("click NewSignGiftWindow/AnchorCenter/btn_get");
         Assert.Equal(2500, GameData.gold);
-        Assert.True(Opened<RewardWindow>());
+        Assert.True(Play.Opened<RewardWindow>());
         Assert.DoesNotContain("btn_get", host.Show());
         Assert.Contains("lb_day \"2\"", host.Show());
 
@@ -244,14 +224,14 @@ public class ProgressTests
         Assert.Contains("lb_reward \"关羽 x1\"", host.Show());
         host.Execute("click NewSignGiftWindow/AnchorCenter/btn_get");
         Assert.Equal(1, GameData.GetPlayerLevel(10002));
-        Assert.True(Opened<BornWindow>());
-        Assert.False(Opened<NewSignGiftWindow>());
+        Assert.True(Play.Opened<BornWindow>());
+        Assert.False(Play.Opened<NewSignGiftWindow>());
     }
 
     [Fact]
     public void HeroLevelUpCountsTheBarsFromTheOldLevelToTheNewThenOkCloses()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         GameData.AddItem(106, 1);
         host.Execute("click offset/hero");
         host.Execute("wait 0.5");
@@ -263,14 +243,14 @@ public class ProgressTests
         int attack = int.Parse(SingletonWindow<LevelupWindow>.Instance.Wnd.transform.Find("AnchorC/levelup/attack/cur").GetComponent<UILabel>().text);
         Assert.InRange(attack, 101, 129);
         host.Execute("click levelup/mask");
-        Assert.True(Opened<LevelupWindow>());
+        Assert.True(Play.Opened<LevelupWindow>());
         host.Execute("wait 1");
         string show = host.Show();
         Assert.Contains("cur \"130\"", show);
         Assert.Contains("curSlider =1", show);
         Assert.Contains("lb_lv \"2级\"", show);
         host.Execute("click BtnOk");
-        Assert.False(Opened<LevelupWindow>());
+        Assert.False(Play.Opened<LevelupWindow>());
         Assert.Contains("lb_attack \"130\"", host.Show());
 
         host.Execute("click btn_levelup");
@@ -280,13 +260,13 @@ public class ProgressTests
         Assert.Equal(3, GameData.GetPlayerLevel(10001));
         Assert.Equal(3, GameData.GetItemNum(106));
         Assert.Equal(500, GameData.gold);
-        Assert.True(Opened<LevelupWindow>());
+        Assert.True(Play.Opened<LevelupWindow>());
     }
 
     [Fact]
     public void MapOpensOnTheResultsDetailAndPlayingSpendsStaminaInTaskModeOrOffersStamina()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         GameData.SetDungeonStar(1001001, 1, 0, 0);
         MapWindow.curDungeonId = 1001002;
         MapWindow.openWithDetail = true;
@@ -310,27 +290,27 @@ public class ProgressTests
     [Fact]
     public void DrawerAndCarouselButtonsOpenTheirWindows()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         foreach (string button in new[] { "BTN-Set", "BTN-heroset", "junzhu", "junshi", "items" })
             host.Execute("click " + button);
-        Assert.True(Opened<SettingWindow>());
-        Assert.True(Opened<HeroSetWindow>());
-        Assert.True(Opened<KingWindow>());
-        Assert.True(Opened<CounsellorWindow>());
-        Assert.True(Opened<StrengthenWindow>());
+        Assert.True(Play.Opened<SettingWindow>());
+        Assert.True(Play.Opened<HeroSetWindow>());
+        Assert.True(Play.Opened<KingWindow>());
+        Assert.True(Play.Opened<CounsellorWindow>());
+        Assert.True(Play.Opened<StrengthenWindow>());
         host.Execute("click offset/hero");
         host.Execute("wait 0.5");
-        Assert.True(Opened<HeroCardWindow>());
+        Assert.True(Play.Opened<HeroCardWindow>());
         host.Execute("click HeroCardWindow/AnchorTR/btn_close");
         host.Execute("wait 0.5");
-        Assert.False(Opened<HeroCardWindow>());
+        Assert.False(Play.Opened<HeroCardWindow>());
         Assert.Equal(10001, SingletonWindow<MainWindow>.Instance.player.curPlayerId);
     }
 
     [Fact]
     public void KingSkillsSpendTheExperiencePoolAndStrengtheningStopsAtMax()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         GameData.kingData.king_exp_pool = 250;
         host.Execute("click junzhu");
         host.Execute("click skill1/btn_levelup");
@@ -361,7 +341,7 @@ public class ProgressTests
     [Fact]
     public void CounsellorsAreBoughtAndLevelledAndTheirShareRewardsOnceADay()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         host.Execute("click junshi");
         host.Execute("click Counsellor_2/btn_buy");
         host.Execute("click Counsellor_1/btn_buy");
@@ -384,7 +364,7 @@ public class ProgressTests
     [Fact]
     public void DailyTasksGiveTheirRewardOnceAndRenewOnANewDay()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         host.Execute("wait 1.1");
         GameData.TaskAddJump(60);
         SingletonWindow<TaskWindow>.Instance.Open();

@@ -3,10 +3,6 @@ using Xunit;
 
 public class ResultTests
 {
-    static bool Opened<T>() where T : Window
-    {
-        return SingletonWindow<T>.Instance != null && SingletonWindow<T>.Instance.IsOpened;
-    }
 
     static string Label(GameHost host, string path)
     {
@@ -14,13 +10,6 @@ public class ResultTests
         return host.FindActive(path, out error).GetComponent<UILabel>().text;
     }
 
-    static GameHost ToMain()
-    {
-        GameHost host = Play.ToLogin();
-        GameData.guideData.guide_id = 3;
-        host.Execute("click btn_Login");
-        return host;
-    }
 
     /// <summary>The run reaches the dungeon's end with these objectives met, and stops there.</summary>
     static void EndDungeon(GameHost host, int metres, int coins, int kills)
@@ -30,7 +19,7 @@ public class ResultTests
         data.AddCoins(coins);
         data.numKillMonsters = kills;
         Player.Instance.cachedTr.position = new Vector3(0, 0, 290);
-        for (int i = 0; i < 60 && !Opened<LevelResultWindow>(); i++)
+        for (int i = 0; i < 60 && !Play.Opened<LevelResultWindow>(); i++)
             host.Execute("frames 1");
     }
 
@@ -62,7 +51,7 @@ public class ResultTests
         KupaoData data = Singleton<KupaoData>.Instance;
         int score = (int)(data.GetTotalScore() * (100 + 10f) / 100);
         int endGold = Gold(score, data.GetTotalCoins(), 5 + 0.1f * 100);
-        Assert.True(Opened<LevelResultWindow>());
+        Assert.True(Play.Opened<LevelResultWindow>());
         Assert.Equal(gold + endGold, GameData.gold);
 
         host.Execute("wait 1.4");
@@ -90,7 +79,7 @@ public class ResultTests
         Assert.Contains("BTN_Restart", host.Show());
 
         host.Execute("click BTN_Strong");
-        Assert.True(Opened<MapWindow>());
+        Assert.True(Play.Opened<MapWindow>());
         Assert.Equal("第二关", Label(host, "detail/lb_name"));
         PlayFirstDungeon(host);
         gold = GameData.gold;
@@ -103,17 +92,17 @@ public class ResultTests
         Assert.Equal(gold + 2 * int.Parse(Label(host, "ResultPanel/lb_gold")), GameData.gold);
         host.Execute("click BTN_Back");
         Assert.Equal("GameState_Main", Singleton<GameStateMgr>.Instance.CurrentStateName);
-        Assert.False(Opened<MapWindow>());
+        Assert.False(Play.Opened<MapWindow>());
     }
 
     [Fact]
     public void MissingObjectiveZeroFailsAndTheFailPanelsWaysLeadToTheMenusWindows()
     {
         string[] ways = { "btn_hero", "btn_junzhu", "btn_counsellor", "btn_strengthen", "BTN_Back" };
-        System.Func<bool>[] opened = { Opened<HeroCardWindow>, Opened<KingWindow>, Opened<CounsellorWindow>, Opened<StrengthenWindow>, Opened<MainWindow> };
+        System.Func<bool>[] opened = { Play.Opened<HeroCardWindow>, Play.Opened<KingWindow>, Play.Opened<CounsellorWindow>, Play.Opened<StrengthenWindow>, Play.Opened<MainWindow> };
         for (int i = 0; i < ways.Length; i++)
         {
-            GameHost host = ToMain();
+            GameHost host = Play.ToMain();
             PlayFirstDungeon(host);
             int gold = GameData.gold;
             EndDungeon(host, 0, 30, 1);
@@ -148,7 +137,7 @@ public class ResultTests
     [Fact]
     public void InfiniteResultCreditsCoinsKeepsTheHighScoreDoublesGoldOnceRewardsShareOnceADayAndReturns()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         GameData.kingData.king_skill1_lv = 2;
         KupaoData data = RunInfinite(host, 1000);
         int gold = GameData.gold;
@@ -161,7 +150,7 @@ public class ResultTests
         Assert.Equal(0, GameMgr.DiffDay(GameData.resultData.KuapoHighScoreTimestamp));
         Assert.Contains("new_record", host.Show());
         Assert.Equal(1, GameData.resultData.CurInfiniteRewardLv);
-        Assert.True(Opened<BoxOpenWindow>());
+        Assert.True(Play.Opened<BoxOpenWindow>());
         host.Execute("click btn_double");
         Assert.Equal(gold + 2 * endGold, GameData.gold);
         Assert.DoesNotContain("btn_double", host.Show());
@@ -174,7 +163,7 @@ public class ResultTests
         Assert.Equal(2, Android.PhoneActivity.Calls.FindAll(c => c.StartsWith("OnWechatShare")).Count);
         host.Execute("click btn_back");
         Assert.Equal("GameState_Main", Singleton<GameStateMgr>.Instance.CurrentStateName);
-        Assert.False(Opened<KupaoShopWindow>());
+        Assert.False(Play.Opened<KupaoShopWindow>());
 
         RunInfinite(host, 0);
         host.Execute("click btn_giveup");
@@ -182,13 +171,13 @@ public class ResultTests
         Assert.Equal(score.ToString(), Label(host, "lb_highscore"));
         Assert.DoesNotContain("new_record", host.Show());
         host.Execute("click btn_shop");
-        Assert.True(Opened<KupaoShopWindow>());
+        Assert.True(Play.Opened<KupaoShopWindow>());
     }
 
     [Fact]
     public void EndGoldRisesTowards200AndTheCountUpStartsAtATenthOfTheScoresLeadingPowerOfTen()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         PlayFirstDungeon(host);
         EndDungeon(host, 4000, 0, 0);
         LevelResultWindow wnd = SingletonWindow<LevelResultWindow>.Instance;

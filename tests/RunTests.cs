@@ -4,24 +4,6 @@ using Xunit;
 
 public class RunTests
 {
-    /// <summary>Logs in past the newbie guide and opens the infinite shop from the menu.</summary>
-    static GameHost ToShop()
-    {
-        GameHost host = Play.ToLogin();
-        GameData.guideData.guide_id = 3;
-        host.Execute("click btn_Login");
-        host.Execute("click btn_kupao");
-        host.Execute("wait 1");
-        return host;
-    }
-
-    static GameHost ToRun()
-    {
-        GameHost host = ToShop();
-        host.Execute("click btn_start");
-        host.Execute("wait 1.7");
-        return host;
-    }
 
     /// <summary>Rows share their names, so they are clicked by index.</summary>
     static void ClickRow(GameHost host, int row, string path)
@@ -31,17 +13,11 @@ public class RunTests
         host.Execute("frames 1");
     }
 
-    static void WaitUntil(GameHost host, System.Func<bool> done)
-    {
-        for (int i = 0; i < 600 && !done(); ++i)
-            host.Execute("frames 1");
-        Assert.True(done());
-    }
 
     [Fact]
     public void InfiniteShopListsBuysAndTogglesItemsThenTheStartSpendsStaminaAndEntersTheRun()
     {
-        GameHost host = ToShop();
+        GameHost host = Play.ToShop();
         string show = host.Show();
         Assert.Contains("name \"双倍积分\"", show);
         Assert.Contains("Label \"1000\"", show);
@@ -72,7 +48,7 @@ public class RunTests
     [Fact]
     public void ShortOfCurrencyOffersABundleABlessingRollsABuffAndShortOfStaminaTheRunWaits()
     {
-        GameHost host = ToShop();
+        GameHost host = Play.ToShop();
         GameData.diamond = 10;
         ClickRow(host, 0, "btn_buy");
         Assert.Contains("只需6元，立得100钻石", host.Show());
@@ -99,7 +75,7 @@ public class RunTests
     [Fact]
     public void RunLaysPiecesPicksUpCoinsChangesLaneTakesDamageAndGivingUpOpensTheResult()
     {
-        GameHost host = ToRun();
+        GameHost host = Play.ToRun();
         Player player = Player.Instance;
         KupaoData data = Singleton<KupaoData>.Instance;
         host.Execute("wait 1");
@@ -112,7 +88,7 @@ public class RunTests
         host.Execute("wait 0.3");
         Assert.Equal(-2.5f, player.cachedTr.position.x);
         host.Execute("key RightArrow");
-        WaitUntil(host, () => player.cachedTr.position.z > 60);
+        Play.Until(host, () => player.cachedTr.position.z > 60);
         Assert.Equal(5, player.hp);
         Assert.Contains("lb_hp \"5\"", host.Show());
         Assert.True(Play.Logged("Piece enter 1"));
@@ -123,7 +99,7 @@ public class RunTests
         Assert.True(pieces.Max(p => p.endPos.z) >= z + 100);
         Assert.Contains(pieces, p => p.data.view == "piece/road02" && p.startPos.z == 40);
 
-        WaitUntil(host, () => player.hp == 0);
+        Play.Until(host, () => player.hp == 0);
         Assert.Contains("btn_giveup", host.Show());
         Assert.Equal(0, Time.timeScale);
         host.Execute("click btn_giveup");
@@ -134,7 +110,7 @@ public class RunTests
     [Fact]
     public void StartItemsInStockAndTheBlessingAreUsedAtTheStartAndScaleScoreAndCoins()
     {
-        GameHost host = ToShop();
+        GameHost host = Play.ToShop();
         GameData.AddItem(101, 1);
         ClickRow(host, 0, "BTN_Open");
         GameData.globalData.bless_infinite = 18001;
@@ -175,7 +151,7 @@ public class RunTests
     [Fact]
     public void BuffsKeepToTheirOverlapFlagsAndLateBuffsStartNextFrame()
     {
-        GameHost host = ToRun();
+        GameHost host = Play.ToRun();
         Player player = Player.Instance;
         player.AddBuff(12001);
         player.AddBuff(12001);
@@ -205,7 +181,7 @@ public class RunTests
     [Fact]
     public void LanesStayOnTheThreeAndOnlyASwipeOver20PixelsTurns()
     {
-        GameHost host = ToRun();
+        GameHost host = Play.ToRun();
         Player player = Player.Instance;
         host.Execute("key LeftArrow");
         host.Execute("key LeftArrow");
@@ -223,7 +199,7 @@ public class RunTests
     [Fact]
     public void HpZeroPausesTheRunAndRevivesByAdOrByAPaidPurchaseOnly()
     {
-        GameHost host = ToRun();
+        GameHost host = Play.ToRun();
         Player player = Player.Instance;
         Item.Damage(-10);
         float z = player.cachedTr.position.z;

@@ -26,4 +26,46 @@ public static class Play
     {
         return Engine.Log.Exists(l => l.Contains(text));
     }
+
+    /// <summary>Logs in as a player past the newbie guide, with the heroes given.</summary>
+    public static GameHost ToMain(params int[] heroes)
+    {
+        GameHost host = ToLogin();
+        GameData.guideData.guide_id = 3;
+        foreach (int id in heroes)
+            GameData.AddPlayer(id);
+        host.Execute("click btn_Login");
+        return host;
+    }
+
+    /// <summary>From the menu into the infinite shop.</summary>
+    public static GameHost ToShop()
+    {
+        GameHost host = ToMain();
+        host.Execute("click btn_kupao");
+        host.Execute("wait 1");
+        return host;
+    }
+
+    /// <summary>From the infinite shop into a run.</summary>
+    public static GameHost ToRun()
+    {
+        GameHost host = ToShop();
+        host.Execute("click btn_start");
+        host.Execute("wait 1.7");
+        return host;
+    }
+
+    public static bool Opened<T>() where T : Window
+    {
+        return SingletonWindow<T>.Instance != null && SingletonWindow<T>.Instance.IsOpened;
+    }
+
+    /// <summary>Steps frames until done, at most the frames given.</summary>
+    public static void Until(GameHost host, System.Func<bool> done, int frames = 900)
+    {
+        for (int i = 0; i < frames && !done(); ++i)
+            host.Execute("frames 1");
+        Assert.True(done());
+    }
 }

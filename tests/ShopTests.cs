@@ -5,23 +5,12 @@ using Xunit;
 
 public class ShopTests
 {
-    static GameHost ToMain()
-    {
-        GameHost host = Play.ToLogin();
-        GameData.guideData.guide_id = 2;
-        host.Execute("click btn_Login");
-        return host;
-    }
 
-    static bool Opened<T>() where T : Window
-    {
-        return SingletonWindow<T>.Instance.IsOpened;
-    }
 
     [Fact]
     public void BillingAnswersUnpaidSoNothingIsGrantedUntilThePhoneSaysPaid()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         host.Execute("click AnchorTC/stone/icon");
         int diamond = GameData.diamond;
         host.Execute("click 40060101");
@@ -30,14 +19,14 @@ public class ShopTests
         Assert.Equal(diamond, GameData.diamond);
         PluginResponse.Instance.PurchaseSuc("40060101");
         Assert.Equal(diamond + 60, GameData.diamond);
-        Assert.False(Opened<MessageBox>());
-        Assert.True(Opened<RewardWindow>());
+        Assert.False(Play.Opened<MessageBox>());
+        Assert.True(Play.Opened<RewardWindow>());
     }
 
     [Fact]
     public void APaidAnswerReachesTheWindowOfItsAction()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         GameData.SetPlayerLevel(10001, 2);
         int gold = GameData.gold, diamond = GameData.diamond;
         host.Execute("click BTN-Gift");
@@ -52,7 +41,7 @@ public class ShopTests
         PluginResponse.Instance.PurchaseSuc("40060602");
         Assert.Equal(gold + 10000, GameData.gold);
         Assert.Equal(diamond += 200, GameData.diamond);
-        Assert.False(Opened<GiftBagWindow>());
+        Assert.False(Play.Opened<GiftBagWindow>());
 
         host.Execute("click BTN-Shop");
         host.Execute("click MonthCardWindow/AnchorCenter/btn_buy");
@@ -67,13 +56,13 @@ public class ShopTests
         PluginResponse.Instance.PurchaseSuc("40060601");
         Assert.Equal(1, GameData.GetPlayerLevel(10002));
         Assert.Equal(diamond + 100, GameData.diamond);
-        Assert.True(Opened<BornWindow>());
+        Assert.True(Play.Opened<BornWindow>());
     }
 
     [Fact]
     public void RestoreGrantsEachListedPurchaseInTurn()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         int tili = GameData.globalData.tili;
         PluginResponse.Instance.RestorePurchaseSuc("com.kupao.monthcard#com.kupao.supertili");
         host.Execute("click MessageBox/AnchorCenter/btn_ok");
@@ -87,7 +76,7 @@ public class ShopTests
     [Fact]
     public void EachWatchedVideoGrantsItsRewardOnceAndAFailedOneChangesNothing()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         int diamond = GameData.diamond;
         host.Execute("click BTN-GG");
         host.Execute("click btn_watch");
@@ -119,7 +108,7 @@ public class ShopTests
     [Fact]
     public void TheDaysAdsRunOutAndTheirButtonsHide()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         for (int i = 0; i < 3; i++)
         {
             GameData.globalData.RefleshAdForDiamondFree();
@@ -134,13 +123,13 @@ public class ShopTests
     [Fact]
     public void ShareReachesThePhoneAndRewardsTheMainShareOnceADay()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         int diamond = GameData.diamond;
         host.Execute("click BTN-Share");
         host.Execute("click btn_share");
         Assert.Contains(PhoneActivity.Calls, c => c.StartsWith("OnWechatMoments 英雄跑酷 "));
         Assert.Equal(diamond + 20, GameData.diamond);
-        Assert.False(Opened<ShareWindow>());
+        Assert.False(Play.Opened<ShareWindow>());
         Assert.DoesNotContain("BTN-Share", host.Show());
         SingletonWindow<ShareWindow>.Instance.Open();
         host.Execute("click btn_share");
@@ -150,7 +139,7 @@ public class ShopTests
     [Fact]
     public void TopBarPlusButtonsOpenTheShopOnTheirTabOrFirstAConfiguredGift()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         host.Execute("click AnchorTC/gold/icon");
         Assert.Contains("5000金币", host.Show());
         host.Execute("click AnchorTC/tili/icon");
@@ -161,57 +150,57 @@ public class ShopTests
         PluginResponse.Instance.ClassifyDefaultInfo("gold=1");
         host.Execute("click AnchorTC/gold/icon");
         Assert.Contains("lb_name \"新手礼包\"", host.Show());
-        Assert.False(Opened<ShopWindow>());
+        Assert.False(Play.Opened<ShopWindow>());
         host.Execute("click GiftBagWindow/AnchorCenter/btn_close");
         Assert.Contains("5000金币", host.Show());
         host.Execute("click ShopWindow/AnchorCenter/btn_close");
         host.Execute("click AnchorTC/gold/icon");
-        Assert.False(Opened<GiftBagWindow>());
-        Assert.True(Opened<ShopWindow>());
+        Assert.False(Play.Opened<GiftBagWindow>());
+        Assert.True(Play.Opened<ShopWindow>());
     }
 
     [Fact]
     public void TopRightButtonsOpenTheirWindows()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         host.Execute("click BTN-Shop");
-        Assert.True(Opened<MonthCardWindow>());
+        Assert.True(Play.Opened<MonthCardWindow>());
         host.Execute("click BTN-Gift");
         Assert.Contains("5000金币", host.Show());
         host.Execute("click BTN-First");
         Assert.Contains("lb_name \"新手礼包\"", host.Show());
         host.Execute("click GiftBagWindow/AnchorCenter/btn_close");
         host.Execute("click BTN-Share");
-        Assert.True(Opened<ShareWindow>());
+        Assert.True(Play.Opened<ShareWindow>());
         host.Execute("click BTN-GG");
-        Assert.True(Opened<AdWindow>());
+        Assert.True(Play.Opened<AdWindow>());
     }
 
     [Fact]
     public void GiftBagsWaitForTheirLevelAndStopAtTheirDailyQuotaOrOnceBought()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         host.Execute("click BTN-JiJie");
-        Assert.False(Opened<GiftBagWindow>());
+        Assert.False(Play.Opened<GiftBagWindow>());
         GameData.SetPlayerLevel(10001, 2);
         host.Execute("click BTN-JiJie");
         host.Execute("click GiftBagWindow/AnchorCenter/btn_close");
         host.Execute("click BTN-JiJie");
-        Assert.True(Opened<GiftBagWindow>());
+        Assert.True(Play.Opened<GiftBagWindow>());
         host.Execute("click GiftBagWindow/AnchorCenter/btn_buy");
         PluginResponse.Instance.PurchaseSuc("40060602");
         host.Execute("click BTN-JiJie");
-        Assert.False(Opened<GiftBagWindow>());
+        Assert.False(Play.Opened<GiftBagWindow>());
         host.Execute("click BTN-First");
         host.Execute("click GiftBagWindow/AnchorCenter/btn_close");
         host.Execute("click BTN-First");
-        Assert.False(Opened<GiftBagWindow>());
+        Assert.False(Play.Opened<GiftBagWindow>());
     }
 
     [Fact]
     public void BoughtOnceOffersLeaveTheShopAndSuperStaminaMakesStaminaInfinite()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         host.Execute("click AnchorTC/tili/icon");
         host.Execute("click 40060403");
         PluginResponse.Instance.PurchaseSuc("40060403");
@@ -223,7 +212,7 @@ public class ShopTests
     [Fact]
     public void MonthCardRewardIsTakenOnceADay()
     {
-        GameHost host = ToMain();
+        GameHost host = Play.ToMain();
         GameData.globalData.monthcard_flag = 1;
         host.Execute("click BTN-Shop");
         int diamond = GameData.diamond;
