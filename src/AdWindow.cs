@@ -7,9 +7,6 @@ using UnityEngine;
 /// </summary>
 public class AdWindow : SingletonWindow<AdWindow>
 {
-    /// <summary>
-    /// The diamonds one video gives.
-    /// </summary>
     public const int AdFreeDiamond = 20;
 
     private GameObject m_btnWatch;

@@ -3,13 +3,15 @@ using UnityEngine;
 
 /// <summary>
 /// The server's time once SetGameTime has given it, advancing with unscaled game time; the
-/// machine's time until then.
+/// machine's time, advancing with the game's real time, until then.
 /// </summary>
 public class Clock : Singleton<Clock>
 {
     private bool m_synchronized = false;
     private long m_serverSeconds;
     private float m_setAt;
+    // The machine's time when the game started; it then advances with the game's real time.
+    private long m_clientStart = DateTimeOffset.UtcNow.ToUnixTimeSeconds() - (long)Time.realtimeSinceStartup;
 
     public long seconds
     {
@@ -23,7 +25,7 @@ public class Clock : Singleton<Clock>
 
     public long ClientSeconds
     {
-        get { return DateTimeOffset.UtcNow.ToUnixTimeSeconds(); }
+        get { return m_clientStart + (long)Time.realtimeSinceStartup; }
     }
 
     public bool IsTimeSynchronized()

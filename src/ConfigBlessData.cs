@@ -3,7 +3,6 @@
 /// </summary>
 public class ConfigBlessData
 {
-    public int id;
     public int item_id;
     public int[] buffs;
 }

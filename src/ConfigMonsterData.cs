@@ -4,7 +4,6 @@
 /// </summary>
 public class ConfigMonsterData
 {
-    public int id;
     public int item_id;
     public int hp;
     public int damage;

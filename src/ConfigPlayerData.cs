@@ -7,8 +7,7 @@ public class ConfigPlayerData
 {
     public enum GetWay
     {
-        None = 0,
-        Buy,
+        Buy = 1,
         SignOrBuy,
         FragmentOrBuy,
     }

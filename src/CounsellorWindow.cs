@@ -96,18 +96,9 @@ public class CounsellorWindow : SingletonWindow<CounsellorWindow>
         RewardForBuyCounsellor(data);
     }
 
-    /// <summary>
-    /// share_reward holds [item id, count], granted while the day's share reward is left.
-    /// </summary>
     public void RewardForShareSuc()
     {
-        if (GameData.globalData.CanOtherShareReward())
-        {
-            List<int> reward = ConfigConstantDataMgr.GetInts("share_reward");
-            GameData.AddItem(reward[0], reward[1]);
-            SingletonWindow<RewardWindow>.Instance.Open(new List<ItemData> { new ItemData(reward[0], reward[1]) }, ConfigMultilingualDataMgr.Get(17).value);
-        }
-        GameData.globalData.RefleshOtherShareReward();
+        ShareWindow.RewardForOtherShare();
         Reflesh();
     }
 }

@@ -230,8 +230,7 @@ public static class GameData
 
     private static int Now()
     {
-        Clock clock = Singleton<Clock>.Instance;
-        return clock.IsTimeSynchronized() ? (int)clock.seconds : (int)clock.ClientSeconds;
+        return (int)Singleton<Clock>.Instance.seconds;
     }
 
     /// <summary>
@@ -424,7 +423,8 @@ public static class GameData
     }
 
     /// <summary>
-    /// The lowest and highest dungeon ids with stars; both 0 when none has.
+    /// The lowest dungeon id with stars (0 when none has) and the furthest open dungeon: the one
+    /// after the highest with stars, else the first.
     /// </summary>
     public static void GetDungeonMinMax(ref int min, ref int max)
     {
@@ -439,6 +439,7 @@ public static class GameData
             if (pair.Key > max)
                 max = pair.Key;
         }
+        max = max == 0 ? ConfigDungeonDataMgr.GetAll()[0].id : ConfigDungeonDataMgr.GetNextDungeonId(max);
     }
 
     public static void CheckDungeon()

@@ -8,6 +8,6 @@ public static class GameDef
     /// <summary>Set by the phone side (PluginResponse.ClassifyChannelId).</summary>
     public static string ChannelId = string.Empty;
     public static bool IsHasShare = true;
-    /// <summary>The game server's address; whoever starts the server sets its port.</summary>
-    public static string ServerUrl = "http://127.0.0.1:8080/";
+    /// <summary>The game server's address, set by whoever starts the server.</summary>
+    public static string ServerUrl;
 }

@@ -6,8 +6,23 @@ using UnityEngine;
 /// Offers one gift bag, the one CheckOpen took, bought through billing (a bag holding a hero as a
 /// hero bag). Each show counts towards the gift's daily quota.
 /// </summary>
-public partial class GiftBagWindow : SingletonWindow<GiftBagWindow>
+public class GiftBagWindow : SingletonWindow<GiftBagWindow>
 {
+    /// <summary>
+    /// A gift bag that the game offers by itself: the gift window shows bundle BundleId (a
+    /// ConfigGiftBagUIData id) once the main hero has reached level Open_lv, at most quota times a
+    /// day (0: no limit). scenes are the places it is offered by default (see
+    /// ConfigGiftDefaultDataMgr).
+    /// </summary>
+    public class GiftDefaultData
+    {
+        public int Id;
+        public int BundleId;
+        public int Open_lv;
+        public int quota;
+        public string[] scenes;
+    }
+
     private GiftDefaultData m_data;
     private Action m_onClose;
     private UILabel m_name;
@@ -108,6 +123,7 @@ public partial class GiftBagWindow : SingletonWindow<GiftBagWindow>
 
     private void OnClickBuy(GameObject go)
     {
+        AudioManager.PlayBtnClickSnd();
         ConfigPurchaseData data = GetPurchase(m_data);
         bool hero = ConfigReader.ToItems(data.items).Exists(i => ConfigPlayerDataMgr.IsHero(i.id));
         ShopWindow.Buy(data, hero ? PluginResponse.PurchaseAction.Action_BuyPlayerBag : PluginResponse.PurchaseAction.Action_BuyGiftBag);

@@ -50,10 +50,7 @@ public class HUDWindow : SingletonWindow<HUDWindow>
         private void OnClickBuy(GameObject go)
         {
             AudioManager.PlayBtnClickSnd();
-            ConfigPurchaseData data = ConfigPurchaseDataMgr.Get(RevivePurchaseId);
-            ConfigPurchaseDataMgr.CurPurchaseData = data;
-            PluginResponse.Instance.purchaseAction = PluginResponse.PurchaseAction.Action_Revive;
-            PluginRequest.Instance.Purchase(data, string.Empty);
+            ShopWindow.Buy(ConfigPurchaseDataMgr.Get(RevivePurchaseId), PluginResponse.PurchaseAction.Action_Revive);
         }
 
         private void OnClickGiveUp(GameObject go)
@@ -143,15 +140,12 @@ public class HUDWindow : SingletonWindow<HUDWindow>
     {
         AudioManager.PlayBtnClickSnd();
         Player player = Player.Instance;
-        if (player.skill.isCD)
+        if (player.skill.isCD || player.hp <= 0)
             return;
 
         if (player.skillTimes <= 0)
         {
-            ConfigPurchaseData data = ConfigPurchaseDataMgr.Get(SkillPurchaseId);
-            ConfigPurchaseDataMgr.CurPurchaseData = data;
-            PluginResponse.Instance.purchaseAction = PluginResponse.PurchaseAction.Action_BuySkill;
-            PluginRequest.Instance.Purchase(data, string.Empty);
+            ShopWindow.Buy(ConfigPurchaseDataMgr.Get(SkillPurchaseId), PluginResponse.PurchaseAction.Action_BuySkill);
             return;
         }
 

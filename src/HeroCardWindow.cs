@@ -103,12 +103,8 @@ public class HeroCardWindow : SingletonWindow<HeroCardWindow>
             return;
         }
         ConfigPurchaseData data = ConfigPurchaseDataMgr.Get(ConfigConstantDataMgr.GetInt("hero_maxlv_purchase"));
-        MessageBox.Open(data.name, data.desc, string.Format("￥ {0}元", data.price / 100), null, MessageBox.Mode.Ok, o =>
-        {
-            ConfigPurchaseDataMgr.CurPurchaseData = data;
-            PluginResponse.Instance.purchaseAction = PluginResponse.PurchaseAction.Action_LevelUpMax;
-            PluginRequest.Instance.Purchase(data, string.Empty);
-        });
+        MessageBox.Open(data.name, data.desc, string.Format("￥ {0}元", data.price / 100), null, MessageBox.Mode.Ok,
+            o => ShopWindow.Buy(data, PluginResponse.PurchaseAction.Action_LevelUpMax));
     }
 
     /// <summary>

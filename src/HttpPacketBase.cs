@@ -1,5 +1,4 @@
 using System;
-using System.Collections;
 using System.Globalization;
 using System.Reflection;
 using System.Text;
@@ -17,59 +16,29 @@ public class HttpPacketBase
     public string Action { get { return action_; } }
 
     /// <summary>
-    /// The request body: a JSON object of the public instance fields declared below this class
-    /// (error_code belongs to answers and is left out).
+    /// The request body: a JSON object of the public instance fields (texts and numbers) declared
+    /// below this class (error_code belongs to answers and is left out).
     /// </summary>
     public virtual string GetRequire()
     {
-        StringBuilder sb = new StringBuilder();
-        WriteObject(sb, this);
-        return sb.ToString();
-    }
-
-    private static void WriteObject(StringBuilder sb, object obj)
-    {
-        sb.Append('{');
-        bool first = true;
-        foreach (FieldInfo field in obj.GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
+        StringBuilder sb = new StringBuilder("{");
+        foreach (FieldInfo field in GetType().GetFields(BindingFlags.Public | BindingFlags.Instance))
         {
             if (field.DeclaringType == typeof(HttpPacketBase))
                 continue;
-            if (!first)
+            if (sb.Length > 1)
                 sb.Append(',');
-            first = false;
             WriteString(sb, field.Name);
             sb.Append(':');
-            WriteValue(sb, field.GetValue(obj));
+            object value = field.GetValue(this);
+            if (value == null)
+                sb.Append("null");
+            else if (value is string)
+                WriteString(sb, (string)value);
+            else
+                sb.Append(((IFormattable)value).ToString(null, CultureInfo.InvariantCulture));
         }
-        sb.Append('}');
-    }
-
-    private static void WriteValue(StringBuilder sb, object value)
-    {
-        if (value == null)
-            sb.Append("null");
-        else if (value is string || value is char || value is Enum)
-            WriteString(sb, value.ToString());
-        else if (value is bool)
-            sb.Append((bool)value ? "true" : "false");
-        else if (value is IFormattable)
-            sb.Append(((IFormattable)value).ToString(null, CultureInfo.InvariantCulture));
-        else if (value is IEnumerable)
-        {
-            sb.Append('[');
-            bool first = true;
-            foreach (object item in (IEnumerable)value)
-            {
-                if (!first)
-                    sb.Append(',');
-                first = false;
-                WriteValue(sb, item);
-            }
-            sb.Append(']');
-        }
-        else
-            WriteObject(sb, value);
+        return sb.Append('}').ToString();
     }
 
     private static void WriteString(StringBuilder sb, string s)

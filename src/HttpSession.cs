@@ -12,7 +12,7 @@ using CodeTitans.JSon;
 /// A failed post (no connection, no JSON answer) is logged and handled as an answer with
 /// error_code -1, so that the handle can close what waits on it (the busy window). A factory
 /// gets an answer whose error_code is not 0 as that code alone, every other member reading
-/// as 0, an empty text or an empty list.
+/// as 0 or an empty list.
 /// </summary>
 public class HttpSession : Singleton<HttpSession>
 {
@@ -146,8 +146,8 @@ public class HttpSession : Singleton<HttpSession>
     }
 
     /// <summary>
-    /// An answer of error_code only: {"error_code":code}, any other member reading as 0, an empty
-    /// text or an empty list, so that a factory can build its packet from it.
+    /// An answer of error_code only: {"error_code":code}, any other member reading as 0 or an empty
+    /// list, so that a factory can build its packet from it.
     /// </summary>
     private class FailedAnswer : IJSonObject
     {
@@ -163,17 +163,7 @@ public class HttpSession : Singleton<HttpSession>
         }
 
         public IJSonObject this[string name] { get { return new FailedAnswer(root_ && name == "error_code" ? code_ : 0, false); } }
-        public IJSonObject this[int index] { get { return new FailedAnswer(0, false); } }
-        public bool Contains(string name) { return root_ && name == "error_code"; }
-        public bool IsNull { get { return false; } }
-        public bool IsArray { get { return false; } }
-        public int Count { get { return 0; } }
         public IEnumerable<IJSonObject> ArrayItems { get { return new IJSonObject[0]; } }
-        public IEnumerable<string> Names { get { return root_ ? new string[] { "error_code" } : new string[0]; } }
-        public string StringValue { get { return code_ != 0 ? code_.ToString() : string.Empty; } }
         public int Int32Value { get { return code_; } }
-        public long Int64Value { get { return code_; } }
-        public double DoubleValue { get { return code_; } }
-        public bool BooleanValue { get { return code_ != 0; } }
     }
 }

@@ -137,16 +137,8 @@ public class KupaoResultWindow : SingletonWindow<KupaoResultWindow>
         btn_double.SetActive(GameData.globalData.CanAdForDoubleGold(IKupaoMode.Types.Infinite));
     }
 
-    /// <summary>
-    /// share_reward is [item id, count], granted once a day.
-    /// </summary>
     public void RewardForShareSuc()
     {
-        if (!GameData.globalData.CanOtherShareReward())
-            return;
-        List<int> reward = ConfigConstantDataMgr.GetInts("share_reward");
-        GameData.AddItem(reward[0], reward[1]);
-        SingletonWindow<RewardWindow>.Instance.Open(new List<ItemData> { new ItemData(reward[0], reward[1]) }, ConfigMultilingualDataMgr.Get(17).value);
-        GameData.globalData.RefleshOtherShareReward();
+        ShareWindow.RewardForOtherShare();
     }
 }

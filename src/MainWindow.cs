@@ -54,6 +54,15 @@ public class MainWindow : SingletonWindow<MainWindow>
         }
     }
 
+    /// <summary>
+    /// Refreshes the top-right buttons while the main menu is open.
+    /// </summary>
+    public static void RefleshBtnsTR()
+    {
+        if (Instance != null && Instance.IsOpened)
+            Instance.btns_tr.Reflesh();
+    }
+
     public void AddMoveWidget(MoveWidget widget)
     {
         moveWidgets.Add(widget);

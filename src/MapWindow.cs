@@ -122,12 +122,7 @@ public class MapWindow : SingletonWindow<MapWindow>
         ConfigTipsData data = ConfigTipsDataMgr.Get(10067);
         ConfigPurchaseData purData = ConfigPurchaseDataMgr.Get(40060403);
         MessageBox.Open(data.caption, data.content, string.Format("{0}元购买", purData.price / 100), ConfigMultilingualDataMgr.Get(13).value,
-            MessageBox.Mode.OkCancel, o =>
-            {
-                ConfigPurchaseDataMgr.CurPurchaseData = purData;
-                PluginResponse.Instance.purchaseAction = PluginResponse.PurchaseAction.Action_BuySuperTili;
-                PluginRequest.Instance.Purchase(purData, string.Empty);
-            }, o =>
+            MessageBox.Mode.OkCancel, o => ShopWindow.Buy(purData, PluginResponse.PurchaseAction.Action_BuySuperTili), o =>
             {
                 SingletonWindow<ShopWindow>.Instance.OpenByType(ConfigPurchaseDataMgr.PurchaseType.Tili);
             }, null);

@@ -18,9 +18,6 @@ public class MessageBox : SingletonWindow<MessageBox>
         OkCancelMiddle,
     }
 
-    /// <summary>
-    /// The stamina one free-stamina video gives.
-    /// </summary>
     public const int AdFreeTili = 10;
 
     private static readonly Array NoArgs = new object[0];

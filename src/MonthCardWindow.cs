@@ -48,14 +48,12 @@ public class MonthCardWindow : SingletonWindow<MonthCardWindow>
     {
         m_btnBuy.SetActive(GameData.globalData.monthcard_flag != 1);
         m_btnReward.SetActive(GameData.globalData.monthcard_flag == 1 && GameMgr.DiffDay(GameData.globalData.monthcard_reward_timestamp) > 0);
-        if (SingletonWindow<MainWindow>.Instance != null && SingletonWindow<MainWindow>.Instance.IsOpened)
-        {
-            SingletonWindow<MainWindow>.Instance.btns_tr.Reflesh();
-        }
+        MainWindow.RefleshBtnsTR();
     }
 
     private void OnClickBuy(GameObject go)
     {
+        AudioManager.PlayBtnClickSnd();
         ShopWindow.Buy(ConfigPurchaseDataMgr.Get(CardId), PluginResponse.PurchaseAction.Action_MonthCardReward);
     }
 

@@ -14,12 +14,6 @@ public class MoveWidget : MonoBehaviour
     private Vector3 m_from;
     private Vector3 m_to;
     private float m_elapsed = -1f;
-    private bool m_isOut = false;
-
-    public bool isOut
-    {
-        get { return m_isOut; }
-    }
 
     public void MoveOut()
     {
@@ -38,7 +32,6 @@ public class MoveWidget : MonoBehaviour
             m_inPos = transform.localPosition;
             m_hasInPos = true;
         }
-        m_isOut = toOut;
         m_from = transform.localPosition;
         m_to = toOut ? m_inPos + offset : m_inPos;
         m_elapsed = 0f;

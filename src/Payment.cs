@@ -26,12 +26,8 @@ public static class Payment
         }
         ConfigTipsData tips = ConfigTipsDataMgr.Get(itemId == 1 ? 10024 : itemId == 2 ? 10025 : 10070);
         MessageBox.Open(tips.caption, string.Format(tips.content, data.name, data.price / 100, data.GetFirstItemNum()).Replace("\\n", "\n"),
-            string.Format("￥ {0}元", data.price / 100), null, MessageBox.Mode.Ok, o =>
-            {
-                ConfigPurchaseDataMgr.CurPurchaseData = data;
-                PluginResponse.Instance.purchaseAction = action;
-                PluginRequest.Instance.Purchase(data, string.Empty);
-            });
+            string.Format("￥ {0}元", data.price / 100), null, MessageBox.Mode.Ok,
+            o => ShopWindow.Buy(data, action));
         return false;
     }
 }

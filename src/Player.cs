@@ -69,8 +69,6 @@ public class Player : MonoBehaviour
 
     public bool hasShield { get { return m_shield > 0; } }
 
-    public float alpha { get; private set; }
-
     void Awake()
     {
         Instance = this;
@@ -84,7 +82,6 @@ public class Player : MonoBehaviour
         if (sd != null)
             m_skill = new Skill(sd.id);
         m_hp = lv.hp;
-        alpha = 1;
     }
 
     void Update()
@@ -110,7 +107,7 @@ public class Player : MonoBehaviour
             }
         }
 
-        if (m_skill != null)
+        if (m_skill != null && !m_stopped)
             m_skill.OnUpdate();
 
         if (m_hp <= 0 || m_stopped)
@@ -232,7 +229,6 @@ public class Player : MonoBehaviour
 
     public void SetTransparent(float alpha)
     {
-        this.alpha = alpha;
     }
 
     public void SetScale(float scale)

@@ -41,10 +41,7 @@ public class PurchaseWindow : SingletonWindow<PurchaseWindow>
         GameData.AddItem(reward);
         SingletonWindow<RewardWindow>.Instance.Open(reward, ConfigMultilingualDataMgr.Get(22).value);
         Reflesh();
-        if (SingletonWindow<MainWindow>.Instance != null && SingletonWindow<MainWindow>.Instance.IsOpened)
-        {
-            SingletonWindow<MainWindow>.Instance.btns_tr.Reflesh();
-        }
+        MainWindow.RefleshBtnsTR();
     }
 
     public void RewardForFreeBoxFail()
@@ -70,6 +67,7 @@ public class PurchaseWindow : SingletonWindow<PurchaseWindow>
 
     private void OnClickBuy(GameObject go)
     {
+        AudioManager.PlayBtnClickSnd();
         ShopWindow.Buy(ConfigPurchaseDataMgr.Get(int.Parse(go.name)), PluginResponse.PurchaseAction.Action_Purchase);
     }
 

@@ -19,8 +19,7 @@ public class RankHandle : HttpHandleBase
         }
 
         GameData.globalData.lastRank = ack.rank;
-        if (SingletonWindow<MainWindow>.Instance != null && SingletonWindow<MainWindow>.Instance.IsOpened)
-            SingletonWindow<MainWindow>.Instance.btns_tr.Reflesh();
+        MainWindow.RefleshBtnsTR();
         TipsWindow.Open(string.Format("当前排名：{0}  最高分：{1}", ack.rank, ack.score));
         return true;
     }

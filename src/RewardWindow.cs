@@ -112,8 +112,9 @@ public class RewardWindow : SingletonWindow<RewardWindow>
             go.SetActive(true);
             go.transform.localPosition = new Vector3(left + CellSpacing * i, 0, 0);
             ConfigItemData data = ConfigItemDataMgr.Get(items[i].id);
-            Utils.Find<UISprite>(go, "icon").spriteName = data != null ? data.icon : string.Empty;
-            Utils.Find<UILabel>(go, "Label").text = string.Format("{0} x{1}", data != null ? data.name : items[i].id.ToString(), items[i].num);
+            ConfigPlayerData hero = ConfigPlayerDataMgr.Get(items[i].id);
+            Utils.Find<UISprite>(go, "icon").spriteName = data != null ? data.icon : hero != null ? hero.icon : string.Empty;
+            Utils.Find<UILabel>(go, "Label").text = string.Format("{0} x{1}", data != null ? data.name : hero != null ? hero.name : items[i].id.ToString(), items[i].num);
         }
         for (int i = items.Count; i < m_cells.Count; i++)
         {

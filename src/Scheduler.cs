@@ -10,9 +10,7 @@ public static class Scheduler
     private class Event
     {
         public float time;
-        public float delay;
         public FunctionPointer fn;
-        public bool loop;
     }
 
     private static List<Event> ms_events = new List<Event>();
@@ -23,15 +21,13 @@ public static class Scheduler
     }
 
     /// <summary>
-    /// A looping event fires again every delay until the next fresh boot.
+    /// No caller asks for a loop; loop is not supported.
     /// </summary>
     public static void RegisterEvent(float delay, FunctionPointer fn, bool loop = false)
     {
         Event e = new Event();
-        e.delay = delay / 1000f;
-        e.time = Time.unscaledTime + e.delay;
+        e.time = Time.unscaledTime + delay / 1000f;
         e.fn = fn;
-        e.loop = loop;
         ms_events.Add(e);
     }
 
@@ -44,10 +40,7 @@ public static class Scheduler
             Event e = events[i];
             if (e.time > now)
                 continue;
-            if (e.loop)
-                e.time = now + e.delay;
-            else
-                ms_events.Remove(e);
+            ms_events.Remove(e);
             if (e.fn != null)
                 e.fn();
         }

@@ -27,10 +27,21 @@ public class ShareWindow : SingletonWindow<ShareWindow>
         }
         GameData.globalData.RefleshShareReward();
         Close();
-        if (SingletonWindow<MainWindow>.Instance != null && SingletonWindow<MainWindow>.Instance.IsOpened)
+        MainWindow.RefleshBtnsTR();
+    }
+
+    /// <summary>
+    /// A share from another window: the day's first grants share_reward ([item id, count]).
+    /// </summary>
+    public static void RewardForOtherShare()
+    {
+        if (GameData.globalData.CanOtherShareReward())
         {
-            SingletonWindow<MainWindow>.Instance.btns_tr.Reflesh();
+            List<int> share = ConfigConstantDataMgr.GetInts("share_reward");
+            GameData.AddItem(share[0], share[1]);
+            SingletonWindow<RewardWindow>.Instance.Open(new List<ItemData> { new ItemData(share[0], share[1]) }, ConfigMultilingualDataMgr.Get(17).value);
         }
+        GameData.globalData.RefleshOtherShareReward();
     }
 
     protected override void OnStart()

@@ -81,7 +81,6 @@ public class ShopWindow : SingletonWindow<ShopWindow>
 
     public static void Buy(ConfigPurchaseData data, PluginResponse.PurchaseAction action)
     {
-        AudioManager.PlayBtnClickSnd();
         ConfigPurchaseDataMgr.CurPurchaseData = data;
         PluginResponse.Instance.purchaseAction = action;
         PluginRequest.Instance.Purchase(data, string.Empty);
@@ -137,6 +136,7 @@ public class ShopWindow : SingletonWindow<ShopWindow>
 
     private void OnClickBuy(GameObject go)
     {
+        AudioManager.PlayBtnClickSnd();
         Buy(ConfigPurchaseDataMgr.Get(int.Parse(go.name)), PluginResponse.PurchaseAction.Action_Purchase);
     }
 

@@ -81,12 +81,8 @@ public class TaskWindow : SingletonWindow<TaskWindow>
     {
         AudioManager.PlayBtnClickSnd();
         ConfigPurchaseData data = ConfigPurchaseDataMgr.Get(ConfigConstantDataMgr.GetInt("task_refresh_purchase"));
-        MessageBox.Open(data.name, data.desc, string.Format("￥ {0}元", data.price / 100), null, MessageBox.Mode.Ok, o =>
-        {
-            ConfigPurchaseDataMgr.CurPurchaseData = data;
-            PluginResponse.Instance.purchaseAction = PluginResponse.PurchaseAction.Action_RefreshTask;
-            PluginRequest.Instance.Purchase(data, string.Empty);
-        });
+        MessageBox.Open(data.name, data.desc, string.Format("￥ {0}元", data.price / 100), null, MessageBox.Mode.Ok,
+            o => ShopWindow.Buy(data, PluginResponse.PurchaseAction.Action_RefreshTask));
     }
 
     public void RewardForRefreshTask(ConfigPurchaseData data)

@@ -174,6 +174,6 @@ public static class Utils
 
     public static int UnixNowTicksInSecond()
     {
-        return (int)DateTimeOffset.UtcNow.ToUnixTimeSeconds();
+        return (int)Clock.Instance.ClientSeconds;
     }
 }

@@ -5,7 +5,6 @@ using Xunit;
 
 public class CombatTests
 {
-
     static Item[] Items(int itemId)
     {
         return LayerDefine.Instance.Items.GetComponentsInChildren<Item>().Where(i => i.itemId == itemId).ToArray();
@@ -17,14 +16,19 @@ public class CombatTests
         return Enumerable.Range(0, effects.childCount).Select(effects.GetChild).Where(t => t.gameObject.activeSelf && t.name.StartsWith(name)).ToArray();
     }
 
-    /// <summary>Lays a monster on the right lane ahead, as a map object.</summary>
-    static MonsterAi Lay(GameHost host, float ahead)
+    /// <summary>Lays an item on the right lane ahead, as a map object.</summary>
+    static Item Place(GameHost host, int itemId, float ahead)
     {
-        ConfigMapObjectData data = new ConfigMapObjectData { item_id = 501, track = 2, z = Player.Instance.cachedTr.position.z + ahead, score_add = 10 };
+        ConfigMapObjectData data = new ConfigMapObjectData { item_id = itemId, track = 2, z = Player.Instance.cachedTr.position.z + ahead, score_add = 10 };
         Item made = null;
         Item.Create(data, LayerDefine.Instance.Items, i => made = i);
         host.Execute("frames 2");
-        return made.GetComponent<MonsterAi>();
+        return made;
+    }
+
+    static MonsterAi Lay(GameHost host, float ahead)
+    {
+        return Place(host, 501, ahead).GetComponent<MonsterAi>();
     }
 
     /// <summary>Steps to the monster's lane and taps as it comes within 6 metres.</summary>
@@ -107,15 +111,9 @@ public class CombatTests
     [Fact]
     public void AutoSkillAppliesItsBuffsAtOnce()
     {
-        GameHost host = Play.ToLogin();
-        GameData.guideData.guide_id = 3;
-        GameData.AddPlayer(10003);
+        GameHost host = Play.ToMain(10003);
         GameData.globalData.heroId1 = 10003;
-        host.Execute("click btn_Login");
-        host.Execute("click btn_kupao");
-        host.Execute("wait 1");
-        host.Execute("click btn_start");
-        host.Execute("wait 1.7");
+        Play.ToRun(Play.ToShop(host));
         host.Execute("click btn_skill");
         Assert.True(Player.Instance.HasBuffs(Buff.Types.Magnet));
         Assert.Equal(2, Singleton<KupaoData>.Instance.buffParms.coinsRatio);
@@ -262,13 +260,6 @@ public class CombatTests
         Player player = Player.Instance;
         KupaoData data = Singleton<KupaoData>.Instance;
         host.Execute("key RightArrow");
-        Item Place(int itemId, float ahead)
-        {
-            Item made = null;
-            Item.Create(new ConfigMapObjectData { item_id = itemId, track = 2, z = player.cachedTr.position.z + ahead }, LayerDefine.Instance.Items, i => made = i);
-            host.Execute("frames 1");
-            return made;
-        }
         bool CoinAt(Item item)
         {
             return Items(201).Any(c => c.gameObject.activeSelf && c.cachedTr.position.Equals(item.cachedTr.position));
@@ -278,12 +269,12 @@ public class CombatTests
         player.AddBuff(40001);
         host.Execute("frames 2");
         Assert.True(monster.isRunaway);
-        Item magnet = Place(202, 20);
+        Item magnet = Place(host, 202, 20);
         player.AddBuff(19001);
         host.Execute("frames 2");
         Assert.False(magnet.gameObject.activeSelf);
         Assert.True(CoinAt(magnet));
-        Item truck = Place(301, 15);
+        Item truck = Place(host, 301, 15);
         player.AddBuff(22001);
         host.Execute("frames 2");
         Assert.False(truck.gameObject.activeSelf);
@@ -294,7 +285,7 @@ public class CombatTests
         host.Execute("wait 5");
         Assert.Equal(coins + 6, data.GetTotalCoins());
         Assert.False(player.HasBuffs(Buff.Types.WaterWall));
-        truck = Place(301, 15);
+        truck = Place(host, 301, 15);
         player.AddBuff(20001);
         host.Execute("frames 2");
         Assert.False(truck.gameObject.activeSelf);

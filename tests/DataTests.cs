@@ -1,23 +1,9 @@
 using System.Collections.Generic;
-using UnityEngine;
 using Xunit;
 
+/// <summary>The rules of the player's data and the config that the jobs rest on.</summary>
 public class DataTests
 {
-    [Fact]
-    public void TimeSyncReachesTheServerAndSetsTheClock()
-    {
-        GameHost host = Play.ToLogin();
-        Assert.False(Clock.Instance.IsTimeSynchronized());
-        Clock.Instance.SyncServerTime();
-        Assert.True(SingletonWindow<BusyWindow>.Instance.IsOpened);
-        for (int i = 0; i < 100 && !Clock.Instance.IsTimeSynchronized(); ++i)
-            host.Execute("frames 1");
-        Assert.True(Clock.Instance.IsTimeSynchronized());
-        Assert.False(SingletonWindow<BusyWindow>.Instance.IsOpened);
-        Assert.InRange(Clock.Instance.seconds - Clock.Instance.ClientSeconds, -5, 5);
-    }
-
     [Fact]
     public void RoleTypesMapToHeroIdsOnlyWithinTheRoleRange()
     {
@@ -48,18 +34,6 @@ public class DataTests
     }
 
     [Fact]
-    public void DailyLimitsStopForTheDayAndComeBackTheNext()
-    {
-        Play.ToLogin();
-        GameData.GlobalData data = GameData.globalData;
-        while (data.CanAdForDiamondFree())
-            data.RefleshAdForDiamondFree();
-        Assert.True(data.CanAdFreeTiliReward());
-        Clock.Instance.SetGameTime((int)Clock.Instance.ClientSeconds + 86400);
-        Assert.True(data.CanAdForDiamondFree());
-    }
-
-    [Fact]
     public void ChannelGiftSettingsApplyAndAMalformedStringChangesNothing()
     {
         Play.ToLogin();
@@ -71,23 +45,5 @@ public class DataTests
         ConfigGiftDefaultDataMgr.ClassifySystemConfig("pattern=0;gold=99;bogus");
         Assert.Equal(1, ConfigGiftDefaultDataMgr.pattern);
         Assert.Equal(3, ConfigGiftDefaultDataMgr.GoldSceneDefaultGiftDatas[0].Id);
-    }
-
-    [Fact]
-    public void MessageBoxButtonsRunTheirCallbacksByMode()
-    {
-        GameHost host = Play.ToLogin();
-        List<string> called = new List<string>();
-        MessageBox.Open("c", "ok only", MessageBox.Mode.Ok, a => called.Add("ok"), a => called.Add("cancel"));
-        Assert.DoesNotContain("btn_cancel", host.Show());
-        host.Execute("click btn_ok");
-        MessageBox.Open("c", "ask", MessageBox.Mode.OkCancel, a => called.Add("ok"), a => called.Add("cancel"), () => called.Add("close"));
-        Assert.DoesNotContain("btn_ads", host.Show());
-        host.Execute("click btn_cancel");
-        MessageBox.Open("c", "ask", MessageBox.Mode.OkCancelAds, null, null, () => called.Add("close"));
-        Assert.Contains("btn_ads", host.Show());
-        host.Execute("click btn_close");
-        Assert.Equal(new[] { "ok", "cancel", "close" }, called);
-        Assert.False(SingletonWindow<MessageBox>.Instance.IsOpened);
     }
 }

@@ -53,4 +53,22 @@ public class FrameworkTests
         Assert.True(Play.Logged("DCCoin.setCoinNum 300 gold"));
         Assert.True(Play.Logged("DCEvent.onEvent 玩家退出"));
     }
+
+    [Fact]
+    public void MessageBoxButtonsRunTheirCallbacksByMode()
+    {
+        GameHost host = Play.ToLogin();
+        List<string> called = new List<string>();
+        MessageBox.Open("c", "ok only", MessageBox.Mode.Ok, a => called.Add("ok"), a => called.Add("cancel"));
+        Assert.DoesNotContain("btn_cancel", host.Show());
+        host.Execute("click btn_ok");
+        MessageBox.Open("c", "ask", MessageBox.Mode.OkCancel, a => called.Add("ok"), a => called.Add("cancel"), () => called.Add("close"));
+        Assert.DoesNotContain("btn_ads", host.Show());
+        host.Execute("click btn_cancel");
+        MessageBox.Open("c", "ask", MessageBox.Mode.OkCancelAds, null, null, () => called.Add("close"));
+        Assert.Contains("btn_ads", host.Show());
+        host.Execute("click btn_close");
+        Assert.Equal(new[] { "ok", "cancel", "close" }, called);
+        Assert.False(Play.Opened<MessageBox>());
+    }
 }

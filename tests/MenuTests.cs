@@ -6,7 +6,6 @@ using Xunit;
 
 public class MenuTests
 {
-
     static GameObject Find(string path)
     {
         return SingletonWindow<MainWindow>.Instance.Wnd.transform.Find(path).gameObject;

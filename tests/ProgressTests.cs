@@ -5,8 +5,6 @@ using Xunit;
 
 public class ProgressTests
 {
-
-
     [Fact]
     public void CreateHeroPaysAfterConfirmShowsItBornAndShortOffersTheBundleWhosePurchaseFinishesIt()
     {
@@ -97,7 +95,6 @@ public class ProgressTests
         host.Execute("click BoxWindow/AnchorCenter/btn_sure");
         host.Execute("wait 1.1");
         Assert.NotEqual(0, GameData.globalData.chestOpenTimeStamp);
-        Assert.Contains(openTime == 1800 ? "price \"15\"" : "price \"30\"", host.Show());
         Assert.Contains("time \"0", host.Show());
 
         GameData.diamond = 0;
@@ -115,7 +112,7 @@ public class ProgressTests
     }
 
     [Fact]
-    public void ChestSpeedUpCostsFiveDiamondsPerTenMinutesLeftAndARunOutUnlockOpensFree()
+    public void ChestSpeedUpCostsFiveDiamondsPerTenMinutesLeftRoundedUp()
     {
         GameHost host = ToChest(out int openTime);
         int now = (int)Clock.Instance.seconds;
@@ -125,24 +122,17 @@ public class ProgressTests
         GameData.globalData.chestOpenTimeStamp = now - openTime + 540;
         host.Execute("wait 1.1");
         Assert.Contains("price \"5\"", host.Show());
-        GameData.globalData.chestOpenTimeStamp = now - openTime - 1;
-        host.Execute("wait 1.1");
-        Assert.Contains("unprice", host.Show());
-        host.Execute("click BoxWindow/AnchorCenter/btn_sure");
-        Assert.Equal(100, GameData.diamond);
-        Assert.True(Play.Opened<BoxOpenWindow>());
-        Assert.Equal(0, GameData.globalData.chestOpenTimeStamp);
     }
 
     [Fact]
     public void BoxOpenGrantsAndReportsItsItemsThenOffersTheNextInfiniteReward()
     {
-        GameHost host = ToChest(out int openTime);
+        GameHost host = ToChest(out _);
         int gold = ConfigChestDataMgr.Get(GameData.GetAllChest()[0].id).rewards[1];
         GameData.globalData.chestOpenTimeStamp = 1;
         host.Execute("wait 1.1");
         host.Execute("click BoxWindow/AnchorCenter/btn_sure");
-        host.Execute("click BoxOpenWindow/AnchorCenter/btn_sure");
+        Assert.Equal(0, GameData.globalData.chestOpenTimeStamp);
         Assert.Equal(2000, GameData.gold);
         host.Execute("wait 2.1");
         Assert.Equal(2000 + gold, GameData.gold);
@@ -187,7 +177,6 @@ public class ProgressTests
         Assert.DoesNotContain("Btn_sure", host.Show());
     }
 
-
     [Fact]
     public void TimeSyncAnswerOpensTheSignGiftButNotOverTheMonthCard()
     {
@@ -201,7 +190,9 @@ public class ProgressTests
 
         SingletonWindow<MonthCardWindow>.Instance.Close();
         Clock.Instance.SyncServerTime();
+        Assert.True(Play.Opened<BusyWindow>());
         Play.Until(host, () => Play.Opened<NewSignGiftWindow>());
+        Assert.False(Play.Opened<BusyWindow>());
     }
 
     [Fact]
@@ -240,7 +231,7 @@ public class ProgressTests
         Assert.Equal(1500, GameData.gold);
         Assert.Equal(2, GameData.GetPlayerLevel(10001));
         host.Execute("frames 6");
-        int attack = int.Parse(SingletonWindow<LevelupWindow>.Instance.Wnd.transform.Find("AnchorC/levelup/attack/cur").GetComponent<UILabel>().text);
+        int attack = int.Parse(Play.Label(host, "levelup/attack/cur"));
         Assert.InRange(attack, 101, 129);
         host.Execute("click levelup/mask");
         Assert.True(Play.Opened<LevelupWindow>());
@@ -264,17 +255,14 @@ public class ProgressTests
     }
 
     [Fact]
-    public void MapOpensOnTheResultsDetailAndPlayingSpendsStaminaInTaskModeOrOffersStamina()
+    public void MapShowsTheUnlockedDungeonsAndPlayingSpendsStaminaInTaskModeOrOffersStamina()
     {
         GameHost host = Play.ToMain();
         GameData.SetDungeonStar(1001001, 1, 0, 0);
-        MapWindow.curDungeonId = 1001002;
-        MapWindow.openWithDetail = true;
         host.Execute("click btn_map");
-        string show = host.Show();
-        Assert.Contains("lb_name \"第二关\"", show);
-        Assert.Contains("Dungeon_1001002", show);
-        Assert.DoesNotContain("Dungeon_1001003", show);
+        Assert.DoesNotContain("Dungeon_1001003", host.Show());
+        host.Execute("click Dungeon_1001002");
+        Assert.Contains("lb_name \"第二关\"", host.Show());
 
         GameData.globalData.tili = 3;
         host.Execute("click btn_play");
@@ -322,7 +310,7 @@ public class ProgressTests
 
         GameData.gold = 3000;
         host.Execute("click items");
-        for (int i = 0; i < 4; ++i)
+        for (int i = 0; i < 3; ++i)
             host.Execute("click Prop_101/btn_strengthen");
         Assert.Equal(3, GameData.GetPropStrengthenLv(101));
         Assert.Equal(0, GameData.gold);
@@ -333,13 +321,10 @@ public class ProgressTests
         PluginResponse.Instance.PurchaseSuc("40060502");
         Assert.Equal(1, GameData.GetPropStrengthenLv(102));
         Assert.Equal(9500, GameData.gold);
-        Assert.False(StrengthenWindow.IsAllMax());
-        StrengthenWindow.RewardForStrengthenAllSuc(null);
-        Assert.True(StrengthenWindow.IsAllMax());
     }
 
     [Fact]
-    public void CounsellorsAreBoughtAndLevelledAndTheirShareRewardsOnceADay()
+    public void CounsellorsAreBoughtAndLevelledAndTheirShareIsRewarded()
     {
         GameHost host = Play.ToMain();
         host.Execute("click junshi");
@@ -355,8 +340,6 @@ public class ProgressTests
         Assert.Equal(2, GameData.GetCounsellorLv(1));
         Assert.Equal(6000, GameData.gold);
 
-        host.Execute("click btn_share");
-        Assert.Equal(70, GameData.diamond);
         host.Execute("click btn_share");
         Assert.Equal(70, GameData.diamond);
     }

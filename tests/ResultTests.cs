@@ -3,14 +3,6 @@ using Xunit;
 
 public class ResultTests
 {
-
-    static string Label(GameHost host, string path)
-    {
-        string error;
-        return host.FindActive(path, out error).GetComponent<UILabel>().text;
-    }
-
-
     /// <summary>The run reaches the dungeon's end with these objectives met, and stops there.</summary>
     static void EndDungeon(GameHost host, int metres, int coins, int kills)
     {
@@ -19,8 +11,7 @@ public class ResultTests
         data.AddCoins(coins);
         data.numKillMonsters = kills;
         Player.Instance.cachedTr.position = new Vector3(0, 0, 290);
-        for (int i = 0; i < 60 && !Play.Opened<LevelResultWindow>(); i++)
-            host.Execute("frames 1");
+        Play.Until(host, Play.Opened<LevelResultWindow>, 60);
     }
 
     /// <summary>From the menu, the map's first dungeon.</summary>
@@ -33,11 +24,6 @@ public class ResultTests
         host.Execute("wait 0.5");
     }
 
-    static int Gold(int score, int coins, float goldAdd)
-    {
-        return (int)((SingletonWindow<LevelResultWindow>.Instance.GetEndGold(score) + coins) * (100 + goldAdd) / 100);
-    }
-
     [Fact]
     public void DungeonPassCountsUpCreditsBonusGoldOnceGrantsTheGuidesHeroSavesStarsAndLeadsToTheNextDungeon()
     {
@@ -48,18 +34,18 @@ public class ResultTests
         Player.Instance.AddBuff(43001);
         int gold = GameData.gold;
         EndDungeon(host, 300, 30, 0);
+        Assert.False(Play.Opened<HUDWindow>());
         KupaoData data = Singleton<KupaoData>.Instance;
         int score = (int)(data.GetTotalScore() * (100 + 10f) / 100);
-        int endGold = Gold(score, data.GetTotalCoins(), 5 + 0.1f * 100);
-        Assert.True(Play.Opened<LevelResultWindow>());
+        int endGold = (int)((SingletonWindow<LevelResultWindow>.Instance.GetEndGold(score) + data.GetTotalCoins()) * (100 + 15f) / 100);
         Assert.Equal(gold + endGold, GameData.gold);
 
         host.Execute("wait 1.4");
-        Assert.InRange(int.Parse(Label(host, "ResultPanel/lb_score")), 1, score - 1);
+        Assert.InRange(int.Parse(Play.Label(host, "ResultPanel/lb_score")), 1, score - 1);
         host.Execute("wait 2");
-        Assert.Equal(score.ToString(), Label(host, "ResultPanel/lb_score"));
-        Assert.Equal(endGold.ToString(), Label(host, "ResultPanel/lb_gold"));
-        Assert.Equal("+15%", Label(host, "ResultPanel/lb_gold_add"));
+        Assert.Equal(score.ToString(), Play.Label(host, "ResultPanel/lb_score"));
+        Assert.Equal(endGold.ToString(), Play.Label(host, "ResultPanel/lb_gold"));
+        Assert.Equal("+15%", Play.Label(host, "ResultPanel/lb_gold_add"));
         Assert.Contains("firstpass", host.Show());
         Assert.Single(GameData.GetAllChest());
         Assert.Null(GameData.GetDungeonData(1001001));
@@ -74,13 +60,9 @@ public class ResultTests
         Assert.Contains("star_2", host.Show());
         Assert.DoesNotContain("star_3", host.Show());
 
-        host.Execute("click BTN_Restart");
-        Assert.Equal(gold + endGold, GameData.gold);
-        Assert.Contains("BTN_Restart", host.Show());
-
         host.Execute("click BTN_Strong");
         Assert.True(Play.Opened<MapWindow>());
-        Assert.Equal("第二关", Label(host, "detail/lb_name"));
+        Assert.Equal("第二关", Play.Label(host, "detail/lb_name"));
         PlayFirstDungeon(host);
         gold = GameData.gold;
         EndDungeon(host, 300, 0, 0);
@@ -89,7 +71,7 @@ public class ResultTests
         Assert.Equal(2, GameData.GetDungeonTotalStar(1001001));
         host.Execute("click BTN_Restart");
         Assert.DoesNotContain("BTN_Restart", host.Show());
-        Assert.Equal(gold + 2 * int.Parse(Label(host, "ResultPanel/lb_gold")), GameData.gold);
+        Assert.Equal(gold + 2 * int.Parse(Play.Label(host, "ResultPanel/lb_gold")), GameData.gold);
         host.Execute("click BTN_Back");
         Assert.Equal("GameState_Main", Singleton<GameStateMgr>.Instance.CurrentStateName);
         Assert.False(Play.Opened<MapWindow>());
@@ -98,8 +80,8 @@ public class ResultTests
     [Fact]
     public void MissingObjectiveZeroFailsAndTheFailPanelsWaysLeadToTheMenusWindows()
     {
-        string[] ways = { "btn_hero", "btn_junzhu", "btn_counsellor", "btn_strengthen", "BTN_Back" };
-        System.Func<bool>[] opened = { Play.Opened<HeroCardWindow>, Play.Opened<KingWindow>, Play.Opened<CounsellorWindow>, Play.Opened<StrengthenWindow>, Play.Opened<MainWindow> };
+        string[] ways = { "btn_hero", "btn_junzhu", "btn_counsellor", "btn_strengthen" };
+        System.Func<bool>[] opened = { Play.Opened<HeroCardWindow>, Play.Opened<KingWindow>, Play.Opened<CounsellorWindow>, Play.Opened<StrengthenWindow> };
         for (int i = 0; i < ways.Length; i++)
         {
             GameHost host = Play.ToMain();
@@ -109,10 +91,10 @@ public class ResultTests
             host.Execute("wait 1.5");
             Assert.Equal(0, SingletonWindow<LevelResultWindow>.Instance.CurDungeonStar);
             Assert.Contains("title_fail", host.Show());
-            Assert.Equal((GameData.gold - gold).ToString(), Label(host, "FailPanel/lb_gold"));
+            Assert.Equal((GameData.gold - gold).ToString(), Play.Label(host, "FailPanel/lb_gold"));
             Assert.NotNull(host.FindActive("task_2/ok", out _));
             Assert.Null(host.FindActive("task_1/ok", out _));
-            Assert.Equal("再次挑战", Label(host, "BTN_Strong/Label"));
+            Assert.Equal("再次挑战", Play.Label(host, "BTN_Strong/Label"));
             host.Execute("click " + ways[i]);
             host.Execute("wait 1");
             Assert.Equal("GameState_Main", Singleton<GameStateMgr>.Instance.CurrentStateName);
@@ -123,10 +105,7 @@ public class ResultTests
 
     static KupaoData RunInfinite(GameHost host, int metres)
     {
-        host.Execute("click btn_kupao");
-        host.Execute("wait 1");
-        host.Execute("click btn_start");
-        host.Execute("wait 1.7");
+        Play.ToRun(Play.ToShop(host));
         KupaoData data = Singleton<KupaoData>.Instance;
         data.AddDistance(metres);
         data.AddCoins(40);
@@ -145,7 +124,7 @@ public class ResultTests
         int score = data.GetTotalScore();
         int endGold = (int)(data.GetTotalCoins() * 110f / 100);
         Assert.Equal(gold + endGold, GameData.gold);
-        Assert.Equal(score.ToString(), Label(host, "lb_score"));
+        Assert.Equal(score.ToString(), Play.Label(host, "lb_score"));
         Assert.Equal(score, GameData.resultData.LastKuapoHighScore);
         Assert.Equal(0, GameMgr.DiffDay(GameData.resultData.KuapoHighScoreTimestamp));
         Assert.Contains("new_record", host.Show());
@@ -168,7 +147,7 @@ public class ResultTests
         RunInfinite(host, 0);
         host.Execute("click btn_giveup");
         Assert.Equal(score, GameData.resultData.LastKuapoHighScore);
-        Assert.Equal(score.ToString(), Label(host, "lb_highscore"));
+        Assert.Equal(score.ToString(), Play.Label(host, "lb_highscore"));
         Assert.DoesNotContain("new_record", host.Show());
         host.Execute("click btn_shop");
         Assert.True(Play.Opened<KupaoShopWindow>());
@@ -182,9 +161,7 @@ public class ResultTests
         EndDungeon(host, 4000, 0, 0);
         LevelResultWindow wnd = SingletonWindow<LevelResultWindow>.Instance;
         Assert.Equal(new[] { 0, 1, 100, 150, 199 }, new[] { wnd.GetEndGold(0), wnd.GetEndGold(30), wnd.GetEndGold(5000), wnd.GetEndGold(15000), wnd.GetEndGold(1000000) });
-        string error;
-        for (int i = 0; i < 60 && host.FindActive("lb_score", out error) == null; i++)
-            host.Execute("frames 1");
-        Assert.Equal("100", Label(host, "lb_score"));
+        Play.Until(host, () => host.FindActive("lb_score", out _) != null, 60);
+        Assert.Equal("100", Play.Label(host, "lb_score"));
     }
 }

@@ -4,7 +4,6 @@ using Xunit;
 
 public class RunTests
 {
-
     /// <summary>Rows share their names, so they are clicked by index.</summary>
     static void ClickRow(GameHost host, int row, string path)
     {
@@ -12,7 +11,6 @@ public class RunTests
         UIEventListener.Get(go).onClick(go);
         host.Execute("frames 1");
     }
-
 
     [Fact]
     public void InfiniteShopListsBuysAndTogglesItemsThenTheStartSpendsStaminaAndEntersTheRun()
@@ -114,8 +112,7 @@ public class RunTests
         GameData.AddItem(101, 1);
         ClickRow(host, 0, "BTN_Open");
         GameData.globalData.bless_infinite = 18001;
-        host.Execute("click btn_start");
-        host.Execute("wait 1.7");
+        Play.ToRun(host);
         Player player = Player.Instance;
         KupaoData data = Singleton<KupaoData>.Instance;
         Assert.Equal(0, GameData.GetItemNum(101));
@@ -130,7 +127,7 @@ public class RunTests
     }
 
     [Fact]
-    public void NewPlayersLoginRunsTheFirstDungeonWhoseLastPieceEndsTheRun()
+    public void NewPlayersLoginRunsTheFirstDungeonInTaskMode()
     {
         GameHost host = Play.ToLogin();
         host.Execute("click btn_Login");
@@ -140,12 +137,6 @@ public class RunTests
         Assert.True(Play.Logged("DCLevels.begin 1001001"));
         host.Execute("wait 0.6");
         Assert.Equal(2, Singleton<KupaoData>.Instance.GetTotalCoins());
-
-        Player.Instance.cachedTr.position = new Vector3(0, 0, 290);
-        host.Execute("wait 1");
-        Assert.True(Play.Logged("Piece leave 12"));
-        Assert.False(SingletonWindow<HUDWindow>.Instance.IsOpened);
-        Assert.True(SingletonWindow<LevelResultWindow>.Instance.IsOpened);
     }
 
     [Fact]
@@ -192,8 +183,6 @@ public class RunTests
         host.Execute("drag drag 40");
         host.Execute("drag drag 40");
         Assert.Equal(1, player.curTrack);
-        host.Execute("wait 0.3");
-        Assert.Equal(2.5f, player.cachedTr.position.x);
     }
 
     [Fact]

@@ -39,21 +39,27 @@ public static class Play
     }
 
     /// <summary>From the menu into the infinite shop.</summary>
-    public static GameHost ToShop()
+    public static GameHost ToShop(GameHost host = null)
     {
-        GameHost host = ToMain();
+        host = host ?? ToMain();
         host.Execute("click btn_kupao");
         host.Execute("wait 1");
         return host;
     }
 
     /// <summary>From the infinite shop into a run.</summary>
-    public static GameHost ToRun()
+    public static GameHost ToRun(GameHost host = null)
     {
-        GameHost host = ToShop();
+        host = host ?? ToShop();
         host.Execute("click btn_start");
         host.Execute("wait 1.7");
         return host;
+    }
+
+    /// <summary>The text of the one active label whose path ends so.</summary>
+    public static string Label(GameHost host, string path)
+    {
+        return host.FindActive(path, out _).GetComponent<UILabel>().text;
     }
 
     public static bool Opened<T>() where T : Window

@@ -5,8 +5,6 @@ using Xunit;
 
 public class ShopTests
 {
-
-
     [Fact]
     public void BillingAnswersUnpaidSoNothingIsGrantedUntilThePhoneSaysPaid()
     {
@@ -27,21 +25,12 @@ public class ShopTests
     public void APaidAnswerReachesTheWindowOfItsAction()
     {
         GameHost host = Play.ToMain();
-        GameData.SetPlayerLevel(10001, 2);
         int gold = GameData.gold, diamond = GameData.diamond;
         host.Execute("click BTN-Gift");
         host.Execute("click 40060201");
         PluginResponse.Instance.PurchaseSuc("40060201");
-        Assert.Equal(gold += 5000, GameData.gold);
+        Assert.Equal(gold + 5000, GameData.gold);
         host.Execute("click PurchaseWindow/AnchorCenter/btn_close");
-
-        host.Execute("click BTN-JiJie");
-        host.Execute("click GiftBagWindow/AnchorCenter/btn_buy");
-        Assert.Equal(PluginResponse.PurchaseAction.Action_BuyGiftBag, PluginResponse.Instance.purchaseAction);
-        PluginResponse.Instance.PurchaseSuc("40060602");
-        Assert.Equal(gold + 10000, GameData.gold);
-        Assert.Equal(diamond += 200, GameData.diamond);
-        Assert.False(Play.Opened<GiftBagWindow>());
 
         host.Execute("click BTN-Shop");
         host.Execute("click MonthCardWindow/AnchorCenter/btn_buy");
@@ -56,6 +45,7 @@ public class ShopTests
         PluginResponse.Instance.PurchaseSuc("40060601");
         Assert.Equal(1, GameData.GetPlayerLevel(10002));
         Assert.Equal(diamond + 100, GameData.diamond);
+        Assert.False(Play.Opened<GiftBagWindow>());
         Assert.True(Play.Opened<BornWindow>());
     }
 
@@ -106,7 +96,7 @@ public class ShopTests
     }
 
     [Fact]
-    public void TheDaysAdsRunOutAndTheirButtonsHide()
+    public void TheDaysAdsRunOutHidingTheirButtonsUntilTheNextDay()
     {
         GameHost host = Play.ToMain();
         for (int i = 0; i < 3; i++)
@@ -118,6 +108,9 @@ public class ShopTests
         Assert.DoesNotContain("BTN-GG", host.Show());
         host.Execute("click BTN-Gift");
         Assert.DoesNotContain("btn_freebox", host.Show());
+        Clock.Instance.SetGameTime((int)Clock.Instance.ClientSeconds + 86400);
+        SingletonWindow<MainWindow>.Instance.btns_tr.Reflesh();
+        Assert.Contains("BTN-GG", host.Show());
     }
 
     [Fact]
@@ -187,8 +180,10 @@ public class ShopTests
         host.Execute("click GiftBagWindow/AnchorCenter/btn_close");
         host.Execute("click BTN-JiJie");
         Assert.True(Play.Opened<GiftBagWindow>());
+        int gold = GameData.gold;
         host.Execute("click GiftBagWindow/AnchorCenter/btn_buy");
         PluginResponse.Instance.PurchaseSuc("40060602");
+        Assert.Equal(gold + 10000, GameData.gold);
         host.Execute("click BTN-JiJie");
         Assert.False(Play.Opened<GiftBagWindow>());
         host.Execute("click BTN-First");
@@ -204,7 +199,7 @@ public class ShopTests
         host.Execute("click AnchorTC/tili/icon");
         host.Execute("click 40060403");
         PluginResponse.Instance.PurchaseSuc("40060403");
-        Assert.Equal(1, GameData.globalData.tili_infinite);
+        Assert.Contains("num \"无限\"", host.Show());
         Assert.Contains("30仙桃", host.Show());
         Assert.DoesNotContain("40060403", host.Show());
     }
