@@ -117,11 +117,17 @@ public class GameHost
     }
 
     /// <summary>The one active object whose path ends with name; null and an error line else.</summary>
+    /// <summary>NAME#N picks the Nth of several that match (rows of a list), in tree order.</summary>
     public GameObject FindActive(string name, out string error)
     {
+        int hash = name.LastIndexOf('#');
+        int index = hash > 0 ? int.Parse(name.Substring(hash + 1)) - 1 : -1;
+        string path = hash > 0 ? name.Substring(0, hash) : name;
         List<GameObject> found = new List<GameObject>();
         foreach (GameObject root in Engine.Roots.ToList())
-            Collect(root.transform, string.Empty, name, found);
+            Collect(root.transform, string.Empty, path, found);
+        if (index >= 0)
+            found = index < found.Count ? found.GetRange(index, 1) : new List<GameObject>();
         error = found.Count == 1 ? null
             : string.Format("error: {0} active objects match '{1}'", found.Count, name);
         return found.Count == 1 ? found[0] : null;
