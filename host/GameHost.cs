@@ -25,7 +25,7 @@ public class GameHost
         Android.PhoneActivity.Reset();
         Quit = false;
         if (ms_server == null)
-            ms_server = Server.GameServer.Start();
+            ms_server = Server.GameServer.Start(Utils.UnixNowTicksInSecond);
         GameDef.ServerUrl = ms_server.Url;
         Engine.RegisterScene(SplashScene, BuildSplashScene);
         Engine.RegisterScene(GameScene, BuildGameScene);

@@ -261,12 +261,19 @@ public static class GameData
         return num;
     }
 
+    /// <summary>
+    /// Stamina that leaves the cap starts its regeneration period from now; the stamina event
+    /// carries the count after the item handlers ran (they may grant regeneration).
+    /// </summary>
     public static void SetItemNum(int id, int num)
     {
+        int max = ConfigConstantDataMgr.GetInt("tili_max");
+        if (id == 3 && GetItemNum(3) >= max && num < max)
+            globalData.lastAddTiliTime = MainFrameTopWindow.GetNowSeconds();
         items[id] = num;
         GameAction.CallItemChangeAction(id, num);
         if (id == 3)
-            GameAction.CallTiliChangeAction(num, globalData.tili_infinite);
+            GameAction.CallTiliChangeAction(items[3], globalData.tili_infinite);
     }
 
     public static void AddItem(int id, int num)

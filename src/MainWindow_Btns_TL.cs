@@ -24,6 +24,7 @@ public class MainWindow_Btns_TL : DialogBase
         Register(BTNKefu).onClick = OnClickKefu;
         Register(BTNQuit).onClick = OnClickQuit;
         Register(BTNExchange).onClick = OnClickExchange;
+        Register(Find("Down/Sub/Grid/BTN-Task")).onClick = OnClickTask;
         Register(BTNHeroset).onClick = OnClickHeroSet;
 
         // The drawer needs two TweenPosition components: index 0 slides it one way and index 1

@@ -29,11 +29,16 @@ public class WindowManager : Singleton<WindowManager>
         Window window = (Window)Activator.CreateInstance(type, true);
         m_windows.Add(name, window);
         m_order.Add(window);
+        Load(window);
+    }
 
+    /// <summary>Instantiates the window's view under the GUI root, hidden, and starts it.</summary>
+    private void Load(Window window)
+    {
         GameObject prefab = Resources.Load("ui/" + window.Bundle) as GameObject;
         if (prefab == null)
         {
-            Logger.Error("Window '{0}': view ui/{1} not found", name, window.Bundle);
+            Logger.Error("Window '{0}': view ui/{1} not found", window.Name, window.Bundle);
             return;
         }
 
@@ -53,6 +58,9 @@ public class WindowManager : Singleton<WindowManager>
             Logger.Error("Window '{0}' is not registered", name);
             return;
         }
+        // A window whose view was destroyed gets it loaded again when it opens.
+        if (active && window.Wnd == null)
+            Load(window);
         window.Active(active);
     }
 

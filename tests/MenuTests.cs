@@ -85,10 +85,14 @@ public class MenuTests
         host.Execute("click btn_gm");
         Gm(host, "-gold,100");
         Assert.Contains("num \"2100\"", host.Show());
-        GameData.globalData.tili = 28;
-        Assert.Contains("num \"28\"", host.Show());
+        host.Execute("wait 650");
+        GameData.globalData.tili -= 2;
+        Assert.Equal(28, GameData.globalData.tili);
         Assert.Contains("countdown \"05:00\"", host.Show());
         GameData.globalData.lastAddTiliTime -= 301;
+        GameData.globalData.tili -= 1;
+        Assert.Contains("num \"28\"", host.Show());
+        GameData.globalData.lastAddTiliTime -= 300;
         host.Execute("wait 1.1");
         Assert.Equal(29, GameData.globalData.tili);
         Assert.Contains("countdown \"04:5", host.Show());
@@ -247,5 +251,8 @@ public class MenuTests
         host.Execute("click BtnOk");
         Play.Until(host, () => host.Show().Contains("兑换码不存在"));
         Assert.Equal(2888, GameData.gold);
+        host.Execute("click ExchangeWindow/AnchorCenter/BG/btn_close");
+        host.Execute("click BTN-Exchange");
+        Assert.True(Play.Opened<ExchangeWindow>());
     }
 }

@@ -82,6 +82,7 @@ public class ProgressTests
         GameData.SetDungeonStar(1001002, 1, 0, 0);
         GameData.AddRandomChest();
         openTime = GameData.GetAllChest()[0].id == 1001 ? 1800 : 3600;
+        host.Execute("wait 60");
         host.Execute("click BTN-Chest");
         return host;
     }
@@ -95,7 +96,7 @@ public class ProgressTests
         host.Execute("click BoxWindow/AnchorCenter/btn_sure");
         host.Execute("wait 1.1");
         Assert.NotEqual(0, GameData.globalData.chestOpenTimeStamp);
-        Assert.Contains("time \"0", host.Show());
+        Assert.InRange(System.TimeSpan.Parse(Play.Label(host, "BoxWindow/AnchorCenter/time")).TotalSeconds, openTime - 2, openTime);
 
         GameData.diamond = 0;
         host.Execute("click BoxWindow/AnchorCenter/btn_sure");
@@ -212,9 +213,9 @@ public class ProgressTests
         GameData.signData.Login_Reward_TimeStamp -= 86400;
         SingletonWindow<NewSignGiftWindow>.Instance.Close();
         host.Execute("click BTN-Sign");
-        Assert.Contains("lb_reward \"关羽 x1\"", host.Show());
+        Assert.Contains("lb_reward \"赵云 x1\"", host.Show());
         host.Execute("click NewSignGiftWindow/AnchorCenter/btn_get");
-        Assert.Equal(1, GameData.GetPlayerLevel(10002));
+        Assert.Equal(1, GameData.GetPlayerLevel(10003));
         Assert.True(Play.Opened<BornWindow>());
         Assert.False(Play.Opened<NewSignGiftWindow>());
     }
@@ -350,7 +351,8 @@ public class ProgressTests
         GameHost host = Play.ToMain();
         host.Execute("wait 1.1");
         GameData.TaskAddJump(60);
-        SingletonWindow<TaskWindow>.Instance.Open();
+        host.Execute("click BTN-Switch");
+        host.Execute("click BTN-Task");
         Assert.Contains("progress \"50/50\"", host.Show());
         host.Execute("click Task_1/btn_get");
         Assert.Equal(2200, GameData.gold);

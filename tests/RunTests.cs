@@ -18,7 +18,7 @@ public class RunTests
         GameHost host = Play.ToShop();
         string show = host.Show();
         Assert.Contains("name \"双倍积分\"", show);
-        Assert.Contains("Label \"1000\"", show);
+        Assert.Contains("Label \"30\"", show);
         Assert.DoesNotContain("count", show);
 
         ClickRow(host, 0, "btn_buy");
@@ -33,8 +33,10 @@ public class RunTests
         Assert.True(ItemShopDataMgr.InfiniteStartUsingItemDict[103]);
 
         host.Execute("click btn_start");
-        Assert.Contains("已选道具不足，是否花费800钻石购买？", host.Show());
-        host.Execute("click MessageBox/AnchorCenter/btn_close");
+        Assert.Contains("已选道具不足，是否花费20钻石购买？", host.Show());
+        host.Execute("click MessageBox/AnchorCenter/btn_ok");
+        Assert.Equal(60, GameData.diamond);
+        Assert.Equal(2000, GameData.gold);
         Assert.Equal(25, GameData.globalData.tili);
         host.Execute("wait 1.7");
         Assert.Equal("GameState_Kupao", Singleton<GameStateMgr>.Instance.CurrentStateName);
@@ -200,7 +202,7 @@ public class RunTests
         Assert.DoesNotContain("revive", host.Show());
 
         Item.Damage(-10);
-        Assert.DoesNotContain("btn_free", host.Show());
+        Assert.Contains("btn_free", host.Show());
         host.Execute("click btn_buy");
         Assert.Contains("支付未完成", host.Show());
         host.Execute("click btn_ok");

@@ -27,6 +27,8 @@ public class ShopTests
         GameHost host = Play.ToMain();
         int gold = GameData.gold, diamond = GameData.diamond;
         host.Execute("click BTN-Gift");
+        Assert.DoesNotContain("4006080", host.Show());
+        Assert.DoesNotContain("40070407", host.Show());
         host.Execute("click 40060201");
         PluginResponse.Instance.PurchaseSuc("40060201");
         Assert.Equal(gold + 5000, GameData.gold);
@@ -43,7 +45,7 @@ public class ShopTests
         host.Execute("click BTN-First");
         host.Execute("click GiftBagWindow/AnchorCenter/btn_buy");
         PluginResponse.Instance.PurchaseSuc("40060601");
-        Assert.Equal(1, GameData.GetPlayerLevel(10002));
+        Assert.Equal(1, GameData.GetPlayerLevel(10003));
         Assert.Equal(diamond + 100, GameData.diamond);
         Assert.False(Play.Opened<GiftBagWindow>());
         Assert.True(Play.Opened<BornWindow>());
@@ -72,27 +74,30 @@ public class ShopTests
         host.Execute("click btn_watch");
         Assert.Equal(diamond += AdWindow.AdFreeDiamond, GameData.diamond);
         host.Execute("click RewardWindow/AnchorCenter/btn_ok");
-        host.Execute("click btn_watch");
         PluginResponse.Instance.SendAdRewardFail("0");
         Assert.Equal(diamond, GameData.diamond);
         Assert.Contains("btn_watch", host.Show());
         host.Execute("click AdWindow/AnchorCenter/btn_close");
 
         int gold = GameData.gold;
-        PluginRequest.Instance.InitAds();
         host.Execute("click BTN-Gift");
         host.Execute("click btn_freebox");
         Assert.Equal(gold + 300, GameData.gold);
         Assert.Equal(diamond + 5, GameData.diamond);
 
-        GameData.globalData.tili = 0;
-        PluginRequest.Instance.InitAds();
         host.Execute("click btn_kupao");
         host.Execute("wait 1");
+        for (int i = 0; i < 3; i++)
+        {
+            GameData.globalData.tili = 0;
+            host.Execute("click btn_start");
+            host.Execute("click btn_ads");
+            Assert.Equal(MessageBox.AdFreeTili, GameData.globalData.tili);
+        }
+        Assert.Equal(5, PhoneActivity.Calls.Count(c => c == "OnShowReward"));
+        GameData.globalData.tili = 0;
         host.Execute("click btn_start");
-        host.Execute("click btn_ads");
-        Assert.Equal(MessageBox.AdFreeTili, GameData.globalData.tili);
-        Assert.Equal(3, PhoneActivity.Calls.Count(c => c == "OnShowReward"));
+        Assert.Contains("18元购买", host.Show());
     }
 
     [Fact]
@@ -202,6 +207,7 @@ public class ShopTests
         Assert.Contains("num \"无限\"", host.Show());
         Assert.Contains("30仙桃", host.Show());
         Assert.DoesNotContain("40060403", host.Show());
+        Assert.DoesNotContain("无限体力", host.Show());
     }
 
     [Fact]

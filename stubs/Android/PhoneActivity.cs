@@ -15,7 +15,7 @@ namespace Android
         /// <summary>Every call the game made to the phone's side, "method arg1 arg2 ...".</summary>
         public static readonly List<string> Calls = new List<string>();
 
-        /// <summary>True while a rewarded video is loaded (InitLMAds), false once it has played.</summary>
+        /// <summary>True once a rewarded video is loaded (InitLMAds); the next loads as soon as one has played.</summary>
         public bool VideoLoaded { get; private set; }
 
         /// <summary>A fresh activity (no video loaded) and an empty Calls list, for a new boot.</summary>
@@ -47,7 +47,6 @@ namespace Android
                 case "OnShowReward":
                     if (VideoLoaded)
                     {
-                        VideoLoaded = false;
                         Answer("SendAdRewardSuc", "1");
                     }
                     else

@@ -1,6 +1,6 @@
 // Stands in for the game's server: an HTTP server on 127.0.0.1; a POST's path is the action, its body
 // a JSON object; the answer is a JSON object holding error_code (0 = ok).
-//   base/currentTime  {}                          -> {"error_code":0,"time":<Unix seconds>}
+//   base/currentTime  {}                          -> {"error_code":0,"time":<Unix seconds, on the clock Start was given>}
 //   exchange/code     {appId,code,imei,sign}      -> {"error_code":0,"items":[{"id":2,"num":100},...]}
 //                     error_code 1: bad sign, 2: unknown code, 3: code already used by this device
 //   rank/score        {imei,name,score}           -> {"error_code":0,"rank":r,"score":best}
@@ -29,11 +29,15 @@ namespace Server
         private readonly HashSet<string> usedCodes = new HashSet<string>();
         private readonly Dictionary<string, int> bestScores = new Dictionary<string, int>();
 
+        // The clock it answers with: the game's, as the host hands it in.
+        private Func<int> now;
+
         public string Url { get; private set; }
 
-        public static GameServer Start()
+        public static GameServer Start(Func<int> now)
         {
             GameServer server = new GameServer();
+            server.now = now;
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
@@ -86,7 +90,7 @@ namespace Server
             switch (action)
             {
                 case "base/currentTime":
-                    return "{\"error_code\":0,\"time\":" + DateTimeOffset.UtcNow.ToUnixTimeSeconds() + "}";
+                    return "{\"error_code\":0,\"time\":" + now() + "}";
                 case "exchange/code":
                     return Exchange(Str(req, "appId"), Str(req, "code"), Str(req, "imei"), Str(req, "sign"));
                 case "rank/score":
