@@ -2,8 +2,8 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Reflection;
+using UnityEngine;
 
 /// <summary>
 /// Reads a config table, Resources/config/&lt;table&gt;.txt: tab-separated, a header row of field names,
@@ -16,14 +16,14 @@ public static class ConfigReader
     public static List<T> Load<T>(string table) where T : new()
     {
         List<T> list = new List<T>();
-        string path = Path.Combine(UnityEngine.Engine.ResourcesPath, "config", table + ".txt");
-        if (!File.Exists(path))
+        TextAsset asset = Resources.Load<TextAsset>("config/" + table);
+        if (asset == null)
         {
-            Logger.Error("Config table {0} not found at {1}", table, path);
+            Logger.Error("Config table {0} not found", table);
             return list;
         }
 
-        string[] lines = File.ReadAllLines(path);
+        string[] lines = asset.text.Split('\n');
         FieldInfo[] fields = null;
         for (int i = 0; i < lines.Length; ++i)
         {

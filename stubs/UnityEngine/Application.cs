@@ -26,7 +26,7 @@ namespace UnityEngine
 
         public static void Quit()
         {
-            Engine.Quit();
+            Engine.HasQuit = true;
         }
     }
 }

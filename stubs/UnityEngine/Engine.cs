@@ -1,7 +1,6 @@
 // Stand-in for the Unity engine, written for this project: the host's entry into the engine (not a Unity API).
 using System;
 using System.Collections.Generic;
-using System.IO;
 
 namespace UnityEngine
 {
@@ -10,16 +9,12 @@ namespace UnityEngine
     {
         public const float FrameTime = 1f / 30f;
 
-        /// <summary>Folder of the views, textures and other resources.</summary>
-        public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
-
-        /// <summary>A new world: every object goes without callbacks; all state is cleared, Quitting's handlers too.</summary>
+        /// <summary>A new world: every object goes without callbacks; all state is cleared.</summary>
         public static void Reset()
         {
             World.Reset();
             Log.Clear();
             HasQuit = false;
-            Quitting = null;
         }
 
         public static void RegisterScene(string name, Action build)
@@ -27,8 +22,8 @@ namespace UnityEngine
             World.scenes[name] = build;
         }
 
-        /// <summary>One frame: time, Start and Update (then animators and LateUpdate), coroutines and
-        /// Invokes, physics triggers, end-of-frame coroutines, destruction, then a requested level load.</summary>
+        /// <summary>One frame: time, Start and Update (then animators and LateUpdate), coroutines,
+        /// physics triggers, end-of-frame coroutines, destruction, then a requested level load.</summary>
         public static void Step()
         {
             World.Step();
@@ -53,18 +48,6 @@ namespace UnityEngine
         /// <summary>Every Debug.Log line (LogError lines start "Error: ").</summary>
         public static List<string> Log { get; } = new List<string>();
 
-        public static bool HasQuit { get; private set; }
-
-        public static event Action Quitting;
-
-        internal static void Quit()
-        {
-            HasQuit = true;
-            Action quitting = Quitting;
-            if (quitting != null)
-            {
-                quitting();
-            }
-        }
+        public static bool HasQuit { get; internal set; }
     }
 }

@@ -1,13 +1,24 @@
-// Stand-in for the Unity engine, written for this project: loading prefabs (views) and textures by path.
+// Stand-in for the Unity engine, written for this project: loading prefabs (views), textures and text assets by path.
+using System;
 using System.Collections.Generic;
 using System.IO;
 
 namespace UnityEngine
 {
+    public class TextAsset : Object
+    {
+        public TextAsset(string text)
+        {
+            this.text = text;
+        }
+
+        public string text { get; }
+    }
+
     public static class Resources
     {
+        static readonly string s_root = Path.Combine(AppContext.BaseDirectory, "Resources");
         static readonly Dictionary<string, Object> s_cache = new Dictionary<string, Object>();
-        static readonly HashSet<string> s_loading = new HashSet<string>();
 
         /// <summary>A prefab from the view path.txt, else a Texture2D from path.png, else null; cached per path.
         /// Prefabs stay out of the world (no life cycle, not found); Instantiate makes live copies.</summary>
@@ -18,22 +29,11 @@ namespace UnityEngine
             {
                 return found;
             }
-            string file = Path.Combine(Engine.ResourcesPath, path);
+            string file = Path.Combine(s_root, path);
             string name = path.Substring(path.LastIndexOf('/') + 1);
             if (File.Exists(file + ".txt"))
             {
-                if (!s_loading.Add(path))
-                {
-                    throw new InvalidDataException("view " + path + " refers to itself through res:");
-                }
-                try
-                {
-                    found = ViewParser.Parse(path, name, File.ReadAllLines(file + ".txt"));
-                }
-                finally
-                {
-                    s_loading.Remove(path);
-                }
+                found = ViewParser.Parse(path, name, File.ReadAllLines(file + ".txt"));
             }
             else if (File.Exists(file + ".png"))
             {
@@ -41,6 +41,13 @@ namespace UnityEngine
             }
             s_cache[path] = found;
             return found;
+        }
+
+        /// <summary>A TextAsset holds the text of path.txt (a config table); any other type is Load(path)'s.</summary>
+        public static T Load<T>(string path) where T : Object
+        {
+            string file = Path.Combine(s_root, path + ".txt");
+            return typeof(T) == typeof(TextAsset) && File.Exists(file) ? (T)(Object)new TextAsset(File.ReadAllText(file)) : Load(path) as T;
         }
 
         public static void UnloadUnusedAssets()
@@ -54,16 +61,7 @@ namespace UnityEngine
                 GameObject go = o as GameObject;
                 if (go != null)
                 {
-                    List<GameObject> tree = new List<GameObject>();
-                    go.CollectTree(tree);
-                    foreach (GameObject g in tree)
-                    {
-                        g.destroyed = true;
-                        foreach (Component c in g.components)
-                        {
-                            c.destroyed = true;
-                        }
-                    }
+                    World.MarkDestroyed(go);
                 }
                 else if (o != null)
                 {
@@ -71,7 +69,6 @@ namespace UnityEngine
                 }
             }
             s_cache.Clear();
-            s_loading.Clear();
         }
     }
 }

@@ -641,7 +641,7 @@ namespace UnityEngine
             }
         }
 
-        static void MarkDestroyed(GameObject go)
+        internal static void MarkDestroyed(GameObject go)
         {
             List<GameObject> tree = new List<GameObject>();
             go.CollectTree(tree);
