@@ -8,13 +8,12 @@ namespace UnityEngine
 {
     /// <summary>
     /// Copies the tree and each component's serialized fields (public or [SerializeField], not [NonSerialized],
-    /// readonly or delegates). References into the tree point to the copies; lists, arrays and the project's
-    /// [Serializable] classes are copied; any other class keeps the new instance's own value.
+    /// readonly or delegates). References into the tree point to the copies; lists and arrays are copied; any
+    /// other class keeps the new instance's own value.
     /// </summary>
     internal static class Cloner
     {
         const BindingFlags Declared = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
-        const int MaxDepth = 10;
 
         static readonly Dictionary<Type, List<FieldInfo>> s_fields = new Dictionary<Type, List<FieldInfo>>();
 
@@ -40,7 +39,7 @@ namespace UnityEngine
             {
                 if (pair.Key is Component && !(pair.Key is Transform))
                 {
-                    CopyFields(pair.Key, pair.Value, map, 0);
+                    CopyFields(pair.Key, pair.Value, map);
                 }
             }
             root.name = source.name + "(Clone)";
@@ -93,12 +92,12 @@ namespace UnityEngine
             return go;
         }
 
-        static void CopyFields(object source, object target, Dictionary<object, object> map, int depth)
+        static void CopyFields(object source, object target, Dictionary<object, object> map)
         {
             foreach (FieldInfo f in SerializedFields(source.GetType()))
             {
                 object copy;
-                if (TryCopy(f.GetValue(source), map, depth, out copy))
+                if (TryCopy(f.GetValue(source), map, out copy))
                 {
                     f.SetValue(target, copy);
                 }
@@ -113,7 +112,7 @@ namespace UnityEngine
                 return fields;
             }
             fields = new List<FieldInfo>();
-            for (Type t = type; t != null && t != typeof(Component) && t != typeof(object); t = t.BaseType)
+            for (Type t = type; t != null && t != typeof(Component); t = t.BaseType)
             {
                 foreach (FieldInfo f in t.GetFields(Declared))
                 {
@@ -128,7 +127,7 @@ namespace UnityEngine
             return fields;
         }
 
-        static bool TryCopy(object value, Dictionary<object, object> map, int depth, out object copy)
+        static bool TryCopy(object value, Dictionary<object, object> map, out object copy)
         {
             copy = value;
             if (value == null)
@@ -150,7 +149,7 @@ namespace UnityEngine
             {
                 return true;
             }
-            if (value is Delegate || depth >= MaxDepth)
+            if (value is Delegate)
             {
                 return false;
             }
@@ -161,7 +160,7 @@ namespace UnityEngine
                 for (int i = 0; i < from.Length; ++i)
                 {
                     object element;
-                    if (TryCopy(from.GetValue(i), map, depth + 1, out element))
+                    if (TryCopy(from.GetValue(i), map, out element))
                     {
                         to.SetValue(element, i);
                     }
@@ -176,18 +175,9 @@ namespace UnityEngine
                 foreach (object item in from)
                 {
                     object element;
-                    to.Add(TryCopy(item, map, depth + 1, out element) ? element : null);
+                    to.Add(TryCopy(item, map, out element) ? element : null);
                 }
                 copy = to;
-                return true;
-            }
-            if (type.IsClass && type.IsDefined(typeof(SerializableAttribute), false) && type.Assembly != typeof(object).Assembly)
-            {
-                object instance = type.GetConstructor(Declared & ~BindingFlags.DeclaredOnly, null, Type.EmptyTypes, null) != null
-                    ? Activator.CreateInstance(type, true)
-                    : System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(type);
-                CopyFields(value, instance, map, depth + 1);
-                copy = instance;
                 return true;
             }
             return false;

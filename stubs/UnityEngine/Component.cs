@@ -20,12 +20,6 @@ namespace UnityEngine
             get { return m_gameObject == null ? null : m_gameObject.transform; }
         }
 
-        public string tag
-        {
-            get { return m_gameObject.tag; }
-            set { m_gameObject.tag = value; }
-        }
-
         internal override string GetName()
         {
             return m_gameObject == null ? base.GetName() : m_gameObject.name;
@@ -161,10 +155,9 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Calls the method by name after time seconds of scaled time (at the earliest in the next frame).</summary>
+        /// <summary>Nothing calls it; it stands so that Window.Invoke compiles.</summary>
         public void Invoke(string methodName, float time)
         {
-            World.Invoke(this, methodName, time);
         }
     }
 }

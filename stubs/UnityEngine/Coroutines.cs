@@ -1,11 +1,9 @@
 // Stand-in for the Unity engine, written for this project: coroutines and what they wait for.
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    /// <summary>A coroutine may yield null (next frame), WaitForSeconds (scaled time), WaitForEndOfFrame,
-    /// an IEnumerator (run nested) or a Coroutine (waited for).</summary>
+    /// <summary>A coroutine may yield null (next frame), WaitForSeconds (scaled time) or WaitForEndOfFrame.</summary>
     public class YieldInstruction
     {
     }
@@ -14,9 +12,7 @@ namespace UnityEngine
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         internal bool done;
-        internal Coroutine waitFor;
         internal double waitUntil;
         internal bool endOfFrame;
         internal int frame;

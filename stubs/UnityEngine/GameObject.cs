@@ -210,32 +210,17 @@ namespace UnityEngine
 
         // ---- search ----
 
-        /// <summary>The first active object of that name, or of that path ("a/b", "/root/b"), in the world.</summary>
+        /// <summary>The first active object of that name in the world.</summary>
         public static GameObject Find(string name)
         {
-            bool fromRoot = name.StartsWith("/");
-            string[] parts = name.Trim('/').Split('/');
             foreach (GameObject go in ActiveObjects())
             {
-                if (Matches(go.m_transform, parts, fromRoot))
+                if (go.name == name)
                 {
                     return go;
                 }
             }
             return null;
-        }
-
-        static bool Matches(Transform t, string[] parts, bool fromRoot)
-        {
-            for (int i = parts.Length - 1; i >= 0; --i)
-            {
-                if (t == null || t.m_gameObject.name != parts[i])
-                {
-                    return false;
-                }
-                t = t.m_parent;
-            }
-            return !fromRoot || t == null;
         }
 
         public static GameObject FindWithTag(string tag)

@@ -107,15 +107,10 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        Return = 13,
         Escape = 27,
-        Space = 32,
-        A = 97, D = 100, S = 115, W = 119,
-        UpArrow = 273,
-        DownArrow = 274,
         RightArrow = 275,
         LeftArrow = 276,
-        Mouse0 = 323, Mouse1, Mouse2,
+        Mouse0 = 323,
     }
 
     public enum TouchPhase

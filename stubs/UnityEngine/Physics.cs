@@ -83,7 +83,7 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    if (!Overlap(boxes[i], boxes[j]))
+                    if (!boxes[i].Intersects(boxes[j]))
                     {
                         continue;
                     }
@@ -116,14 +116,6 @@ namespace UnityEngine
                 }
             }
             return false;
-        }
-
-        static bool Overlap(Bounds a, Bounds b)
-        {
-            Vector3 amin = a.min, amax = a.max, bmin = b.min, bmax = b.max;
-            return amin.x <= bmax.x && amax.x >= bmin.x
-                && amin.y <= bmax.y && amax.y >= bmin.y
-                && amin.z <= bmax.z && amax.z >= bmin.z;
         }
 
         static void Send(Collider self, Collider other)

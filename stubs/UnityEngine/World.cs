@@ -14,7 +14,6 @@ namespace UnityEngine
         internal static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
 
         static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
-        static readonly List<Timed> s_invokes = new List<Timed>();
         static readonly List<Timed> s_destroys = new List<Timed>();
         static string s_pendingScene;
         static bool s_inStep;
@@ -26,9 +25,7 @@ namespace UnityEngine
         sealed class Timed
         {
             public Object target;
-            public string method;
             public double time;
-            public int frame;
         }
 
         internal sealed class LifeMethods
@@ -49,7 +46,6 @@ namespace UnityEngine
             components.Clear();
             scenes.Clear();
             s_coroutines.Clear();
-            s_invokes.Clear();
             s_destroys.Clear();
             s_pendingScene = null;
             s_inStep = false;
@@ -111,7 +107,6 @@ namespace UnityEngine
                 }
 
                 RunCoroutines(false);
-                RunInvokes();
                 Triggers.Run();
                 RunCoroutines(true);
                 s_endOfFrameDone = true;
@@ -391,7 +386,6 @@ namespace UnityEngine
             Coroutine co = new Coroutine();
             co.owner = owner;
             co.routine = routine;
-            co.stack.Push(routine);
             s_coroutines.Add(co);
             Advance(co);
             return co;
@@ -411,56 +405,35 @@ namespace UnityEngine
         /// <summary>Runs the coroutine until its next yield and records what it waits for.</summary>
         static void Advance(Coroutine co)
         {
-            while (!co.done)
+            bool more;
+            try
             {
-                if (co.stack.Count == 0)
-                {
-                    co.done = true;
-                    return;
-                }
-                IEnumerator top = co.stack.Peek();
-                bool more;
-                try
-                {
-                    more = top.MoveNext();
-                }
-                catch (Exception e)
-                {
-                    LogException(e);
-                    co.done = true;
-                    return;
-                }
-                if (co.done)
-                {
-                    return;
-                }
-                if (!more)
-                {
-                    co.stack.Pop();
-                    continue;
-                }
-                object y = top.Current;
-                IEnumerator nested = y as IEnumerator;
-                if (nested != null)
-                {
-                    co.stack.Push(nested);
-                    continue;
-                }
-                co.waitFor = y as Coroutine;
-                co.waitUntil = double.NegativeInfinity;
-                co.endOfFrame = false;
-                co.frame = Time.frameCount;
-                WaitForSeconds seconds = y as WaitForSeconds;
-                if (seconds != null)
-                {
-                    co.waitUntil = Time.s_time + seconds.seconds;
-                }
-                if (y is WaitForEndOfFrame)
-                {
-                    co.endOfFrame = true;
-                    co.frame = s_inStep && !s_endOfFrameDone ? Time.frameCount : Time.frameCount + 1;
-                }
+                more = co.routine.MoveNext();
+            }
+            catch (Exception e)
+            {
+                LogException(e);
+                co.done = true;
                 return;
+            }
+            if (co.done || !more)
+            {
+                co.done = true;
+                return;
+            }
+            object y = co.routine.Current;
+            co.waitUntil = double.NegativeInfinity;
+            co.endOfFrame = false;
+            co.frame = Time.frameCount;
+            WaitForSeconds seconds = y as WaitForSeconds;
+            if (seconds != null)
+            {
+                co.waitUntil = Time.s_time + seconds.seconds;
+            }
+            if (y is WaitForEndOfFrame)
+            {
+                co.endOfFrame = true;
+                co.frame = s_inStep && !s_endOfFrameDone ? Time.frameCount : Time.frameCount + 1;
             }
         }
 
@@ -485,10 +458,6 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (co.waitFor != null && !co.waitFor.done)
-                {
-                    continue;
-                }
                 if (Time.s_time + Epsilon < co.waitUntil)
                 {
                     continue;
@@ -496,42 +465,6 @@ namespace UnityEngine
                 Advance(co);
             }
             s_coroutines.RemoveAll(co => co.done);
-        }
-
-        // ---- invokes ----
-
-        internal static void Invoke(MonoBehaviour owner, string methodName, float delay)
-        {
-            Timed t = new Timed();
-            t.target = owner;
-            t.method = methodName;
-            t.time = Time.s_time + delay;
-            t.frame = Time.frameCount;
-            s_invokes.Add(t);
-        }
-
-        static void RunInvokes()
-        {
-            foreach (Timed t in s_invokes.ToArray())
-            {
-                if (t.target.destroyed)
-                {
-                    s_invokes.Remove(t);
-                    continue;
-                }
-                if (Time.frameCount <= t.frame || Time.s_time + Epsilon < t.time)
-                {
-                    continue;
-                }
-                s_invokes.Remove(t);
-                MethodInfo m = MessageMethod(t.target.GetType(), t.method, false);
-                if (m == null)
-                {
-                    Debug.LogError("Trying to Invoke method: " + t.target.GetType().Name + "." + t.method + " couldn't be called.");
-                    continue;
-                }
-                Call((Component)t.target, m, m.GetParameters().Length == 0 ? null : new object[] { null });
-            }
         }
 
         // ---- destruction ----

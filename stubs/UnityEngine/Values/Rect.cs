@@ -19,9 +19,6 @@ namespace UnityEngine
             m_height = height;
         }
 
-        public Vector2 size { get { return new Vector2(m_width, m_height); } }
-        public Vector2 center { get { return new Vector2(m_x + m_width / 2f, m_y + m_height / 2f); } }
-
         public bool Equals(Rect other)
         {
             return m_x.Equals(other.m_x) && m_y.Equals(other.m_y) && m_width.Equals(other.m_width) && m_height.Equals(other.m_height);
