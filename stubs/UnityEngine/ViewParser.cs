@@ -9,14 +9,14 @@ using System.Reflection;
 namespace UnityEngine
 {
     /// <summary>
-    /// One line per object, parents first (# comments): path [tag=.. layer=.. active=false] [Type [member=value ...]] ...
+    /// One line per object, parents first (# comments): path [tag=.. active=false] [Type [member=value ...]] ...
     /// "." is the root, "a/b" the child b of a (missing parents are made; a repeated path is the same object).
     /// A word without '=' is a component type (global namespace or UnityEngine; "Transform" is the object's own);
     /// member=value sets a public or [SerializeField] field or a public settable property of the last one.
-    /// A value in double quotes may hold spaces (\" \\ \n escapes). Values: invariant numbers, enums by name;
-    /// vectors, Color, Quaternion (x,y,z,w or Euler x,y,z), Rect as a,b,c; lists split by ',' (by ';' for
-    /// vector-like elements or when the value holds one); objects as @path (that object, its Transform or
-    /// component), res:path or null. A mistake throws InvalidDataException naming the file and line.
+    /// A value in double quotes may hold spaces. Values: invariant numbers, enums by name; Vector3 and
+    /// Quaternion (x,y,z,w or Euler x,y,z) as a,b,c; lists split by ',' (by ';' for vector elements or when
+    /// the value holds one); objects as @path (that object, its Transform or component), res:path (a view) or
+    /// null. A mistake throws InvalidDataException naming the file and line.
     /// </summary>
     internal static class ViewParser
     {
@@ -127,14 +127,6 @@ namespace UnityEngine
                     {
                         break;
                     }
-                    if (ch == '\\' && i + 1 < line.Length)
-                    {
-                        ch = line[++i];
-                        if (ch == 'n')
-                        {
-                            ch = '\n';
-                        }
-                    }
                     word.Append(ch);
                 }
             }
@@ -148,10 +140,6 @@ namespace UnityEngine
         static GameObject At(Dictionary<string, GameObject> objects, string path)
         {
             string key = path.Trim('/');
-            if (key.StartsWith("./"))
-            {
-                key = key.Substring(2);
-            }
             if (key.Length == 0)
             {
                 key = ".";
@@ -176,15 +164,11 @@ namespace UnityEngine
                 case "tag":
                     go.tag = value;
                     break;
-                case "layer":
-                    int layer;
-                    go.layer = int.TryParse(value, out layer) ? layer : LayerMask.NameToLayer(value);
-                    break;
                 case "active":
                     go.m_active = bool.Parse(value);
                     break;
                 default:
-                    throw new InvalidDataException(where + ": an object has tag, layer and active, not '" + key + "' (name a component first)");
+                    throw new InvalidDataException(where + ": an object has tag and active, not '" + key + "' (name a component first)");
             }
         }
 
@@ -206,11 +190,6 @@ namespace UnityEngine
                 return found;
             }
             found = SearchType(name);
-            if (found == null)
-            {
-                LoadReferencedAssemblies();
-                found = SearchType(name);
-            }
             if (found != null)
             {
                 s_types[name] = found;
@@ -223,18 +202,9 @@ namespace UnityEngine
             Type inEngine = null;
             foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
             {
-                Type[] types;
-                try
+                foreach (Type t in assembly.GetTypes())
                 {
-                    types = assembly.GetTypes();
-                }
-                catch (ReflectionTypeLoadException e)
-                {
-                    types = e.Types;
-                }
-                foreach (Type t in types)
-                {
-                    if (t == null || !typeof(Component).IsAssignableFrom(t))
+                    if (!typeof(Component).IsAssignableFrom(t))
                     {
                         continue;
                     }
@@ -249,27 +219,6 @@ namespace UnityEngine
                 }
             }
             return inEngine;
-        }
-
-        static void LoadReferencedAssemblies()
-        {
-            foreach (Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
-            {
-                foreach (AssemblyName reference in assembly.GetReferencedAssemblies())
-                {
-                    if (reference.Name.StartsWith("System") || reference.Name.StartsWith("Microsoft"))
-                    {
-                        continue;
-                    }
-                    try
-                    {
-                        Assembly.Load(reference);
-                    }
-                    catch (Exception)
-                    {
-                    }
-                }
-            }
         }
 
         static MemberInfo FindMember(Type type, string name)
@@ -387,35 +336,18 @@ namespace UnityEngine
                 {
                     v[i] = float.Parse(parts[i].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture);
                 }
-                if (type == typeof(Vector2))
-                {
-                    return new Vector2(v[0], v[1]);
-                }
                 if (type == typeof(Vector3))
                 {
                     return new Vector3(v[0], v[1], v.Length > 2 ? v[2] : 0f);
                 }
-                if (type == typeof(Vector4))
-                {
-                    return new Vector4(v[0], v[1], v[2], v[3]);
-                }
-                if (type == typeof(Color))
-                {
-                    return new Color(v[0], v[1], v[2], v.Length > 3 ? v[3] : 1f);
-                }
-                if (type == typeof(Quaternion))
-                {
-                    return v.Length == 3 ? Quaternion.Euler(v[0], v[1], v[2]) : new Quaternion(v[0], v[1], v[2], v[3]);
-                }
-                return new Rect(v[0], v[1], v[2], v[3]);
+                return v.Length == 3 ? Quaternion.Euler(v[0], v[1], v[2]) : new Quaternion(v[0], v[1], v[2], v[3]);
             }
             return System.Convert.ChangeType(raw, type, CultureInfo.InvariantCulture);
         }
 
         static bool IsMultiValue(Type type)
         {
-            return type == typeof(Vector2) || type == typeof(Vector3) || type == typeof(Vector4)
-                || type == typeof(Color) || type == typeof(Quaternion) || type == typeof(Rect);
+            return type == typeof(Vector3) || type == typeof(Quaternion);
         }
 
         static object Reference(string raw, Type type, Dictionary<string, GameObject> objects)
@@ -435,15 +367,10 @@ namespace UnityEngine
             }
             else if (raw.StartsWith("res:"))
             {
-                Object loaded = Resources.Load(raw.Substring(4));
-                go = loaded as GameObject;
+                go = Resources.Load(raw.Substring(4)) as GameObject;
                 if (go == null)
                 {
-                    if (loaded == null || !type.IsInstanceOfType(loaded))
-                    {
-                        throw new InvalidDataException("no resource " + raw.Substring(4) + " of type " + type.Name);
-                    }
-                    return loaded;
+                    throw new InvalidDataException("no view " + raw.Substring(4));
                 }
             }
             else
