@@ -7,9 +7,8 @@ namespace CodeTitans.JSon
     {
         // Null when the object has no such member.
         IJSonObject this[string name] { get; }
-        // Items of an array, or members of an object.
+        // Items of an array.
         IEnumerable<IJSonObject> ArrayItems { get; }
-        // Numbers given as strings are parsed.
         int Int32Value { get; }
     }
 }
