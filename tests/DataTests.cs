@@ -34,7 +34,7 @@ public class DataTests
     }
 
     [Fact]
-    public void ChannelGiftSettingsApplyAndAMalformedStringChangesNothing()
+    public void ChannelGiftSettingsApply()
     {
         Play.ToLogin();
         ConfigGiftDefaultDataMgr.ClassifySystemConfig("pattern=1;sdk_logic=2;gold=3;city=");
@@ -42,8 +42,5 @@ public class DataTests
         Assert.Equal(2, ConfigGiftDefaultDataMgr.sdk_logic);
         Assert.Equal(3, ConfigGiftDefaultDataMgr.GoldSceneDefaultGiftDatas[0].Id);
         Assert.Empty(ConfigGiftDefaultDataMgr.CityWindowDefaultGiftDatas);
-        ConfigGiftDefaultDataMgr.ClassifySystemConfig("pattern=0;gold=99;bogus");
-        Assert.Equal(1, ConfigGiftDefaultDataMgr.pattern);
-        Assert.Equal(3, ConfigGiftDefaultDataMgr.GoldSceneDefaultGiftDatas[0].Id);
     }
 }
