@@ -116,8 +116,8 @@ public class GameHost
         return float.Parse(s, CultureInfo.InvariantCulture);
     }
 
-    /// <summary>The one active object whose path ends with name; null and an error line else.</summary>
-    /// <summary>NAME#N picks the Nth of several that match (rows of a list), in tree order.</summary>
+    /// <summary>The one active object whose path ends with name (NAME#N: the Nth of several that match,
+    /// such as the rows of a list, in tree order); null and an error line else.</summary>
     public GameObject FindActive(string name, out string error)
     {
         int hash = name.LastIndexOf('#');
@@ -144,53 +144,44 @@ public class GameHost
             Collect(t.GetChild(i), path, name, found);
     }
 
-    private string Click(string name)
+    /// <summary>Fires on the one active object matching name and its listener (null if none), then steps a frame.</summary>
+    private string Fire(string name, Action<GameObject, UIEventListener> fire)
     {
         string error;
         GameObject go = FindActive(name, out error);
         if (go == null)
             return error;
-        UIEventListener listener = go.GetComponent<UIEventListener>();
-        if (listener != null && listener.onPress != null)
-            listener.onPress(go, true);
-        if (listener != null && listener.onPress != null)
-            listener.onPress(go, false);
-        if (listener != null && listener.onClick != null)
-            listener.onClick(go);
+        fire(go, go.GetComponent<UIEventListener>());
         Engine.Step();
         return string.Empty;
+    }
+
+    private string Click(string name)
+    {
+        return Fire(name, (go, listener) =>
+        {
+            listener?.onPress?.Invoke(go, true);
+            listener?.onPress?.Invoke(go, false);
+            listener?.onClick?.Invoke(go);
+        });
     }
 
     private string Press(string name, bool down)
     {
-        string error;
-        GameObject go = FindActive(name, out error);
-        if (go == null)
-            return error;
-        UIEventListener listener = go.GetComponent<UIEventListener>();
-        if (listener != null && listener.onPress != null)
-            listener.onPress(go, down);
-        Engine.Step();
-        return string.Empty;
+        return Fire(name, (go, listener) => listener?.onPress?.Invoke(go, down));
     }
 
     private string Drag(string name, float dx)
     {
-        string error;
-        GameObject go = FindActive(name, out error);
-        if (go == null)
-            return error;
-        UIEventListener listener = go.GetComponent<UIEventListener>();
         Vector3 start = Input.mousePosition;
-        if (listener != null && listener.onDragStart != null)
-            listener.onDragStart(go);
-        Input.SetMousePosition(new Vector3(start.x + dx, start.y, start.z));
-        Engine.Step();
-        if (listener != null && listener.onDragEnd != null)
-            listener.onDragEnd(go);
-        Input.SetMousePosition(start);
-        Engine.Step();
-        return string.Empty;
+        return Fire(name, (go, listener) =>
+        {
+            listener?.onDragStart?.Invoke(go);
+            Input.SetMousePosition(new Vector3(start.x + dx, start.y, start.z));
+            Engine.Step();
+            listener?.onDragEnd?.Invoke(go);
+            Input.SetMousePosition(start);
+        });
     }
 
     private string Type(string name, string text)
