@@ -4,7 +4,6 @@
 public class RankPktReq : HttpPacketBase
 {
     public string imei;
-    public string name;
 
     public RankPktReq()
     {

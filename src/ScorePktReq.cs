@@ -4,7 +4,6 @@
 public class ScorePktReq : HttpPacketBase
 {
     public string imei;
-    public string name;
     public int score;
 
     public ScorePktReq()

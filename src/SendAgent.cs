@@ -18,7 +18,6 @@ public static class SendAgent
     {
         ScorePktReq req = new ScorePktReq();
         req.imei = SystemInfo.deviceUniqueIdentifier;
-        req.name = GameData.globalData.name;
         req.score = score;
         Singleton<HttpSession>.Instance.SendPost(req);
     }
@@ -27,7 +26,6 @@ public static class SendAgent
     {
         RankPktReq req = new RankPktReq();
         req.imei = SystemInfo.deviceUniqueIdentifier;
-        req.name = GameData.globalData.name;
         Singleton<HttpSession>.Instance.SendPost(req);
     }
 }

@@ -3,8 +3,8 @@
 //   base/currentTime  {}                          -> {"error_code":0,"time":<Unix seconds>}
 //   exchange/code     {appId,code,imei,sign}      -> {"error_code":0,"items":[{"id":2,"num":100},...]}
 //                     error_code 1: bad sign, 2: unknown code, 3: code already used by this device
-//   rank/score        {imei,name,score}           -> {"error_code":0,"rank":r,"score":best}
-//   rank/get          {imei,name}                 -> {"error_code":0,"rank":r,"score":best} (rank 0: no score)
+//   rank/score        {imei,score}                -> {"error_code":0,"rank":r,"score":best}
+//   rank/get          {imei}                      -> {"error_code":0,"rank":r,"score":best} (rank 0: no score)
 //   anything else: HTTP 404 {"error_code":404}; a body that is not a JSON object: HTTP 400 {"error_code":400}.
 // Codes come from stubs/Server/codes.txt (code<TAB>id:num|id:num); each device may use a code once.
 using System;
