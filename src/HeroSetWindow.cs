@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// The heroes: an owned one shows its level and slot and can lead (take slot 1); another can be
-/// bought, or got its other way (sign-in, fragments), through MainWindow_Player.CreatePlayer.
+/// The heroes: an owned one shows its level and slot; another can be bought, or got its other way
+/// (sign-in, fragments), through MainWindow_Player.CreatePlayer.
 /// </summary>
 public class HeroSetWindow : SingletonWindow<HeroSetWindow>
 {
@@ -34,7 +34,6 @@ public class HeroSetWindow : SingletonWindow<HeroSetWindow>
             Utils.Find<UILabel>(item, "name").text = data.name;
             Register(Utils.Find(item, "btn_buy")).onClick = go => OnClickGet(heroId, true);
             Register(Utils.Find(item, "btn_get")).onClick = go => OnClickGet(heroId, false);
-            Register(Utils.Find(item, "btn_lead")).onClick = go => OnClickLead(heroId);
             m_items.Add(id, item);
         }
         template.SetActive(false);
@@ -59,7 +58,6 @@ public class HeroSetWindow : SingletonWindow<HeroSetWindow>
             Utils.Find<UILabel>(pair.Value, "lv").text = lv > 0 ? string.Format("Lv{0} [{1}]", lv, slot) : string.Empty;
             Utils.Find(pair.Value, "btn_buy").SetActive(lv == 0);
             Utils.Find(pair.Value, "btn_get").SetActive(lv == 0);
-            Utils.Find(pair.Value, "btn_lead").SetActive(slot > 1);
         }
     }
 
@@ -68,19 +66,6 @@ public class HeroSetWindow : SingletonWindow<HeroSetWindow>
         AudioManager.PlayBtnClickSnd();
         ms_buyId = id;
         MainWindow_Player.CreatePlayer(id, buy);
-    }
-
-    private void OnClickLead(int id)
-    {
-        AudioManager.PlayBtnClickSnd();
-        GameData.GlobalData g = GameData.globalData;
-        if (g.heroId2 == id)
-            g.heroId2 = g.heroId1;
-        else
-            g.heroId3 = g.heroId1;
-        g.heroId1 = id;
-        Reflesh();
-        SingletonWindow<MainWindow>.Instance.player.RefleshAllPlayer();
     }
 
     public void OnClose()
