@@ -24,19 +24,11 @@ public class CounsellorWindow : SingletonWindow<CounsellorWindow>
         base.OnStart();
         Register("AnchorCenter/btn_close").onClick = go => Close();
         Register("AnchorCenter/btn_share").onClick = OnClickShare;
-        GameObject template = Find("AnchorCenter/Item");
         foreach (ConfigCounsellorData data in ConfigCounsellorDataMgr.GetAll())
         {
-            if (data.lv != 1)
-                continue;
-            int id = data.id;
-            GameObject item = Utils.Instantiate(template, template.transform.parent);
-            item.name = "Counsellor_" + id;
-            Utils.Find<UILabel>(item, "name").text = data.name;
-            Register(Utils.Find(item, "btn_buy")).onClick = go => OnClickBuy(id);
-            m_items.Add(id, item);
+            if (data.lv == 1)
+                m_items.Add(data.id, AddRow("Counsellor_" + data.id, data.name, "btn_buy", OnClickBuy));
         }
-        template.SetActive(false);
     }
 
     protected override void OnActive(bool active)
@@ -61,15 +53,20 @@ public class CounsellorWindow : SingletonWindow<CounsellorWindow>
         Find("AnchorCenter/btn_share/tanhao").SetActive(GameData.globalData.CanOtherShareReward());
     }
 
-    private void OnClickBuy(int id)
+    private void OnClickBuy(GameObject go)
     {
         AudioManager.PlayBtnClickSnd();
-        m_id = id;
-        int lv = GameData.GetCounsellorLv(id);
-        ConfigCounsellorData next = ConfigCounsellorDataMgr.Get(id, lv + 1);
+        m_id = int.Parse(go.transform.parent.name.Split('_')[1]);
+        Buy();
+    }
+
+    private void Buy()
+    {
+        int lv = GameData.GetCounsellorLv(m_id);
+        ConfigCounsellorData next = ConfigCounsellorDataMgr.Get(m_id, lv + 1);
         if (Payment.Pay(next.cost[0], next.cost[1], lv == 0 ? PluginResponse.PurchaseAction.Action_BuyCounsellor : PluginResponse.PurchaseAction.Action_CounsellorLevelUp))
         {
-            GameData.SetCounsellorLv(id, lv + 1);
+            GameData.SetCounsellorLv(m_id, lv + 1);
             Reflesh();
             SingletonWindow<MainWindow>.Instance.player.RefleshTaoHao();
         }
@@ -88,7 +85,7 @@ public class CounsellorWindow : SingletonWindow<CounsellorWindow>
     public void RewardForBuyCounsellor(ConfigPurchaseData data)
     {
         GameData.AddItem(ConfigReader.ToItems(data.items));
-        OnClickBuy(m_id);
+        Buy();
     }
 
     public void RewardForCounsellorLevelUp(ConfigPurchaseData data)

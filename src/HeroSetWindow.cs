@@ -22,21 +22,14 @@ public class HeroSetWindow : SingletonWindow<HeroSetWindow>
     {
         base.OnStart();
         Register("AnchorCenter/btn_close").onClick = go => OnClose();
-        GameObject template = Find("AnchorCenter/Item");
         for (int id = 10001; id <= 10007; id++)
         {
             ConfigPlayerData data = ConfigPlayerDataMgr.Get(id);
             if (data == null)
                 continue;
-            int heroId = id;
-            GameObject item = Utils.Instantiate(template, template.transform.parent);
-            item.name = "Hero_" + id;
-            Utils.Find<UILabel>(item, "name").text = data.name;
-            Register(Utils.Find(item, "btn_buy")).onClick = go => OnClickGet(heroId, true);
-            Register(Utils.Find(item, "btn_get")).onClick = go => OnClickGet(heroId, false);
-            m_items.Add(id, item);
+            m_items.Add(id, AddRow("Hero_" + id, data.name, "btn_buy", OnClickGet));
+            Register(Utils.Find(m_items[id], "btn_get")).onClick = OnClickGet;
         }
-        template.SetActive(false);
     }
 
     protected override void OnActive(bool active)
@@ -61,11 +54,11 @@ public class HeroSetWindow : SingletonWindow<HeroSetWindow>
         }
     }
 
-    private void OnClickGet(int id, bool buy)
+    private void OnClickGet(GameObject go)
     {
         AudioManager.PlayBtnClickSnd();
-        ms_buyId = id;
-        MainWindow_Player.CreatePlayer(id, buy);
+        ms_buyId = int.Parse(go.transform.parent.name.Split('_')[1]);
+        MainWindow_Player.CreatePlayer(ms_buyId, go.name == "btn_buy");
     }
 
     public void OnClose()

@@ -30,17 +30,8 @@ public class MapWindow : SingletonWindow<MapWindow>
         Register("AnchorCenter/detail/btn_play").onClick = OnClickPlay;
         Register("AnchorCenter/detail/btn_back").onClick = go => m_detail.SetActive(false);
         Register("AnchorB/btn_star").onClick = go => SingletonWindow<StarRewardWindow>.Instance.Open();
-        GameObject template = Find("AnchorCenter/Item");
         foreach (ConfigDungeonData data in ConfigDungeonDataMgr.GetAll())
-        {
-            int id = data.id;
-            GameObject item = Utils.Instantiate(template, template.transform.parent);
-            item.name = "Dungeon_" + id;
-            Utils.Find<UILabel>(item, "name").text = data.name;
-            Register(item).onClick = go => ShowDetail(id);
-            m_items.Add(id, item);
-        }
-        template.SetActive(false);
+            m_items.Add(data.id, AddRow("Dungeon_" + data.id, data.name, "", OnClickDungeon));
     }
 
     protected override void OnActive(bool active)
@@ -62,6 +53,11 @@ public class MapWindow : SingletonWindow<MapWindow>
             ShowDetail(curDungeonId);
         }
         RefleshStarReward();
+    }
+
+    private void OnClickDungeon(GameObject go)
+    {
+        ShowDetail(int.Parse(go.name.Split('_')[1]));
     }
 
     private void ShowDetail(int id)

@@ -22,17 +22,8 @@ public class StrengthenWindow : SingletonWindow<StrengthenWindow>
     {
         base.OnStart();
         Register("AnchorCenter/btn_close").onClick = go => Close();
-        GameObject template = Find("AnchorCenter/Item");
-        foreach (int propId in ConfigStrengthenDataMgr.StrengthenPropIdList)
-        {
-            int id = propId;
-            GameObject item = Utils.Instantiate(template, template.transform.parent);
-            item.name = "Prop_" + id;
-            Utils.Find<UILabel>(item, "name").text = ConfigItemDataMgr.Get(id).name;
-            Register(Utils.Find(item, "btn_strengthen")).onClick = go => OnClickStrengthen(id);
-            m_items.Add(id, item);
-        }
-        template.SetActive(false);
+        foreach (int id in ConfigStrengthenDataMgr.StrengthenPropIdList)
+            m_items.Add(id, AddRow("Prop_" + id, ConfigItemDataMgr.Get(id).name, "btn_strengthen", OnClickStrengthen));
     }
 
     protected override void OnActive(bool active)
@@ -56,14 +47,19 @@ public class StrengthenWindow : SingletonWindow<StrengthenWindow>
         }
     }
 
-    private void OnClickStrengthen(int propId)
+    private void OnClickStrengthen(GameObject go)
     {
         AudioManager.PlayBtnClickSnd();
-        m_propId = propId;
-        int lv = GameData.GetPropStrengthenLv(propId);
-        if (Payment.Pay(2, ConfigStrengthenDataMgr.Get(propId, lv + 1).price, PluginResponse.PurchaseAction.Action_Strengthen))
+        m_propId = int.Parse(go.transform.parent.name.Split('_')[1]);
+        Strengthen();
+    }
+
+    private void Strengthen()
+    {
+        int lv = GameData.GetPropStrengthenLv(m_propId);
+        if (Payment.Pay(2, ConfigStrengthenDataMgr.Get(m_propId, lv + 1).price, PluginResponse.PurchaseAction.Action_Strengthen))
         {
-            GameData.SetPropStrengthenData(propId, lv + 1);
+            GameData.SetPropStrengthenData(m_propId, lv + 1);
             Reflesh();
             SingletonWindow<MainWindow>.Instance.player.RefleshTaoHao();
         }
@@ -105,6 +101,6 @@ public class StrengthenWindow : SingletonWindow<StrengthenWindow>
     public void RewardForPurchase(ConfigPurchaseData data)
     {
         GameData.AddItem(ConfigReader.ToItems(data.items));
-        OnClickStrengthen(m_propId);
+        Strengthen();
     }
 }

@@ -8,7 +8,7 @@ using System.Collections.Generic;
 /// </summary>
 public class TaskWindow : SingletonWindow<TaskWindow>
 {
-    private Dictionary<ConfigTaskData, GameObject> m_items = new Dictionary<ConfigTaskData, GameObject>();
+    private Dictionary<GameObject, ConfigTaskData> m_items = new Dictionary<GameObject, ConfigTaskData>();
 
     public TaskWindow()
         : base(WindowDef.LayerType.Panel2)
@@ -22,17 +22,8 @@ public class TaskWindow : SingletonWindow<TaskWindow>
         base.OnStart();
         Register("AnchorCenter/btn_close").onClick = go => Close();
         Register("AnchorCenter/btn_refresh").onClick = OnClickRefresh;
-        GameObject template = Find("AnchorCenter/Item");
         foreach (ConfigTaskData data in ConfigTaskDataMgr.GetAll())
-        {
-            ConfigTaskData task = data;
-            GameObject item = Utils.Instantiate(template, template.transform.parent);
-            item.name = "Task_" + data.id;
-            Utils.Find<UILabel>(item, "name").text = data.name;
-            Register(Utils.Find(item, "btn_get")).onClick = go => OnClickGet(task);
-            m_items.Add(data, item);
-        }
-        template.SetActive(false);
+            m_items.Add(AddRow("Task_" + data.id, data.name, "btn_get", OnClickGet), data);
     }
 
     protected override void OnActive(bool active)
@@ -46,13 +37,13 @@ public class TaskWindow : SingletonWindow<TaskWindow>
 
     private void Reflesh()
     {
-        foreach (KeyValuePair<ConfigTaskData, GameObject> pair in m_items)
+        foreach (KeyValuePair<GameObject, ConfigTaskData> pair in m_items)
         {
-            int num = GameData.GetTaskNum(pair.Key.type, pair.Key.target);
-            bool rewarded = GameData.globalData.taskRewarded.Contains(pair.Key.id);
-            Utils.Find<UILabel>(pair.Value, "progress").text = string.Format("{0}/{1}", Mathf.Min(num, pair.Key.num), pair.Key.num);
-            Utils.Find(pair.Value, "btn_get").SetActive(num >= pair.Key.num && !rewarded);
-            Utils.Find(pair.Value, "done").SetActive(rewarded);
+            int num = GameData.GetTaskNum(pair.Value.type, pair.Value.target);
+            bool rewarded = GameData.globalData.taskRewarded.Contains(pair.Value.id);
+            Utils.Find<UILabel>(pair.Key, "progress").text = string.Format("{0}/{1}", Mathf.Min(num, pair.Value.num), pair.Value.num);
+            Utils.Find(pair.Key, "btn_get").SetActive(num >= pair.Value.num && !rewarded);
+            Utils.Find(pair.Key, "done").SetActive(rewarded);
         }
     }
 
@@ -68,9 +59,10 @@ public class TaskWindow : SingletonWindow<TaskWindow>
         GameData.globalData.taskTimestamp = (int)Clock.Instance.seconds;
     }
 
-    private void OnClickGet(ConfigTaskData data)
+    private void OnClickGet(GameObject go)
     {
         AudioManager.PlayBtnClickSnd();
+        ConfigTaskData data = m_items[go.transform.parent.gameObject];
         GameData.globalData.taskRewarded.Add(data.id);
         GameData.AddItem(data.GetRewardList());
         SingletonWindow<RewardWindow>.Instance.Open(data.GetRewardList(), ConfigMultilingualDataMgr.Get(22).value);
