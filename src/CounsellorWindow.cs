@@ -22,7 +22,7 @@ public class CounsellorWindow : SingletonWindow<CounsellorWindow>
     protected override void OnStart()
     {
         base.OnStart();
-        Register("AnchorCenter/btn_close").onClick = go => Close();
+        Register("AnchorCenter/btn_close").onClick = OnClickClose;
         Register("AnchorCenter/btn_share").onClick = OnClickShare;
         foreach (ConfigCounsellorData data in ConfigCounsellorDataMgr.GetAll())
         {

@@ -21,7 +21,7 @@ public class HeroSetWindow : SingletonWindow<HeroSetWindow>
     protected override void OnStart()
     {
         base.OnStart();
-        Register("AnchorCenter/btn_close").onClick = go => OnClose();
+        Register("AnchorCenter/btn_close").onClick = OnClickClose;
         for (int id = 10001; id <= 10007; id++)
         {
             ConfigPlayerData data = ConfigPlayerDataMgr.Get(id);
@@ -59,6 +59,11 @@ public class HeroSetWindow : SingletonWindow<HeroSetWindow>
         AudioManager.PlayBtnClickSnd();
         ms_buyId = int.Parse(go.transform.parent.name.Split('_')[1]);
         MainWindow_Player.CreatePlayer(ms_buyId, go.name == "btn_buy");
+    }
+
+    private void OnClickClose(GameObject go)
+    {
+        OnClose();
     }
 
     public void OnClose()

@@ -13,6 +13,6 @@ public class KefuWindow : SingletonWindow<KefuWindow>
     protected override void OnStart()
     {
         base.OnStart();
-        Register("AnchorCenter/btn_close").onClick = go => Close();
+        Register("AnchorCenter/btn_close").onClick = OnClickClose;
     }
 }

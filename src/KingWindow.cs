@@ -16,9 +16,9 @@ public class KingWindow : SingletonWindow<KingWindow>
     protected override void OnStart()
     {
         base.OnStart();
-        Register("AnchorCenter/btn_close").onClick = go => Close();
-        Register("AnchorCenter/skill1/btn_levelup").onClick = go => OnClickLevelUp(1);
-        Register("AnchorCenter/skill2/btn_levelup").onClick = go => OnClickLevelUp(2);
+        Register("AnchorCenter/btn_close").onClick = OnClickClose;
+        Register("AnchorCenter/skill1/btn_levelup").onClick = OnClickLevelUp;
+        Register("AnchorCenter/skill2/btn_levelup").onClick = OnClickLevelUp;
     }
 
     protected override void OnActive(bool active)
@@ -46,9 +46,10 @@ public class KingWindow : SingletonWindow<KingWindow>
         }
     }
 
-    private void OnClickLevelUp(int type)
+    private void OnClickLevelUp(GameObject go)
     {
         AudioManager.PlayBtnClickSnd();
+        int type = go.transform.parent.name == "skill1" ? 1 : 2;
         GameData.KingData king = GameData.kingData;
         ConfigKingSkillData next = ConfigKingSkillDataMgr.Get(type, (type == 1 ? king.king_skill1_lv : king.king_skill2_lv) + 1);
         if (next == null || king.king_exp_pool < next.exp)

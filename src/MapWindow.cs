@@ -26,10 +26,10 @@ public class MapWindow : SingletonWindow<MapWindow>
     {
         base.OnStart();
         m_detail = Find("AnchorCenter/detail");
-        Register("AnchorTL/btn_close").onClick = go => Close();
+        Register("AnchorTL/btn_close").onClick = OnClickClose;
         Register("AnchorCenter/detail/btn_play").onClick = OnClickPlay;
-        Register("AnchorCenter/detail/btn_back").onClick = go => m_detail.SetActive(false);
-        Register("AnchorB/btn_star").onClick = go => SingletonWindow<StarRewardWindow>.Instance.Open();
+        Register("AnchorCenter/detail/btn_back").onClick = OnClickBack;
+        Register("AnchorB/btn_star").onClick = OnClickStar;
         foreach (ConfigDungeonData data in ConfigDungeonDataMgr.GetAll())
             m_items.Add(data.id, AddRow("Dungeon_" + data.id, data.name, "", OnClickDungeon));
     }
@@ -53,6 +53,16 @@ public class MapWindow : SingletonWindow<MapWindow>
             ShowDetail(curDungeonId);
         }
         RefleshStarReward();
+    }
+
+    private void OnClickBack(GameObject go)
+    {
+        m_detail.SetActive(false);
+    }
+
+    private void OnClickStar(GameObject go)
+    {
+        SingletonWindow<StarRewardWindow>.Instance.Open();
     }
 
     private void OnClickDungeon(GameObject go)

@@ -17,7 +17,7 @@ public class NewSignGiftWindow : SingletonWindow<NewSignGiftWindow>
     protected override void OnStart()
     {
         base.OnStart();
-        Register("AnchorCenter/btn_close").onClick = go => Close();
+        Register("AnchorCenter/btn_close").onClick = OnClickClose;
         Register("AnchorCenter/btn_get").onClick = OnClickGet;
     }
 

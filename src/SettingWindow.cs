@@ -14,6 +14,6 @@ public class SettingWindow : SingletonWindow<SettingWindow>
     protected override void OnStart()
     {
         base.OnStart();
-        Register("AnchorCenter/btn_close").onClick = go => Close();
+        Register("AnchorCenter/btn_close").onClick = OnClickClose;
     }
 }

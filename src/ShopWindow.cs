@@ -117,10 +117,7 @@ public class ShopWindow : SingletonWindow<ShopWindow>
         m_itemTemplate.SetActive(false);
         Register("AnchorCenter/btn_close").onClick = OnClickClose;
         foreach (ConfigPurchaseDataMgr.PurchaseType type in Tabs)
-        {
-            ConfigPurchaseDataMgr.PurchaseType t = type;
-            Register("AnchorCenter/tab_" + t).onClick = go => SwitchToType(t);
-        }
+            Register("AnchorCenter/tab_" + type).onClick = OnClickTab;
     }
 
     protected override void OnActive(bool active)
@@ -138,6 +135,11 @@ public class ShopWindow : SingletonWindow<ShopWindow>
     {
         AudioManager.PlayBtnClickSnd();
         Buy(ConfigPurchaseDataMgr.Get(int.Parse(go.name)), PluginResponse.PurchaseAction.Action_Purchase);
+    }
+
+    private void OnClickTab(GameObject go)
+    {
+        SwitchToType((ConfigPurchaseDataMgr.PurchaseType)Enum.Parse(typeof(ConfigPurchaseDataMgr.PurchaseType), go.name.Substring(4)));
     }
 
     private void OnClickClose(GameObject go)

@@ -40,4 +40,9 @@ public class SingletonWindow<T> : Window
     {
         WindowManager.Instance.Active(m_name, false);
     }
+
+    protected void OnClickClose(GameObject go)
+    {
+        Close();
+    }
 }

@@ -21,7 +21,7 @@ public class StrengthenWindow : SingletonWindow<StrengthenWindow>
     protected override void OnStart()
     {
         base.OnStart();
-        Register("AnchorCenter/btn_close").onClick = go => Close();
+        Register("AnchorCenter/btn_close").onClick = OnClickClose;
         foreach (int id in ConfigStrengthenDataMgr.StrengthenPropIdList)
             m_items.Add(id, AddRow("Prop_" + id, ConfigItemDataMgr.Get(id).name, "btn_strengthen", OnClickStrengthen));
     }

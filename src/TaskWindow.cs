@@ -20,7 +20,7 @@ public class TaskWindow : SingletonWindow<TaskWindow>
     protected override void OnStart()
     {
         base.OnStart();
-        Register("AnchorCenter/btn_close").onClick = go => Close();
+        Register("AnchorCenter/btn_close").onClick = OnClickClose;
         Register("AnchorCenter/btn_refresh").onClick = OnClickRefresh;
         foreach (ConfigTaskData data in ConfigTaskDataMgr.GetAll())
             m_items.Add(AddRow("Task_" + data.id, data.name, "btn_get", OnClickGet), data);
