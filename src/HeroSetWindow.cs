@@ -2,8 +2,8 @@ using UnityEngine;
 using System.Collections.Generic;
 
 /// <summary>
-/// The heroes: an owned one shows its level and slot and can lead (take slot 1); another can be
-/// bought, or got its other way (sign-in, fragments), through MainWindow_Player.CreatePlayer.
+/// The heroes: an owned one shows its level and slot; another can be bought, or got its other way
+/// (sign-in, fragments), through MainWindow_Player.CreatePlayer.
 /// </summary>
 public class HeroSetWindow : SingletonWindow<HeroSetWindow>
 {
@@ -21,23 +21,15 @@ public class HeroSetWindow : SingletonWindow<HeroSetWindow>
     protected override void OnStart()
     {
         base.OnStart();
-        Register("AnchorCenter/btn_close").onClick = go => OnClose();
-        GameObject template = Find("AnchorCenter/Item");
+        Register("AnchorCenter/btn_close").onClick = OnClickClose;
         for (int id = 10001; id <= 10007; id++)
         {
             ConfigPlayerData data = ConfigPlayerDataMgr.Get(id);
             if (data == null)
                 continue;
-            int heroId = id;
-            GameObject item = Utils.Instantiate(template, template.transform.parent);
-            item.name = "Hero_" + id;
-            Utils.Find<UILabel>(item, "name").text = data.name;
-            Register(Utils.Find(item, "btn_buy")).onClick = go => OnClickGet(heroId, true);
-            Register(Utils.Find(item, "btn_get")).onClick = go => OnClickGet(heroId, false);
-            Register(Utils.Find(item, "btn_lead")).onClick = go => OnClickLead(heroId);
-            m_items.Add(id, item);
+            m_items.Add(id, AddRow("Hero_" + id, data.name, "btn_buy", OnClickGet));
+            Register(Utils.Find(m_items[id], "btn_get")).onClick = OnClickGet;
         }
-        template.SetActive(false);
     }
 
     protected override void OnActive(bool active)
@@ -59,28 +51,19 @@ public class HeroSetWindow : SingletonWindow<HeroSetWindow>
             Utils.Find<UILabel>(pair.Value, "lv").text = lv > 0 ? string.Format("Lv{0} [{1}]", lv, slot) : string.Empty;
             Utils.Find(pair.Value, "btn_buy").SetActive(lv == 0);
             Utils.Find(pair.Value, "btn_get").SetActive(lv == 0);
-            Utils.Find(pair.Value, "btn_lead").SetActive(slot > 1);
         }
     }
 
-    private void OnClickGet(int id, bool buy)
+    private void OnClickGet(GameObject go)
     {
         AudioManager.PlayBtnClickSnd();
-        ms_buyId = id;
-        MainWindow_Player.CreatePlayer(id, buy);
+        ms_buyId = int.Parse(go.transform.parent.name.Split('_')[1]);
+        MainWindow_Player.CreatePlayer(ms_buyId, go.name == "btn_buy");
     }
 
-    private void OnClickLead(int id)
+    private void OnClickClose(GameObject go)
     {
-        AudioManager.PlayBtnClickSnd();
-        GameData.GlobalData g = GameData.globalData;
-        if (g.heroId2 == id)
-            g.heroId2 = g.heroId1;
-        else
-            g.heroId3 = g.heroId1;
-        g.heroId1 = id;
-        Reflesh();
-        SingletonWindow<MainWindow>.Instance.player.RefleshAllPlayer();
+        OnClose();
     }
 
     public void OnClose()

@@ -26,21 +26,12 @@ public class MapWindow : SingletonWindow<MapWindow>
     {
         base.OnStart();
         m_detail = Find("AnchorCenter/detail");
-        Register("AnchorTL/btn_close").onClick = go => Close();
+        Register("AnchorTL/btn_close").onClick = OnClickClose;
         Register("AnchorCenter/detail/btn_play").onClick = OnClickPlay;
-        Register("AnchorCenter/detail/btn_back").onClick = go => m_detail.SetActive(false);
-        Register("AnchorB/btn_star").onClick = go => SingletonWindow<StarRewardWindow>.Instance.Open();
-        GameObject template = Find("AnchorCenter/Item");
+        Register("AnchorCenter/detail/btn_back").onClick = OnClickBack;
+        Register("AnchorB/btn_star").onClick = OnClickStar;
         foreach (ConfigDungeonData data in ConfigDungeonDataMgr.GetAll())
-        {
-            int id = data.id;
-            GameObject item = Utils.Instantiate(template, template.transform.parent);
-            item.name = "Dungeon_" + id;
-            Utils.Find<UILabel>(item, "name").text = data.name;
-            Register(item).onClick = go => ShowDetail(id);
-            m_items.Add(id, item);
-        }
-        template.SetActive(false);
+            m_items.Add(data.id, AddRow("Dungeon_" + data.id, data.name, "", OnClickDungeon));
     }
 
     protected override void OnActive(bool active)
@@ -62,6 +53,21 @@ public class MapWindow : SingletonWindow<MapWindow>
             ShowDetail(curDungeonId);
         }
         RefleshStarReward();
+    }
+
+    private void OnClickBack(GameObject go)
+    {
+        m_detail.SetActive(false);
+    }
+
+    private void OnClickStar(GameObject go)
+    {
+        SingletonWindow<StarRewardWindow>.Instance.Open();
+    }
+
+    private void OnClickDungeon(GameObject go)
+    {
+        ShowDetail(int.Parse(go.name.Split('_')[1]));
     }
 
     private void ShowDetail(int id)
