@@ -27,7 +27,7 @@ public class CounsellorWindow : SingletonWindow<CounsellorWindow>
         foreach (ConfigCounsellorData data in ConfigCounsellorDataMgr.GetAll())
         {
             if (data.lv == 1)
-                m_items.Add(data.id, AddRow("Counsellor_" + data.id, data.name, "btn_buy", OnClickBuy));
+                m_items.Add(data.id, Utils.AddRow(Wnd, "Counsellor_" + data.id, data.name, "btn_buy", OnClickBuy));
         }
     }
 
@@ -97,5 +97,10 @@ public class CounsellorWindow : SingletonWindow<CounsellorWindow>
     {
         ShareWindow.RewardForOtherShare();
         Reflesh();
+    }
+
+    private void OnClickClose(GameObject go)
+    {
+        Close();
     }
 }

@@ -27,7 +27,7 @@ public class HeroSetWindow : SingletonWindow<HeroSetWindow>
             ConfigPlayerData data = ConfigPlayerDataMgr.Get(id);
             if (data == null)
                 continue;
-            m_items.Add(id, AddRow("Hero_" + id, data.name, "btn_buy", OnClickGet));
+            m_items.Add(id, Utils.AddRow(Wnd, "Hero_" + id, data.name, "btn_buy", OnClickGet));
             Register(Utils.Find(m_items[id], "btn_get")).onClick = OnClickGet;
         }
     }

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// Customer support: the contact text of its view.
 /// </summary>
@@ -14,5 +16,10 @@ public class KefuWindow : SingletonWindow<KefuWindow>
     {
         base.OnStart();
         Register("AnchorCenter/btn_close").onClick = OnClickClose;
+    }
+
+    private void OnClickClose(GameObject go)
+    {
+        Close();
     }
 }

@@ -62,4 +62,9 @@ public class KingWindow : SingletonWindow<KingWindow>
         Reflesh();
         SingletonWindow<MainWindow>.Instance.player.RefleshTaoHao();
     }
+
+    private void OnClickClose(GameObject go)
+    {
+        Close();
+    }
 }

@@ -31,7 +31,7 @@ public class MapWindow : SingletonWindow<MapWindow>
         Register("AnchorCenter/detail/btn_back").onClick = OnClickBack;
         Register("AnchorB/btn_star").onClick = OnClickStar;
         foreach (ConfigDungeonData data in ConfigDungeonDataMgr.GetAll())
-            m_items.Add(data.id, AddRow("Dungeon_" + data.id, data.name, "", OnClickDungeon));
+            m_items.Add(data.id, Utils.AddRow(Wnd, "Dungeon_" + data.id, data.name, "", OnClickDungeon));
     }
 
     protected override void OnActive(bool active)
@@ -156,5 +156,10 @@ public class MapWindow : SingletonWindow<MapWindow>
     {
         Module<KupaoModeMgr>.Instance.SetMode(IKupaoMode.Types.Task);
         Singleton<GameStateMgr>.Instance.ChangeState("GameState_Kupao");
+    }
+
+    private void OnClickClose(GameObject go)
+    {
+        Close();
     }
 }

@@ -58,4 +58,9 @@ public class NewSignGiftWindow : SingletonWindow<NewSignGiftWindow>
         GameData.AddItem(items);
         SingletonWindow<RewardWindow>.Instance.Open(items, ConfigMultilingualDataMgr.Get(22).value);
     }
+
+    private void OnClickClose(GameObject go)
+    {
+        Close();
+    }
 }

@@ -1,3 +1,5 @@
+using UnityEngine;
+
 /// <summary>
 /// The settings window. The game has no setting left to change here (IsRelease and the platform
 /// are fixed; restoring purchases is the phone's side), so it only closes.
@@ -15,5 +17,10 @@ public class SettingWindow : SingletonWindow<SettingWindow>
     {
         base.OnStart();
         Register("AnchorCenter/btn_close").onClick = OnClickClose;
+    }
+
+    private void OnClickClose(GameObject go)
+    {
+        Close();
     }
 }

@@ -40,9 +40,4 @@ public class SingletonWindow<T> : Window
     {
         WindowManager.Instance.Active(m_name, false);
     }
-
-    protected void OnClickClose(GameObject go)
-    {
-        Close();
-    }
 }

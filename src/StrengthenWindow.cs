@@ -23,7 +23,7 @@ public class StrengthenWindow : SingletonWindow<StrengthenWindow>
         base.OnStart();
         Register("AnchorCenter/btn_close").onClick = OnClickClose;
         foreach (int id in ConfigStrengthenDataMgr.StrengthenPropIdList)
-            m_items.Add(id, AddRow("Prop_" + id, ConfigItemDataMgr.Get(id).name, "btn_strengthen", OnClickStrengthen));
+            m_items.Add(id, Utils.AddRow(Wnd, "Prop_" + id, ConfigItemDataMgr.Get(id).name, "btn_strengthen", OnClickStrengthen));
     }
 
     protected override void OnActive(bool active)
@@ -102,5 +102,10 @@ public class StrengthenWindow : SingletonWindow<StrengthenWindow>
     {
         GameData.AddItem(ConfigReader.ToItems(data.items));
         Strengthen();
+    }
+
+    private void OnClickClose(GameObject go)
+    {
+        Close();
     }
 }

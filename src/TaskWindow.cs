@@ -23,7 +23,7 @@ public class TaskWindow : SingletonWindow<TaskWindow>
         Register("AnchorCenter/btn_close").onClick = OnClickClose;
         Register("AnchorCenter/btn_refresh").onClick = OnClickRefresh;
         foreach (ConfigTaskData data in ConfigTaskDataMgr.GetAll())
-            m_items.Add(AddRow("Task_" + data.id, data.name, "btn_get", OnClickGet), data);
+            m_items.Add(Utils.AddRow(Wnd, "Task_" + data.id, data.name, "btn_get", OnClickGet), data);
     }
 
     protected override void OnActive(bool active)
@@ -82,5 +82,10 @@ public class TaskWindow : SingletonWindow<TaskWindow>
         GameData.ClearAllTasks();
         GameData.globalData.taskRewarded.Clear();
         Reflesh();
+    }
+
+    private void OnClickClose(GameObject go)
+    {
+        Close();
     }
 }

@@ -73,6 +73,22 @@ public static class Utils
     }
 
     /// <summary>A copy of prefab under parent (null: the scene root).</summary>
+    /// <summary>
+    /// A copy of the window's hidden row template AnchorCenter/Item, named name, its label "name"
+    /// showing text; a click on its child btn ("": the row itself) calls onClick.
+    /// </summary>
+    public static GameObject AddRow(GameObject wnd, string name, string text, string btn, UIEventListener.VoidDelegate onClick)
+    {
+        GameObject template = Find(wnd, "AnchorCenter/Item");
+        template.SetActive(false);
+        GameObject row = Instantiate(template, template.transform.parent);
+        row.name = name;
+        row.SetActive(true);
+        Find<UILabel>(row, "name").text = text;
+        UIEventListener.Get(Find(row, btn)).onClick = onClick;
+        return row;
+    }
+
     public static GameObject Instantiate(GameObject prefab, Transform parent, bool instantiateInWorldSpace = false)
     {
         return UnityEngine.Object.Instantiate(prefab, parent, instantiateInWorldSpace);

@@ -218,22 +218,6 @@ public class Window
     }
 
     /// <summary>
-    /// A copy of the hidden row template AnchorCenter/Item, named name, its label "name" showing
-    /// text; a click on its child btn ("": the row itself) calls onClick.
-    /// </summary>
-    protected GameObject AddRow(string name, string text, string btn, UIEventListener.VoidDelegate onClick)
-    {
-        GameObject template = Find("AnchorCenter/Item");
-        template.SetActive(false);
-        GameObject row = Utils.Instantiate(template, template.transform.parent);
-        row.name = name;
-        row.SetActive(true);
-        Utils.Find<UILabel>(row, "name").text = text;
-        Register(Utils.Find(row, btn)).onClick = onClick;
-        return row;
-    }
-
-    /// <summary>
     /// The SetUI helpers do nothing when the path finds no matching component.
     /// </summary>
     protected void SetUILabel(string path, string text)
