@@ -199,8 +199,8 @@ public static class GameData
     private static Dictionary<string, int> giftBagBuyNums;
     private static Dictionary<int, int> strengthenLvs;
     private static Dictionary<int, int> counsellorLvs;
-    // Task counters by (type, id); id is the item or hero counted, else 0.
-    private static Dictionary<(int, int), int> tasks;
+    // Task counters by "type_id"; id is the item or hero counted, else 0.
+    private static Dictionary<string, int> tasks;
 
     public static void Init()
     {
@@ -218,7 +218,7 @@ public static class GameData
         giftBagBuyNums = new Dictionary<string, int>();
         strengthenLvs = new Dictionary<int, int>();
         counsellorLvs = new Dictionary<int, int>();
-        tasks = new Dictionary<(int, int), int>();
+        tasks = new Dictionary<string, int>();
 
         globalData.name = "玩家";
         guideData.guide_id = 1;
@@ -570,27 +570,27 @@ public static class GameData
     private static void TaskAdd(TaskType type, int num, int id = 0)
     {
         int cur;
-        tasks.TryGetValue(((int)type, id), out cur);
-        tasks[((int)type, id)] = cur + num;
+        tasks.TryGetValue((int)type + "_" + id, out cur);
+        tasks[(int)type + "_" + id] = cur + num;
     }
 
     private static void TaskBest(TaskType type, int num)
     {
         int cur;
-        tasks.TryGetValue(((int)type, 0), out cur);
-        tasks[((int)type, 0)] = Math.Max(cur, num);
+        tasks.TryGetValue((int)type + "_0", out cur);
+        tasks[(int)type + "_0"] = Math.Max(cur, num);
     }
 
     public static int GetTaskNum(TaskType type, int id)
     {
         int num;
-        tasks.TryGetValue(((int)type, id), out num);
+        tasks.TryGetValue((int)type + "_" + id, out num);
         return num;
     }
 
     public static void SetTaskNum(int type, int num)
     {
-        tasks[(type, 0)] = num;
+        tasks[type + "_0"] = num;
     }
 
     public static void ClearAllTasks()

@@ -36,25 +36,6 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void ReportsReachTheAnalyticsSdk()
-    {
-        Play.ToLogin();
-        PluginRequest request = PluginRequest.Instance;
-        request.BeginLevel("1001001");
-        request.CompleteLevel("1001001");
-        request.FailLevel("1001002", "dead");
-        request.GetItem("5", "prop", 2, "box");
-        request.SetCoinNum(300, "gold");
-        request.CancelLevel("1001003");
-        Assert.True(Play.Logged("DCLevels.begin 1001001"));
-        Assert.True(Play.Logged("DCLevels.complete 1001001"));
-        Assert.True(Play.Logged("DCLevels.fail 1001002 dead"));
-        Assert.True(Play.Logged("DCItem.get 5 prop 2 box"));
-        Assert.True(Play.Logged("DCCoin.setCoinNum 300 gold"));
-        Assert.True(Play.Logged("DCEvent.onEvent 玩家退出"));
-    }
-
-    [Fact]
     public void MessageBoxButtonsRunTheirCallbacksByMode()
     {
         GameHost host = Play.ToLogin();

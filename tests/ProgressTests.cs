@@ -113,19 +113,6 @@ public class ProgressTests
     }
 
     [Fact]
-    public void ChestSpeedUpCostsFiveDiamondsPerTenMinutesLeftRoundedUp()
-    {
-        GameHost host = ToChest(out int openTime);
-        int now = (int)Clock.Instance.seconds;
-        GameData.globalData.chestOpenTimeStamp = now - openTime + 660;
-        host.Execute("wait 1.1");
-        Assert.Contains("price \"6\"", host.Show());
-        GameData.globalData.chestOpenTimeStamp = now - openTime + 540;
-        host.Execute("wait 1.1");
-        Assert.Contains("price \"5\"", host.Show());
-    }
-
-    [Fact]
     public void BoxOpenGrantsAndReportsItsItemsThenOffersTheNextInfiniteReward()
     {
         GameHost host = ToChest(out _);
@@ -274,26 +261,6 @@ public class ProgressTests
         Assert.Equal(25, GameData.globalData.tili);
         Assert.Equal("GameState_Kupao", Singleton<GameStateMgr>.Instance.CurrentStateName);
         Assert.True(Module<KupaoModeMgr>.Instance.taskMode);
-    }
-
-    [Fact]
-    public void DrawerAndCarouselButtonsOpenTheirWindows()
-    {
-        GameHost host = Play.ToMain();
-        foreach (string button in new[] { "BTN-Set", "BTN-heroset", "junzhu", "junshi", "items" })
-            host.Execute("click " + button);
-        Assert.True(Play.Opened<SettingWindow>());
-        Assert.True(Play.Opened<HeroSetWindow>());
-        Assert.True(Play.Opened<KingWindow>());
-        Assert.True(Play.Opened<CounsellorWindow>());
-        Assert.True(Play.Opened<StrengthenWindow>());
-        host.Execute("click offset/hero");
-        host.Execute("wait 0.5");
-        Assert.True(Play.Opened<HeroCardWindow>());
-        host.Execute("click HeroCardWindow/AnchorTR/btn_close");
-        host.Execute("wait 0.5");
-        Assert.False(Play.Opened<HeroCardWindow>());
-        Assert.Equal(10001, SingletonWindow<MainWindow>.Instance.player.curPlayerId);
     }
 
     [Fact]

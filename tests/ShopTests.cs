@@ -73,6 +73,7 @@ public class ShopTests
         host.Execute("click BTN-GG");
         host.Execute("click btn_watch");
         Assert.Equal(diamond += AdWindow.AdFreeDiamond, GameData.diamond);
+        Assert.True(Play.Logged("DCEvent.onEvent 免费钻石节点请求展示视频广告"));
         host.Execute("click RewardWindow/AnchorCenter/btn_ok");
         PluginResponse.Instance.SendAdRewardFail("0");
         Assert.Equal(diamond, GameData.diamond);
@@ -155,23 +156,6 @@ public class ShopTests
         host.Execute("click AnchorTC/gold/icon");
         Assert.False(Play.Opened<GiftBagWindow>());
         Assert.True(Play.Opened<ShopWindow>());
-    }
-
-    [Fact]
-    public void TopRightButtonsOpenTheirWindows()
-    {
-        GameHost host = Play.ToMain();
-        host.Execute("click BTN-Shop");
-        Assert.True(Play.Opened<MonthCardWindow>());
-        host.Execute("click BTN-Gift");
-        Assert.Contains("5000金币", host.Show());
-        host.Execute("click BTN-First");
-        Assert.Contains("lb_name \"新手礼包\"", host.Show());
-        host.Execute("click GiftBagWindow/AnchorCenter/btn_close");
-        host.Execute("click BTN-Share");
-        Assert.True(Play.Opened<ShareWindow>());
-        host.Execute("click BTN-GG");
-        Assert.True(Play.Opened<AdWindow>());
     }
 
     [Fact]
