@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -25,6 +26,7 @@ public class Boss : MonoBehaviour
     private int m_hp;
     private float m_timer;
     private int m_round;
+    private List<Item> m_summons = new List<Item>();
 
     public bool isDead { get { return m_hp <= 0; } }
 
@@ -52,7 +54,7 @@ public class Boss : MonoBehaviour
         m_cachedTr.position = new Vector3(m_cachedTr.position.x, m_cachedTr.position.y, z + m_distance);
         m_target.position = new Vector3(0, 0, z);
 
-        if (isDead)
+        if (isDead || Player.Instance.hp <= 0)
             return;
         m_timer -= Time.deltaTime;
         if (m_timer > 0)
@@ -73,6 +75,7 @@ public class Boss : MonoBehaviour
         data.z = Player.Instance.cachedTr.position.z + SummonAhead;
         Item.Create(data, LayerDefine.Instance.Items, delegate(Item item)
         {
+            m_summons.Add(item);
             SpawnEffect("role_guaiwuzhaohuan_effect01", item.cachedTr.position);
         });
     }
@@ -84,7 +87,7 @@ public class Boss : MonoBehaviour
         Singleton<AssetMgr>.Instance.LoadEffect("role_daodanyujing_" + Lanes[track + 1], delegate(GameObject prefab)
         {
             GameObject go = ObjectPool.Spawn(prefab, m_target);
-            go.transform.localPosition = new Vector3(track * Singleton<SceneHelper>.Instance.trackWidth, 0, 0);
+            go.transform.position = m_target.position + new Vector3(track * Singleton<SceneHelper>.Instance.trackWidth, 0, 0);
             Utils.SafeGetComponent<AutoRecycle>(go).RecycleDelay(1);
         }, false);
         Singleton<AssetMgr>.Instance.LoadItem("item_missile_" + Lanes[track + 1], delegate(GameObject prefab)
@@ -109,6 +112,16 @@ public class Boss : MonoBehaviour
         SpawnEffect("role_bossfanjijineng_effect001", pos);
         SpawnEffect("role_bossshouji_effect01", m_cachedTr.position);
         m_animator.Play(isDead ? "die" : "hurt");
+    }
+
+    void OnDisable()
+    {
+        foreach (Item summon in m_summons)
+        {
+            if (summon != null)
+                Destroy(summon.gameObject);
+        }
+        m_summons.Clear();
     }
 
     private void SpawnEffect(string name, Vector3 pos)

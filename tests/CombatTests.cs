@@ -56,24 +56,40 @@ public class CombatTests
         Assert.Equal(195, BossController.Instance.bossScript.transform.position.z - player.cachedTr.position.z, 1);
 
         Play.Until(host, () => Effects("item_missile_left").Length > 0);
+        Assert.Equal(-2.5f, BossController.Instance.bossScript.transform.Find("target").GetChild(0).position.x, 3);
         int hp = player.hp;
         Play.Until(host, () => Effects("role_daodankeng_effect01").Length > 0);
         Assert.Equal(-2.5f, Effects("role_daodankeng_effect01")[0].position.x);
         Assert.Equal(hp - 1, player.hp);
 
+        Item left = null;
+        Play.Until(host, () => (left = Items(502).FirstOrDefault()) != null);
         for (int kills = 0; kills < 3; ++kills)
         {
-            Play.Until(host, () => Items(502).Any(i => i.gameObject.activeSelf && i.GetComponent<MonsterAi>().hp > 0));
-            Attack(host, Items(502).First(i => i.gameObject.activeSelf && i.GetComponent<MonsterAi>().hp > 0));
+            Play.Until(host, () => Items(502).Any(i => i != left && i.GetComponent<MonsterAi>().hp > 0));
+            Attack(host, Items(502).First(i => i != left && i.GetComponent<MonsterAi>().hp > 0));
         }
         Play.Until(host, () => BossController.Instance.bossIsDead);
         Play.Until(host, () => host.Show().Contains("boss_win"));
         Play.Until(host, () => Skyboxes.Instance.curSkybox == "Skybox_city");
         Assert.Equal(IKupaoMode.TransmitTypes.None, Module<KupaoModeMgr>.Instance.KupaoMode.transmit);
+        Assert.Empty(Items(502));
         float z = player.cachedTr.position.z;
         host.Execute("wait 1");
         Assert.True(player.cachedTr.position.z > 370);
         Assert.True(player.cachedTr.position.z > z + 10);
+    }
+
+    [Fact]
+    public void BossStopsOnceTheRunnerIsDead()
+    {
+        GameHost host = Play.ToRun();
+        host.Execute("key LeftArrow");
+        Play.Until(host, () => BossController.Instance.bossScript != null);
+        Item.Damage(-10);
+        host.Execute("click btn_giveup");
+        host.Execute("wait 4");
+        Assert.Empty(Effects("item_missile"));
     }
 
     [Fact]
