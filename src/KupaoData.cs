@@ -119,7 +119,7 @@ public class KupaoData
     }
 
     /// <summary>
-    /// Counts one more of the item picked up or beaten; a coin also adds to the coins.
+    /// Counts one more of the item picked up or beaten; a coin or a beaten monster adds a coin.
     /// </summary>
     public void AddItems(int itemId)
     {
@@ -130,7 +130,7 @@ public class KupaoData
             ++data.num;
 
         ConfigItemData cid = ConfigItemDataMgr.Get(itemId);
-        if (cid.type == ItemDef.Types.SceneProp && cid.sub_type == ItemDef.SubTypes.GoldCoin)
+        if (cid.type == ItemDef.Types.Obstacle || cid.type == ItemDef.Types.SceneProp && cid.sub_type == ItemDef.SubTypes.GoldCoin)
             AddCoins(1);
     }
 

@@ -164,9 +164,11 @@ public class CombatTests
 
         player.AddBuff(31001);
         MonsterAi c = Lay(host, 40);
+        int coins = data.GetTotalCoins();
         Attack(host, c.GetComponent<Item>());
         Play.Until(host, () => !c.gameObject.activeSelf);
         Assert.Equal(1, data.numKillMonsters);
+        Assert.Equal(coins + 1, data.GetTotalCoins());
         Assert.Contains(data.itemDatas, d => d.id == 501);
         Assert.Equal(1, data.playerChangeBodyKillMonsterDatas[10001]);
         Assert.NotEmpty(Effects("monster_die_ball_fx_0"));
