@@ -136,7 +136,9 @@ public class RunTests
         Assert.Equal(1001001, Module<KupaoModeMgr>.Instance.To<KupaoModeTask>().dungeonData.id);
         Assert.True(Play.Logged("DCLevels.begin 1001001"));
         host.Execute("wait 0.6");
-        Assert.Equal(2, Singleton<KupaoData>.Instance.GetTotalCoins());
+        KupaoData data = Singleton<KupaoData>.Instance;
+        Assert.Equal(2, data.GetTotalCoins());
+        Assert.InRange(data.GetTotalScore() - data.GetTotalDistance(), 19, 21);
     }
 
     [Fact]
