@@ -47,13 +47,14 @@ public class LevelResultBgPanel : DialogBase
     }
 
     /// <summary>
-    /// Back and the map button always; the double gold by ad after a pass, while it is allowed.
+    /// Back and the map button always; the double gold by ad after a pass, while it is allowed and an
+    /// ad is ready.
     /// </summary>
     public void ShowBtn(bool pass)
     {
         btn_back.SetActive(true);
         btn_strong.SetActive(true);
-        btn_restart.SetActive(pass && GameData.globalData.CanAdForDoubleGold(IKupaoMode.Types.Task));
+        btn_restart.SetActive(pass && GameData.globalData.CanAdForDoubleGold(IKupaoMode.Types.Task) && PluginRequest.Instance.IsAdsReady());
         RefreshStrongLabel();
     }
 

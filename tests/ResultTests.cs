@@ -57,8 +57,11 @@ public class ResultTests
         host.Execute("click btn_ok");
         DungeonSubData stars = GameData.GetDungeonData(1001001);
         Assert.Equal(new[] { 1, 1, 0 }, new[] { stars.dung_st1, stars.dung_st2, stars.dung_st3 });
-        Assert.Contains("star_2", host.Show());
-        Assert.DoesNotContain("star_3", host.Show());
+        string show = host.Show();
+        Assert.Contains("star_2", show);
+        Assert.DoesNotContain("star_3", show);
+        Assert.Contains("BTN_Back", show);
+        Assert.DoesNotContain("BTN_Restart", show);
 
         host.Execute("click BTN_Strong");
         Assert.True(Play.Opened<MapWindow>());
