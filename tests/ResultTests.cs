@@ -85,9 +85,9 @@ public class ResultTests
     {
         string[] ways = { "btn_hero", "btn_junzhu", "btn_counsellor", "btn_strengthen" };
         System.Func<bool>[] opened = { Play.Opened<HeroCardWindow>, Play.Opened<KingWindow>, Play.Opened<CounsellorWindow>, Play.Opened<StrengthenWindow> };
+        GameHost host = Play.ToMain();
         for (int i = 0; i < ways.Length; i++)
         {
-            GameHost host = Play.ToMain();
             PlayFirstDungeon(host);
             int gold = GameData.gold;
             EndDungeon(host, 0, 30, 1);

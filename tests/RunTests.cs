@@ -4,14 +4,6 @@ using Xunit;
 
 public class RunTests
 {
-    /// <summary>Rows share their names, so they are clicked by index.</summary>
-    static void ClickRow(GameHost host, int row, string path)
-    {
-        GameObject go = SingletonWindow<KupaoShopWindow>.Instance.Wnd.transform.Find("AnchorCenter/SCV_Items/Item").GetChild(row).Find(path).gameObject;
-        UIEventListener.Get(go).onClick(go);
-        host.Execute("frames 1");
-    }
-
     [Fact]
     public void InfiniteShopListsBuysAndTogglesItemsThenTheStartSpendsStaminaAndEntersTheRun()
     {
@@ -21,15 +13,15 @@ public class RunTests
         Assert.Contains("Label \"30\"", show);
         Assert.DoesNotContain("count", show);
 
-        ClickRow(host, 0, "btn_buy");
+        host.Execute("click ShopItem(Clone)/btn_buy#1");
         Assert.Equal(80, GameData.diamond);
         Assert.Equal(1, GameData.GetItemNum(101));
         Assert.True(ItemShopDataMgr.InfiniteStartUsingItemDict[101]);
         Assert.Contains("count \"1\"", host.Show());
-        ClickRow(host, 0, "BTN_Open");
+        host.Execute("click ShopItem(Clone)/BTN_Open#1");
         Assert.False(ItemShopDataMgr.InfiniteStartUsingItemDict[101]);
         Assert.DoesNotContain("BG", host.Show());
-        ClickRow(host, 2, "BTN_Open");
+        host.Execute("click ShopItem(Clone)/BTN_Open#3");
         Assert.True(ItemShopDataMgr.InfiniteStartUsingItemDict[103]);
 
         host.Execute("click btn_start");
@@ -50,13 +42,13 @@ public class RunTests
     {
         GameHost host = Play.ToShop();
         GameData.diamond = 10;
-        ClickRow(host, 0, "btn_buy");
+        host.Execute("click ShopItem(Clone)/btn_buy#1");
         Assert.Contains("只需6元，立得100钻石", host.Show());
         Assert.Equal(0, GameData.GetItemNum(101));
         host.Execute("click MessageBox/AnchorCenter/btn_close");
 
         GameData.diamond = 100;
-        ClickRow(host, 3, "btn_buy");
+        host.Execute("click ShopItem(Clone)/btn_buy#4");
         Assert.Equal(70, GameData.diamond);
         int bless = GameData.globalData.bless_infinite;
         Assert.InRange(bless, 26001, 26003);
@@ -112,7 +104,7 @@ public class RunTests
     {
         GameHost host = Play.ToShop();
         GameData.AddItem(101, 1);
-        ClickRow(host, 0, "BTN_Open");
+        host.Execute("click ShopItem(Clone)/BTN_Open#1");
         GameData.globalData.bless_infinite = 18001;
         Play.ToRun(host);
         Player player = Player.Instance;
