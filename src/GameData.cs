@@ -43,6 +43,8 @@ public static class GameData
         public int heroId1;
         public int heroId2;
         public int heroId3;
+        // The hero the menu's carousel had in front when the menu was left; 0 before that.
+        public int curPlayerId;
         public int lastAddTiliTime;
         public int bless_infinite;
         public int chestOpenTimeStamp;

@@ -45,6 +45,7 @@ public class GameState_Main : GameState
 
     public override void OnExit()
     {
+        GameData.globalData.curPlayerId = SingletonWindow<MainWindow>.Instance.player.curPlayerId;
         base.OnExit();
         Module<MainManager>.Instance.UnloadCity();
     }

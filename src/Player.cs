@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
-/// The runner: the hero in slot 1 at its level runs forward at speed times speedRatio1 and
+/// The runner: the hero in front (baseId) at its level runs forward at speed times speedRatio1 and
 /// speedRatio2, changes lane on the arrow keys or a swipe, and carries the buffs. At hp 0 the run
 /// pauses and the HUD offers a revive.
 /// </summary>
@@ -49,7 +49,13 @@ public class Player : MonoBehaviour
 
     public PlayerInfo playerInfo { get { return m_playerInfo; } }
 
-    public int baseId { get { return GameData.globalData.heroId1; } }
+    /// <summary>
+    /// The hero the carousel had in front, else (no menu shown yet) the one in slot 1.
+    /// </summary>
+    public int baseId
+    {
+        get { return GameData.globalData.curPlayerId != 0 ? GameData.globalData.curPlayerId : GameData.globalData.heroId1; }
+    }
 
     /// <summary>
     /// The lane: -1 left, 0 middle, 1 right.

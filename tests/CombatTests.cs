@@ -128,7 +128,8 @@ public class CombatTests
     public void AutoSkillAppliesItsBuffsAtOnce()
     {
         GameHost host = Play.ToMain(10003);
-        GameData.globalData.heroId1 = 10003;
+        host.Execute("drag drag 40");
+        host.Execute("wait 1.1");
         Play.ToRun(Play.ToShop(host));
         host.Execute("click btn_skill");
         Assert.True(Player.Instance.HasBuffs(Buff.Types.Magnet));

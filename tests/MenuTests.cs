@@ -168,7 +168,7 @@ public class MenuTests
     }
 
     [Fact]
-    public void ThreeHeroesStandInPlacesAndASwipeOverTwentyPixelsRotatesThem()
+    public void ThreeHeroesStandInPlacesASwipeOverTwentyPixelsRotatesThemAndTheRunTakesTheOneInFront()
     {
         GameHost host = Play.ToMain(10002, 10003);
         Assert.True(State(Hero(10001), "stay1") && State(Hero(10002), "stay2") && State(Hero(10003), "stay3"));
@@ -180,6 +180,12 @@ public class MenuTests
         host.Execute("wait 1.1");
         Assert.Equal(10003, SingletonWindow<MainWindow>.Instance.player.curPlayerId);
         Assert.True(Play.Logged("Audio hero change 10003"));
+
+        // The run takes the hero in front, with his attack and skill.
+        Play.ToRun(Play.ToShop(host));
+        Assert.Equal(10003, Player.Instance.baseId);
+        Assert.Equal(ConfigPlayerLvDataMgr.GetData(10003, 1).attack, Player.Instance.playerInfo.atk);
+        Assert.Equal(ConfigSkillDataMgr.GetByJob_Lv(10003, 1).id, Player.Instance.skill.skillId);
     }
 
     [Fact]
