@@ -205,6 +205,9 @@ public class CombatTests
         Play.Until(host, () => player.cachedTr.position.z > 302);
         Assert.True(Skyboxes.Instance.gameObject.activeSelf);
         Assert.Equal(150, StoreyBoss.Instance.transform.position.z - player.cachedTr.position.z, 3);
+        // The storey piece laid again is the pooled one, and its missiles still explode.
+        Assert.Same(storey, StoreyBoss.Instance.transform.parent);
+        Assert.NotEmpty(Effects("role_daodanbaozha_effect01"));
     }
 
     [Fact]
