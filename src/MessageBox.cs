@@ -5,8 +5,8 @@ using UnityEngine;
 /// <summary>
 /// The shared dialog: caption, content and the buttons of its mode. A tap on OK, cancel or the
 /// close cross closes the box, then runs that button's callback (so a callback may open the next
-/// box). The ads button plays the free-stamina video and leaves the box open until the reward
-/// (RewardForFreeTili) comes.
+/// box); cancel without a callback of its own runs the close callback. The ads button plays the
+/// free-stamina video and leaves the box open until the reward (RewardForFreeTili) comes.
 /// </summary>
 public class MessageBox : SingletonWindow<MessageBox>
 {
@@ -123,9 +123,12 @@ public class MessageBox : SingletonWindow<MessageBox>
     private void OnClickCancel(GameObject go)
     {
         Action<Array> cb = m_onCancel;
+        Action close = m_onClose;
         CloseByButton();
         if (cb != null)
             cb(NoArgs);
+        else if (close != null)
+            close();
     }
 
     private void OnClickClose(GameObject go)

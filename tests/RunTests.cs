@@ -100,15 +100,20 @@ public class RunTests
     }
 
     [Fact]
-    public void StartItemsInStockAndTheBlessingAreUsedAtTheStartAndScaleScoreAndCoins()
+    public void StartItemsInStockAndTheBlessingAreUsedAtTheStartAndScaleScoreAndCoinsWhenBuyingTheRestIsDeclined()
     {
         GameHost host = Play.ToShop();
         GameData.AddItem(101, 1);
         host.Execute("click ShopItem(Clone)/BTN_Open#1");
+        host.Execute("click ShopItem(Clone)/BTN_Open#3");
         GameData.globalData.bless_infinite = 18001;
-        Play.ToRun(host);
+        host.Execute("click btn_start");
+        host.Execute("click MessageBox/AnchorCenter/btn_cancel");
+        host.Execute("wait 1.7");
         Player player = Player.Instance;
         KupaoData data = Singleton<KupaoData>.Instance;
+        Assert.Equal(100, GameData.diamond);
+        Assert.Equal(0, GameData.GetItemNum(103));
         Assert.Equal(0, GameData.GetItemNum(101));
         Assert.True(player.HasBuffs(Buff.Types.ScoreAdd));
         Assert.True(player.HasBuffs(Buff.Types.GoldCoinAdd));
