@@ -223,6 +223,7 @@ public static class GameData
         tasks = new Dictionary<string, int>();
 
         globalData.name = "玩家";
+        globalData.taskTimestamp = Now();
         guideData.guide_id = 1;
         items[1] = StartDiamond;
         items[2] = StartGold;

@@ -314,22 +314,28 @@ public class ProgressTests
     }
 
     [Fact]
-    public void DailyTasksGiveTheirRewardOnceAndRenewOnANewDay()
+    public void DailyTasksCountTheRunsGiveTheirRewardOnceAndRenewOnANewDay()
     {
-        GameHost host = Play.ToMain();
+        GameHost host = Play.ToLogin();
+        host.Execute("click btn_Login");
+        Play.NewbieRun(host);
+        Play.Until(host, Play.Opened<GuideWindow>);
+        host.Execute("click btn_guide");
+        host.Execute("click btn_ok");
+        host.Execute("click BTN_Back");
         host.Execute("wait 1.1");
-        GameData.TaskAddJump(60);
         host.Execute("click BTN-Switch");
         host.Execute("click BTN-Task");
-        Assert.Contains("progress \"50/50\"", host.Show());
+        Assert.Contains("progress \"3/3\"", host.Show());
+        int gold = GameData.gold;
         host.Execute("click Task_1/btn_get");
-        Assert.Equal(2200, GameData.gold);
+        Assert.Equal(gold + 200, GameData.gold);
         Assert.DoesNotContain("btn_get", host.Show());
         Assert.Contains("done", host.Show());
 
         GameData.globalData.taskTimestamp -= 86400;
         host.Execute("wait 1.1");
-        Assert.Equal(0, GameData.GetTaskNum(GameData.TaskType.Jump, 0));
+        Assert.Equal(0, GameData.GetTaskNum(GameData.TaskType.TotalKillMonster, 0));
         Assert.Empty(GameData.globalData.taskRewarded);
     }
 }

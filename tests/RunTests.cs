@@ -139,18 +139,7 @@ public class RunTests
         Assert.Equal(2, data.GetTotalCoins());
         Assert.InRange(data.GetTotalScore() - data.GetTotalDistance(), 19, 21);
 
-        // Each 100 m: two coins in the middle, a magnet on the left, then a monster in the middle.
-        Player player = Player.Instance;
-        Play.Until(host, () =>
-        {
-            float z = player.cachedTr.position.z % 100;
-            int lane = z < 12 || z > 30 && z < 70 ? 0 : -1;
-            if (player.curTrack != lane)
-                host.Execute(lane < player.curTrack ? "key LeftArrow" : "key RightArrow");
-            if (z > 54 && z < 60)
-                host.Execute("click drag");
-            return Play.Opened<LevelResultWindow>();
-        });
+        Play.NewbieRun(host);
         Assert.Equal(3, data.numKillMonsters);
         Assert.Equal(12, data.GetTotalCoins());
         Assert.Equal(3, SingletonWindow<LevelResultWindow>.Instance.CurDungeonStar);

@@ -27,6 +27,25 @@ public static class Play
         return Engine.Log.Exists(l => l.Contains(text));
     }
 
+    /// <summary>
+    /// Plays the newbie run to its result: each 100 m two coins in the middle, a magnet on the
+    /// left, then a monster in the middle, hit as it comes.
+    /// </summary>
+    public static void NewbieRun(GameHost host)
+    {
+        Player player = Player.Instance;
+        Until(host, () =>
+        {
+            float z = player.cachedTr.position.z % 100;
+            int lane = z < 12 || z > 30 && z < 70 ? 0 : -1;
+            if (player.curTrack != lane)
+                host.Execute(lane < player.curTrack ? "key LeftArrow" : "key RightArrow");
+            if (z > 54 && z < 60)
+                host.Execute("click drag");
+            return Opened<LevelResultWindow>();
+        });
+    }
+
     /// <summary>Logs in as a player past the newbie guide, with the heroes given.</summary>
     public static GameHost ToMain(params int[] heroes)
     {
