@@ -72,7 +72,6 @@ public static class Utils
         return found == null ? null : found.GetComponent<T>();
     }
 
-    /// <summary>A copy of prefab under parent (null: the scene root).</summary>
     /// <summary>
     /// A copy of the window's hidden row template AnchorCenter/Item, named name, its label "name"
     /// showing text; a click on its child btn ("": the row itself) calls onClick.
@@ -89,6 +88,7 @@ public static class Utils
         return row;
     }
 
+    /// <summary>A copy of prefab under parent (null: the scene root).</summary>
     public static GameObject Instantiate(GameObject prefab, Transform parent, bool instantiateInWorldSpace = false)
     {
         return UnityEngine.Object.Instantiate(prefab, parent, instantiateInWorldSpace);
