@@ -70,6 +70,7 @@ public class KupaoResultWindow : SingletonWindow<KupaoResultWindow>
         GameData.TaskFinishInfiniteTimes();
         GameData.TaskRefleshInfiniteScore(score);
         GameData.TaskTotalRefleshCoins(EndGoldNum);
+        GameData.TaskTotalKillMonster(data.numKillMonsters);
 
         bool newRecord = score > GameData.resultData.LastKuapoHighScore;
         if (newRecord)

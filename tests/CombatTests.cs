@@ -26,13 +26,13 @@ public class CombatTests
         return made;
     }
 
-    static MonsterAi Lay(GameHost host, float ahead)
+    internal static MonsterAi Lay(GameHost host, float ahead)
     {
         return Place(host, 501, ahead).GetComponent<MonsterAi>();
     }
 
     /// <summary>Steps to the monster's lane and taps as it comes within 6 metres.</summary>
-    static void Attack(GameHost host, Item monster)
+    internal static void Attack(GameHost host, Item monster)
     {
         Player player = Player.Instance;
         Play.Until(host, () =>

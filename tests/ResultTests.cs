@@ -109,6 +109,10 @@ public class ResultTests
     static KupaoData RunInfinite(GameHost host, int metres)
     {
         Play.ToRun(Play.ToShop(host));
+        Player.Instance.AddBuff(31001);
+        MonsterAi monster = CombatTests.Lay(host, 40);
+        CombatTests.Attack(host, monster.GetComponent<Item>());
+        Play.Until(host, () => !monster.gameObject.activeSelf);
         KupaoData data = Singleton<KupaoData>.Instance;
         data.AddDistance(metres);
         data.AddCoins(40);
@@ -117,7 +121,7 @@ public class ResultTests
     }
 
     [Fact]
-    public void InfiniteResultCreditsCoinsKeepsTheHighScoreDoublesGoldOnceRewardsShareOnceADayAndReturns()
+    public void InfiniteResultCreditsCoinsCountsKillsKeepsTheHighScoreDoublesGoldOnceRewardsShareOnceADayAndReturns()
     {
         GameHost host = Play.ToMain();
         GameData.kingData.king_skill1_lv = 2;
@@ -127,6 +131,7 @@ public class ResultTests
         int score = data.GetTotalScore();
         int endGold = (int)(data.GetTotalCoins() * 110f / 100);
         Assert.Equal(gold + endGold, GameData.gold);
+        Assert.Equal(1, GameData.GetTaskNum(GameData.TaskType.TotalKillMonster, 0));
         Assert.Equal(score.ToString(), Play.Label(host, "lb_score"));
         Assert.Equal(score, GameData.resultData.LastKuapoHighScore);
         Assert.Equal(0, GameMgr.DiffDay(GameData.resultData.KuapoHighScoreTimestamp));
