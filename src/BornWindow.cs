@@ -342,10 +342,9 @@ public class BornWindow : SingletonWindow<BornWindow>
 
         obj.GetComponent<CityPlayer>().PlaySkill(false, false);
         yield return new WaitForSeconds(1.0f);
-        // Assumes both effect prefabs loaded within the first second. Otherwise levelEff or
-        // levelEff2 is still null here.
-        levelEff.SetActive(false);
-        levelEff2.SetActive(false);
+        // An effect whose prefab has not loaded within the first second is still null here.
+        if (levelEff != null) levelEff.SetActive(false);
+        if (levelEff2 != null) levelEff2.SetActive(false);
         yield return new WaitForSeconds(0.5f);
         done = true;
     }

@@ -155,6 +155,7 @@ public class LevelResultWindow : SingletonWindow<LevelResultWindow>
                 GameData.TaskFinishInfiniteTimes();
 
             float addExp = 0;
+            scoreAdd = goldAdd = 0;
             //经验加成buff
             ConfigKingSkillData csd = ConfigKingSkillDataMgr.Get(2, GameData.kingData.king_skill2_lv);
             if (csd != null)
@@ -265,6 +266,7 @@ public class LevelResultWindow : SingletonWindow<LevelResultWindow>
         // Star 1 comes from objective 0. Stars 2 and 3 count only when star 1 was also earned, so
         // a run that meets objectives 1 and 2 but misses objective 0 scores 0 stars and is treated
         // as a fail.
+        star_1 = star_2 = star_3 = 0;
         if (Module<KupaoModeMgr>.Instance.To<KupaoModeTask>().CheckObjectiveStatus(0) == true) star_1 = 1;
         if (Module<KupaoModeMgr>.Instance.To<KupaoModeTask>().CheckObjectiveStatus(1) == true && star_1 == 1) star_2 = 1;
         if (Module<KupaoModeMgr>.Instance.To<KupaoModeTask>().CheckObjectiveStatus(2) == true && star_1 == 1) star_3 = 1;

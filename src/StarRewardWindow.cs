@@ -105,7 +105,7 @@ public class StarRewardWindow : SingletonWindow<StarRewardWindow>
             // Opens on the next unclaimed tier, clamped to the chests that exist.
             CurRewardIndex = Mathf.Clamp(GameData.dungeonData.Cur_StarReward_Lv, 0, downGrid.transform.childCount - 1);
             downGrid.transform.localPosition = new Vector3(CurRewardIndex * -150, 0, 0);
-            InitData();
+            Refresh();
         }
     }
 

@@ -81,7 +81,7 @@ public class Window
             Logger.Error("Window '{0}' not have UIPanel component", m_name);
         }
 
-        // Set even when the UIPanel is missing, but StopCoroutine and Invoke still need m_panel.
+        // Set even when the UIPanel is missing, but Invoke still needs m_panel.
         m_done = true;
         OnStart();
     }
@@ -103,8 +103,9 @@ public class Window
         OnDestroy();
         DestroyWnd();
         m_name = string.Empty;
-        // Until Start runs again, Active and Update are ignored.
+        // Until Start runs again, Active and Update are ignored, and the next Active(true) shows it.
         m_done = false;
+        m_isActive = false;
         m_layer = WindowDef.LayerType.Menu1;
     }
 
@@ -178,7 +179,7 @@ public class Window
 
     public void StopCoroutine(IEnumerator routine)
     {
-        m_panel.StopCoroutine(routine);
+        CoroutineProvider.Instance.StopCoroutine(routine);
     }
 
     public void Invoke(string methodName, float time)

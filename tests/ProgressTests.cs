@@ -164,6 +164,9 @@ public class ProgressTests
         host.Execute("click btn_left");
         Assert.Contains("lb_star \"3/3\"", host.Show());
         Assert.DoesNotContain("Btn_sure", host.Show());
+        host.Execute("click btn_reback");
+        host.Execute("click btn_star");
+        Assert.Contains("name \"双倍积分\"", host.Show());
     }
 
     [Fact]
