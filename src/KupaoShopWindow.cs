@@ -217,7 +217,7 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
         }
         else
         {
-            m_scroll_panel.enabled = true;
+            m_scroll_view.enabled = true;
         }
 
         descPanel.SetActive(false);
@@ -247,8 +247,8 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
         // Progress is the high score over the target, e.g. 1500 / 2000 gives 0.75. Past the target
         // the value goes above 1, and a score of 0 in the data divides by zero.
         bar.fillAmount = (float)GameData.resultData.LastKuapoHighScore / (float)(data.score);
-        // There are only four reward slots. Unused slots are hidden, and a level with more than
-        // four rewards leaves the slots unchanged.
+        // There are only four reward slots. Unused slots are hidden and used ones shown, and a
+        // level with more than four rewards leaves the slots unchanged.
         if (data.GetRewardList().Count <= 4)
         {
             for (int i = data.GetRewardList().Count; i < 4; i++)
@@ -258,6 +258,7 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
 
             for (int i = 0; i < data.GetRewardList().Count; i++)
             {
+                reward_items[i].SetActive(true);
                 reward_icons[i].spriteName = ConfigItemDataMgr.Get(data.GetRewardList()[i].id).icon;
                 reward_nums[i].text = string.Format("{0}", data.GetRewardList()[i].num);
             }
@@ -719,8 +720,7 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
         {
             ConfigItemData cData = ConfigItemDataMgr.Get(price_type);
             PluginRequest.Instance.ConsumeItem(price_type.ToString(), cData.name, price, "购买祝福");
-            PluginRequest.Instance.BuyItem(itemId.ToString(), "无尽_购买祝福", 1, price, "钻石", "无尽祝福");
-            GameData.TaskAddSpendDiamond(price);
+            PluginRequest.Instance.BuyItem(itemId.ToString(), "无尽_购买祝福", 1, price, cData.name, "无尽祝福");
         }
     }
 
@@ -855,7 +855,6 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
 
         public void _OnClickBuy(UnityEngine.GameObject go, System.Action<BuyResult> cb)
         {
-            AudioManager.PlayBtnClickSnd();
             // Only the two currency ids the shop knows how to top up (1 and 2) are handled. Rows
             // priced in anything else ignore the click entirely.
             if (m_data.price_type != 1 && m_data.price_type != 2)
@@ -1096,8 +1095,9 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
                 lb_count.text = string.Format("{0}", GameData.GetItemNum(m_data.GetItemId()));
 
                 ConfigItemData data = ConfigItemDataMgr.Get(m_data.GetItemId());
-                PluginRequest.Instance.ConsumeItem("1", "钻石", m_data.price, "无尽_购买" + data.name);
-                PluginRequest.Instance.BuyItem(m_data.id.ToString(), "无尽_" + data.name, 1, m_data.price, "钻石", "无尽开局道具");
+                ConfigItemData cost = ConfigItemDataMgr.Get(m_data.price_type);
+                PluginRequest.Instance.ConsumeItem(m_data.price_type.ToString(), cost.name, m_data.price, "无尽_购买" + data.name);
+                PluginRequest.Instance.BuyItem(m_data.id.ToString(), "无尽_" + data.name, 1, m_data.price, cost.name, "无尽开局道具");
             }
             else
             {

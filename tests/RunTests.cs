@@ -8,7 +8,12 @@ public class RunTests
     public void InfiniteShopListsBuysAndTogglesItemsThenTheStartSpendsStaminaAndEntersTheRun()
     {
         GameHost host = Play.ToShop();
+        host.Execute("click Btn_return");
+        GameData.resultData.CurInfiniteRewardLv = 1;
+        Play.ToShop(host);
+        host.Execute("press AnchorCenter/Bg/reward down");
         string show = host.Show();
+        Assert.Contains("item_2", show);
         Assert.Contains("name \"双倍积分\"", show);
         Assert.Contains("Label \"30\"", show);
         Assert.DoesNotContain("count", show);
@@ -50,6 +55,7 @@ public class RunTests
         GameData.diamond = 100;
         host.Execute("click ShopItem(Clone)/btn_buy#4");
         Assert.Equal(70, GameData.diamond);
+        Assert.Equal(30, GameData.GetTaskNum(GameData.TaskType.SpendDiamond, 0));
         int bless = GameData.globalData.bless_infinite;
         Assert.InRange(bless, 26001, 26003);
         string show = host.Show();
