@@ -107,7 +107,7 @@ public class CityPlayer : MonoBehaviour
 
     void ChangeToModel2()
     {
-        ChangeLayer("Model3");
+        ChangeLayer("Model2");
     }
     #endregion
 
@@ -172,7 +172,7 @@ public class CityPlayer : MonoBehaviour
         this._animator.Play(CityPlayer.Idle, 0, 0f);
         
         HideAllEffect();
-        
+        idle = string.Empty;
     }
 
     public void PlaySkill(bool needEff = false, bool playOnce = false)

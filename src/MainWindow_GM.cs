@@ -221,7 +221,8 @@ public class MainWindow_GM : DialogBase
                             if (purchaseData.quota == 1)
                             {
                                 var playerPurchaseData = GameData.GetPurchaseDataById(gfitBagUI.purchase_id);
-                                GameData.SetPurchaseData(playerPurchaseData.purchase_id, 0);
+                                if (playerPurchaseData != null)
+                                    GameData.SetPurchaseData(playerPurchaseData.purchase_id, 0);
                             }
                             else if (purchaseData.quota == 2)
                             {
@@ -247,11 +248,14 @@ public class MainWindow_GM : DialogBase
                         {
                             purchaseData = ConfigPurchaseDataMgr.Get(40060403);
                         }
+                        if (purchaseData == null)
+                            break;
 
                         if (purchaseData.quota == 1)
                         {
                             var playerPurchaseData = GameData.GetPurchaseDataById(purchaseData.id);
-                            GameData.SetPurchaseData(playerPurchaseData.purchase_id, 0);
+                            if (playerPurchaseData != null)
+                                GameData.SetPurchaseData(playerPurchaseData.purchase_id, 0);
                         }
                         else if (purchaseData.quota == 2)
                         {

@@ -198,7 +198,7 @@ public class PluginRequest : MonoBehaviour
         ExchangePktReq exchangePktReq = new ExchangePktReq();
         exchangePktReq.code = code;
         exchangePktReq.appId = "YOUR_APP_ID";
-        exchangePktReq.imei =  SystemInfo.deviceUniqueIdentifier ;
+        exchangePktReq.imei = imei;
         exchangePktReq.sign = ExchangeWindow.MD5(exchangePktReq.code, exchangePktReq.appId,exchangePktReq.imei);
         Logger.Debug("imei = " + exchangePktReq.imei);
         Singleton<HttpSession>.Instance.SendPost(exchangePktReq);

@@ -201,11 +201,14 @@ public class Skill
             OnEnd();
         }
 
-        // Also clears an effect still playing, though this does not put the time scale back.
+        // Also clears an effect still playing, and undoes its slow motion and hidden HUD.
         if (m_effectAnimator != null)
         {
 			Object.Destroy(m_effectAnimator.gameObject);
             m_effectAnimator = null;
+            Time.timeScale = 1;
+            if (SingletonWindow<HUDWindow>.Instance != null)
+                SingletonWindow<HUDWindow>.Instance.Active(true);
         }
     }
 }

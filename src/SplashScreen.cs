@@ -4,7 +4,7 @@ using System.Collections.Generic;
 
 /// <summary>
 /// Fades the splash texture in, holds it for waitTime seconds or until any key, then fades out
-/// while loading sceneWaitLoad.
+/// and loads sceneWaitLoad.
 /// </summary>
 public class SplashScreen : MonoBehaviour
 {
@@ -85,11 +85,10 @@ public class SplashScreen : MonoBehaviour
                 break;
             case FadeStatus.FadeOut:
                 _alpha -= fadeSpeed * TimeMgr.deltaTime;
-                // The level load is requested every frame of the fade out, not once.
-                Application.LoadLevel(sceneWaitLoad);
+                // The level load is requested once, when the fade out ends.
                 if (_alpha < 0.0f && sceneWaitLoad != string.Empty)
                 {
-
+                    Application.LoadLevel(sceneWaitLoad);
                     _status = FadeStatus.None;
                 }
                 break;
