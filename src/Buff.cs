@@ -133,7 +133,7 @@ public class Buff
 
     public T To<T>() where T : Buff
     {
-        return ((this as T) as T);
+        return this as T;
     }
 
     /// <summary>

@@ -95,7 +95,7 @@ public class CityPlayer : MonoBehaviour
         {
             nextCityPlayer.gameObject.SetActive(true);
             nextCityPlayer.transform.localPosition = new Vector3(999, 0, 0);
-            nextCityPlayer.GetComponent<CityPlayer>().PlayIn();
+            nextCityPlayer.PlayIn();
         }
         gameObject.SetActive(false);
     }
@@ -202,9 +202,7 @@ public class CityPlayer : MonoBehaviour
     bool IsPlayFinished(string stateName)
     {
         var current = this._animator.GetCurrentAnimatorStateInfo(0);
-        bool finished = current.IsName(stateName) && (current.normalizedTime > 1);
-        return finished;
-
+        return current.IsName(stateName) && (current.normalizedTime > 1);
     }
     #endregion
 

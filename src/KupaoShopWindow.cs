@@ -8,8 +8,8 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
     private UIScrollView m_scroll_view;
     private UIPanel m_scroll_panel;
 
-    private UnityEngine.GameObject m_ItemPrefab;
-    private UnityEngine.GameObject m_ItemList;
+    private GameObject m_ItemPrefab;
+    private GameObject m_ItemList;
     private List<ShopItem> m_ShopItemList = new List<ShopItem>();
     private float startPositionY = 205f;
     private float interval = 125f;
@@ -22,7 +22,7 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
     private UILabel lb_tips;
 
     private UILabel LabBless;
-    private UnityEngine.GameObject descPanel;
+    private GameObject descPanel;
     private UILabel instrucDesc;
 
     private UILabel LabBeiNum;
@@ -85,7 +85,7 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
         rewardDesc = Find("AnchorCenter/Bg/show_reward");
         reward_icons = new UISprite[4];
         reward_nums = new UILabel[4];
-        reward_items = new UnityEngine.GameObject[4];
+        reward_items = new GameObject[4];
         for (int i = 0; i < 4; i++)
         {
             reward_icons[i] = this.Find<UISprite>(string.Format("AnchorCenter/Bg/show_reward/item_{0}/ico", i + 1));
@@ -99,7 +99,7 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
         this.Register(this.Find("AnchorCenter/Bg/reward")).onPress = this._OnClickPress;
     }
 
-    private UnityEngine.GameObject mask_panel;
+    private GameObject mask_panel;
     private UILabel lb_history;
     private UILabel lb_reward;
     private UISprite bar;
@@ -145,10 +145,10 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
         }
     }
 
-    private UnityEngine.GameObject rewardDesc;
+    private GameObject rewardDesc;
     private UISprite[] reward_icons;
     private UILabel[] reward_nums;
-    private UnityEngine.GameObject[] reward_items;
+    private GameObject[] reward_items;
     private ConfigInfiniteRewardData data;
 
     public void Init()
@@ -225,7 +225,7 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
         RefreshReward();
     }
 
-    private void _OnClickPress(UnityEngine.GameObject go, bool state)
+    private void _OnClickPress(GameObject go, bool state)
     {
         rewardDesc.SetActive(state);
     }
@@ -246,7 +246,7 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
         lb_reward.text = string.Format("{0}/{1}", GameData.resultData.CurInfiniteRewardLv, ConfigInfiniteRewardDataMgr.GetCount());
         // Progress is the high score over the target, e.g. 1500 / 2000 gives 0.75. Past the target
         // the value goes above 1, and a score of 0 in the data divides by zero.
-        bar.fillAmount = (float)GameData.resultData.LastKuapoHighScore / (float)(data.score);
+        bar.fillAmount = (float)GameData.resultData.LastKuapoHighScore / data.score;
         // There are only four reward slots. Unused slots are hidden and used ones shown, and a
         // level with more than four rewards leaves the slots unchanged.
         if (data.GetRewardList().Count <= 4)
@@ -268,7 +268,7 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
 
     }
 
-    public void OnClickClose(UnityEngine.GameObject go)
+    public void OnClickClose(GameObject go)
     {
         AudioManager.PlayBtnClickSnd();
         Close();
@@ -306,7 +306,7 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
         });     
     }
 
-    private void OnClickStartGame(UnityEngine.GameObject go)
+    private void OnClickStartGame(GameObject go)
     {
         AudioManager.PlayBtnClickSnd();
 
@@ -564,7 +564,7 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
         }
     }
 
-    System.Collections.IEnumerator ChangeState()
+    IEnumerator ChangeState()
     {
         AudioManager.PlayConsumeTiliSnd();
 		// This wait gives the consume sound and effect time to play before the run scene replaces
@@ -661,7 +661,7 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
         instrucDesc.text = ConfigMultilingualDataMgr.Get(94).value.Replace("\\n", "\n");
     }
 
-    public void OnClickInstrucMask(UnityEngine.GameObject go)
+    public void OnClickInstrucMask(GameObject go)
     {
         AudioManager.PlayBtnClickSnd();
         descPanel.SetActive(false);
@@ -777,20 +777,20 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
         private UISprite icon;
         private UISprite buy_icon;
 
-        private UnityEngine.GameObject buy;
-        private UnityEngine.GameObject use;
-        private UnityEngine.GameObject use_flag;
+        private GameObject buy;
+        private GameObject use;
+        private GameObject use_flag;
 
         private UILabel lb_count;
         private UILabel lb_price;
-        private UnityEngine.GameObject m_panel;
-        private UnityEngine.GameObject LabBless;
+        private GameObject m_panel;
+        private GameObject LabBless;
         public ConfigItemShopData m_data;
         private int m_index;
-        private UnityEngine.GameObject sp_des;
+        private GameObject sp_des;
         private UILabel lb_tip;
         private UISprite bIcon;
-        public ShopItem(UnityEngine.GameObject panel, ConfigItemShopData data, int index)
+        public ShopItem(GameObject panel, ConfigItemShopData data, int index)
         {
             m_panel = panel;
             m_data = data;
@@ -835,25 +835,25 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
             icon.spriteName = m_data.icon;
             // The use button is shown only for plain boosts. It is set again below from bless, so
             // that later line decides.
-            use.gameObject.SetActive(m_data.use_flag >= 0);
+            use.SetActive(m_data.use_flag >= 0);
             buy_icon.spriteName = ConfigItemDataMgr.Get(m_data.price_type).icon;
 
-            use_flag.gameObject.SetActive(ItemShopDataMgr.InfiniteStartUsingItemDict[itemId]);
+            use_flag.SetActive(ItemShopDataMgr.InfiniteStartUsingItemDict[itemId]);
             sp_des.SetActive(m_data.bless != 0);
             // The price shows for plain boosts, and for blessing items only while none is owned,
             // because an owned one is used for free.
             lb_price.gameObject.SetActive(m_data.bless == 0 || (m_data.bless != 0 && itemNum <= 0));
             bIcon.gameObject.SetActive(lb_price.gameObject.activeSelf);
-            use.gameObject.SetActive(m_data.bless == 0);
+            use.SetActive(m_data.bless == 0);
         }
 
-        public void OnClickBuy(UnityEngine.GameObject go)
+        public void OnClickBuy(GameObject go)
         {
             AudioManager.PlayBtnClickSnd();
             _OnClickBuy(go, null);
         }
 
-        public void _OnClickBuy(UnityEngine.GameObject go, System.Action<BuyResult> cb)
+        public void _OnClickBuy(GameObject go, System.Action<BuyResult> cb)
         {
             // Only the two currency ids the shop knows how to top up (1 and 2) are handled. Rows
             // priced in anything else ignore the click entirely.
@@ -1052,16 +1052,16 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
             }
         }
 
-        private void _OnUserFlagClick(UnityEngine.GameObject go)
+        private void _OnUserFlagClick(GameObject go)
         {
             AudioManager.PlayBtnClickSnd();
             // This toggles whether the item is used at the start of the next run. Ownership and
             // currency are not checked here.
             ItemShopDataMgr.InfiniteStartUsingItemDict[m_data.GetItemId()] = !ItemShopDataMgr.InfiniteStartUsingItemDict[m_data.GetItemId()];
-            use_flag.gameObject.SetActive(ItemShopDataMgr.InfiniteStartUsingItemDict[m_data.GetItemId()]);
+            use_flag.SetActive(ItemShopDataMgr.InfiniteStartUsingItemDict[m_data.GetItemId()]);
         }
 
-        private void _OnClickDesc(UnityEngine.GameObject go)
+        private void _OnClickDesc(GameObject go)
         {
             AudioManager.PlayBtnClickSnd();
             SingletonWindow<KupaoShopWindow>.Instance.ShowDescPanel();

@@ -154,14 +154,12 @@ public class LevelResultWindow : SingletonWindow<LevelResultWindow>
             if (Module<KupaoModeMgr>.Instance.To<KupaoModeInfinite>().type == IKupaoMode.Types.Infinite)
                 GameData.TaskFinishInfiniteTimes();
 
-            float addExp = 0;
             scoreAdd = goldAdd = 0;
             //经验加成buff
             ConfigKingSkillData csd = ConfigKingSkillDataMgr.Get(2, GameData.kingData.king_skill2_lv);
             if (csd != null)
             {
                 scoreAdd = csd.score;
-                addExp = csd.score;
             }
             //金币加成buff
             csd = ConfigKingSkillDataMgr.Get(1, GameData.kingData.king_skill1_lv);
@@ -177,7 +175,7 @@ public class LevelResultWindow : SingletonWindow<LevelResultWindow>
             // The score bonus is a percentage added on top of the raw score, and the cast
             // truncates. With a raw total of 1000 and scoreAdd 20, the result is 1000 * 120 / 100
             // = 1200.
-            EndScore = (int)(Singleton<KupaoData>.Instance.GetTotalScore() * (100 + scoreAdd) / 100); ;
+            EndScore = (int)(Singleton<KupaoData>.Instance.GetTotalScore() * (100 + scoreAdd) / 100);
             // Gold has two parts: a score-based bonus from GetEndGold and the coins picked up in
             // the run. The gold percentage then scales both parts. With EndScore 5000 (bonus 100),
             // 50 coins and goldAdd 10, this gives (100 + 50) * 110 / 100 = 165.
@@ -204,7 +202,7 @@ public class LevelResultWindow : SingletonWindow<LevelResultWindow>
             // Time scale is reset before Init, because the result coroutines wait with
             // WaitForSeconds. That wait is scaled by Time.timeScale and would stall if the run
             // left time slowed or paused.
-            UnityEngine.Time.timeScale = 1;
+            Time.timeScale = 1;
             Init();
         }
     }
@@ -386,7 +384,7 @@ public class LevelResultWindow : SingletonWindow<LevelResultWindow>
         {
             // After a pass, the map opens at the next dungeon. After a fail, it opens at the same
             // dungeon with its detail shown.
-            MapWindow.curDungeonId = ConfigDungeonDataMgr.GetNextDungeonId(MapWindow.curDungeonId); ;
+            MapWindow.curDungeonId = ConfigDungeonDataMgr.GetNextDungeonId(MapWindow.curDungeonId);
             ReturnToMap = true;
             HasReturnToMap = true;
             KupaoResultWindow.ReturnToMain = false;
@@ -510,7 +508,7 @@ public class LevelResultWindow : SingletonWindow<LevelResultWindow>
         levelPassPanel.RefreshScoreAdd(scoreAdd);
         // Shown experience also approaches a cap, here 80. A score of 4200 gives 4200 * 80 / 8400
         // = 40. The calculation is done in integer arithmetic.
-        levelPassPanel.RefreshExp((int)EndScore * 80 / (EndScore + 4200));
+        levelPassPanel.RefreshExp(EndScore * 80 / (EndScore + 4200));
         StartTime = 0;
         AudioManager.StopSoundById(13);//分数滚动音效
         yield return new WaitForSeconds(RunTime);
@@ -658,11 +656,11 @@ public class LevelResultWindow : SingletonWindow<LevelResultWindow>
         // price label except in pattern 0.
         if (_clickIndex == 3 || _clickIndex == 0)
         {
-            btn_allget.gameObject.SetActive(false);
+            btn_allget.SetActive(false);
         }
         else
         {
-            btn_allget.gameObject.SetActive(true);
+            btn_allget.SetActive(true);
             lb_reward_price.gameObject.SetActive(ConfigGiftDefaultDataMgr.pattern == 0 ? false : true);
         }
     }

@@ -91,8 +91,7 @@ public class LevelupWindow : SingletonWindow<LevelupWindow>
 		{
 			isLevelUping = false;
 			levelup.transform.Find("title/Label").gameObject.GetComponent<UILabel>().text = ConfigMultilingualDataMgr.Get(63).value;
-			var max = ConfigPlayerLvDataMgr.GetMaxLv(this.m_playerId);
-			startLevel = max;
+			startLevel = ConfigPlayerLvDataMgr.GetMaxLv(this.m_playerId);
 		}
 		else
 		{

@@ -37,7 +37,7 @@ public class LoadingWindow : MonoBehaviour
         // Creates the game manager on the object tagged "Game", so loading the game starts from
         // this screen.
         GameObject goGame = GameObject.FindWithTag("Game");
-        GameMgr gameMgr = goGame.AddComponent<GameMgr>();
+        goGame.AddComponent<GameMgr>();
     }
 
     /// <summary>

@@ -101,7 +101,7 @@ public class MainFrameTopWindow : SingletonWindow<MainFrameTopWindow>
 			// Click effects from a previous visit are hidden when the bar reappears.
 			for (int i = 0; i < hiteffs.Count; ++i)
 			{
-				hiteffs[i].gameObject.SetActive(false);
+				hiteffs[i].SetActive(false);
 			}
 		}
 	}

@@ -22,7 +22,7 @@ public class MainWindow_Btns_R : DialogBase
     private void RefleshTaoHao()
     {
         bool showRank = false;
-        TanhouRank.gameObject.SetActive(showRank);
+        TanhouRank.SetActive(showRank);
 
     }
 }

@@ -177,13 +177,13 @@ public class MainWindow_Btns_TR : DialogBase
         // The rank badge uses the same unlock rule as OnClickRank, max > canLv. It also needs a
         // nonzero last rank and a daily rank reward not yet taken.
         bool show = GameData.globalData.lastRank != 0 && GameMgr.DiffDay(GameData.resultData.RankRewardTimestamp) > 0 && max > canLv;
-        TanhouShop.gameObject.SetActive(showMonthCard);
-        TanhouGift.gameObject.SetActive(showGift);
-        TanhouFirst.gameObject.SetActive(showFirst);
-        TanhouJiJie.gameObject.SetActive(showJiJie);
-        TanhouRank.gameObject.SetActive(show);
-        TanhouFreeDiamond.gameObject.SetActive(showFreeDiamond);
-        TanhouShare.gameObject.SetActive(showShare);
+        TanhouShop.SetActive(showMonthCard);
+        TanhouGift.SetActive(showGift);
+        TanhouFirst.SetActive(showFirst);
+        TanhouJiJie.SetActive(showJiJie);
+        TanhouRank.SetActive(show);
+        TanhouFreeDiamond.SetActive(showFreeDiamond);
+        TanhouShare.SetActive(showShare);
     }
 
     private GameObject BTNChest;

@@ -438,7 +438,7 @@ public class MainWindow_Player : DialogBase {
                 else {
                     int curFrag = GameData.GetItemNum(data.cost[0]);
                     if (curFrag < data.cost[1]) {
-                        bool buyFragFlag = true; ;
+                        bool buyFragFlag = true;
                         if (buyFragFlag) {
                             //碎片不够，转换为购买
                             int costItemId = data.cost[2];

@@ -236,8 +236,7 @@ public class MonsterAi : ObstacleAi
         // fresh MonsterParms.
         if (Module<KupaoModeMgr>.Instance.taskMode)
         {
-            var kpModeTask = Module<KupaoModeMgr>.Instance.To<KupaoModeTask>();
-            m_parms = kpModeTask.dungeonData.monsterParms;
+            m_parms = Module<KupaoModeMgr>.Instance.To<KupaoModeTask>().dungeonData.monsterParms;
         }
     }
 
@@ -456,10 +455,10 @@ public class MonsterAi : ObstacleAi
         CameraController.Instance.shake = 0.2f;
         // The shake reset is scheduled for 300 in the scheduler's time units. Overlapping hits are
         // not counted, so the earliest reset ends every shake.
-        Scheduler.RegisterEvent(300f, new FunctionPointer(() => 
+        Scheduler.RegisterEvent(300f, () =>
         {
             CameraController.Instance.shake = 0;
-        }));
+        });
     }
 
     /// <summary>

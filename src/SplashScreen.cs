@@ -21,8 +21,7 @@ public class SplashScreen : MonoBehaviour
   
     private Texture2D LoadSprite(string spriteName)
     {
-        Texture2D s = Resources.Load(string.Format("texture/{0}",spriteName)) as Texture2D;
-        return s;
+        return Resources.Load(string.Format("texture/{0}",spriteName)) as Texture2D;
     }
 
     void Awake()

@@ -138,8 +138,7 @@ public class StarRewardWindow : SingletonWindow<StarRewardWindow>
                         go.name = string.Format("Item_{0}", i + 1);
                         go.transform.localPosition = new Vector3(initPos[ind].x + interval[ind].x * (i % 4), initPos[ind].y + interval[ind].y * (i / 4), initPos[ind].z);
                         go.SetActive(true);
-                        StarRewardItem Item = new StarRewardItem(go, itemDatas[i]);
-                        itemList.Add(Item);
+                        itemList.Add(new StarRewardItem(go, itemDatas[i]));
                     }
                 }
                 itemTemplate.SetActive(false);
