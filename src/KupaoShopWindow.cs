@@ -611,7 +611,7 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
     /// <param name="data"></param>
     public void RewardForPurchase(ConfigPurchaseData data)
     {
-        SingletonWindow<RewardWindow>.Instance.Open(3, null, ConfigMultilingualDataMgr.Get(89).value, string.Empty);
+        SingletonWindow<RewardWindow>.Instance.Open(RewardWindow.TypePurchase, null, ConfigMultilingualDataMgr.Get(89).value, string.Empty);
         // CurItemIndex was set by the last ShopItem._OnClickBuy, so this credits the row whose
         // purchase dialog started the payment. Any buy clicked in between moves the index to
         // another row.
@@ -628,7 +628,7 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
     /// </summary>
     public void RewardForAutoBuyProp(ConfigPurchaseData data)
     {
-        SingletonWindow<RewardWindow>.Instance.Open(3, null, ConfigMultilingualDataMgr.Get(89).value, string.Empty);
+        SingletonWindow<RewardWindow>.Instance.Open(RewardWindow.TypePurchase, null, ConfigMultilingualDataMgr.Get(89).value, string.Empty);
 
         List<int> idlist = new List<int>(ItemShopDataMgr.InfiniteStartUsingItemDict.Keys);
         for (int i = 0; i < idlist.Count; i++)
@@ -728,7 +728,7 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
     {
         ConfigPurchaseData data = ConfigPurchaseDataMgr.CurPurchaseData;
 
-        SingletonWindow<RewardWindow>.Instance.Open(3, null, ConfigMultilingualDataMgr.Get(22).value, string.Empty);
+        SingletonWindow<RewardWindow>.Instance.Open(RewardWindow.TypePurchase, null, ConfigMultilingualDataMgr.Get(22).value, string.Empty);
         // Only these two pack ids unlock stamina-free runs. Other stamina packs only update the
         // quota record.
         if (data.id == 40060403 || data.id == 40070407)

@@ -329,7 +329,7 @@ public class PluginResponse : MonoBehaviour {
                     RewardForPurchase(ConfigPurchaseDataMgr.Get(purchaseIds[curIndex]), curIndex, purchaseIds);
                 });
             }
-            SingletonWindow<RewardWindow>.Instance.Open(8, null, ConfigMultilingualDataMgr.Get(89).value, string.Empty);
+            SingletonWindow<RewardWindow>.Instance.Open(RewardWindow.TypeRestorePurchase, null, ConfigMultilingualDataMgr.Get(89).value, string.Empty);
             if (data.id == 40060403 || data.id == 40070407)
             {
                 GameData.globalData.tili_infinite = 1;

@@ -202,7 +202,7 @@ public class StarRewardWindow : SingletonWindow<StarRewardWindow>
         AudioManager.PlayBtnClickSnd();
         // The claim level is raised before Refresh, so the tier shown becomes not claimable and
         // then the view moves on to the next tier.
-        SingletonWindow<RewardWindow>.Instance.Open(5, null, ConfigMultilingualDataMgr.Get(22).value);
+        SingletonWindow<RewardWindow>.Instance.Open(RewardWindow.TypeStarReward, null, ConfigMultilingualDataMgr.Get(22).value);
         GameData.dungeonData.Cur_StarReward_Lv++;
         Refresh();
 
