@@ -68,7 +68,7 @@ public class CounsellorWindow : SingletonWindow<CounsellorWindow>
         {
             GameData.SetCounsellorLv(m_id, lv + 1);
             Reflesh();
-            SingletonWindow<MainWindow>.Instance.player.RefleshTaoHao();
+            SingletonWindow<MainWindow>.Instance.player.RefleshTanhao();
         }
     }
 

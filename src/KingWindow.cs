@@ -60,7 +60,7 @@ public class KingWindow : SingletonWindow<KingWindow>
         else
             king.king_skill2_lv++;
         Reflesh();
-        SingletonWindow<MainWindow>.Instance.player.RefleshTaoHao();
+        SingletonWindow<MainWindow>.Instance.player.RefleshTanhao();
     }
 
     private void OnClickClose(GameObject go)

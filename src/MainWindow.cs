@@ -50,7 +50,7 @@ public class MainWindow : SingletonWindow<MainWindow>
             btns_tr.Reflesh();
             btns_tr.RefleshChestTanhao();
             btns_r.Reflesh();
-            player.RefleshTaoHao();
+            player.RefleshTanhao();
         }
     }
 

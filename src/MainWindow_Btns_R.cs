@@ -6,23 +6,23 @@ using UnityEngine;
 public class MainWindow_Btns_R : DialogBase
 {
     private GameObject BtnRank;
-    private GameObject TanhouRank;
+    private GameObject TanhaoRank;
 
     public MainWindow_Btns_R(GameObject go) : base(go)
     {
         BtnRank = Find("BTN-Rank");
-        TanhouRank = Find("BTN-Rank/tanhao");
+        TanhaoRank = Find("BTN-Rank/tanhao");
     }
 
     public void Reflesh()
     {
-        RefleshTaoHao();
+        RefleshTanhao();
     }
 
-    private void RefleshTaoHao()
+    private void RefleshTanhao()
     {
         bool showRank = false;
-        TanhouRank.SetActive(showRank);
+        TanhaoRank.SetActive(showRank);
 
     }
 }

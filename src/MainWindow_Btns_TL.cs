@@ -42,11 +42,11 @@ public class MainWindow_Btns_TL : DialogBase
         // widgets.
         SingletonWindow<MainWindow>.Instance.AddMoveWidget(panel.GetComponent<MoveWidget>());
 
-        TanhouSwitch = Find("Switch/taohao");
-        TanhouSign = Find("Down/Sub/Grid/BTN-Sign/tanhao");
-        TanhouSetting = Find("Down/Sub/Grid/BTN-Set/tanhao");
-        TanhouKefu = Find("Down/Sub/Grid/BTN-Kefu/tanhao");
-        TanhouQuit = Find("Down/Sub/Grid/BTN-Quit/tanhao");
+        TanhaoSwitch = Find("Switch/taohao");
+        TanhaoSign = Find("Down/Sub/Grid/BTN-Sign/tanhao");
+        TanhaoSetting = Find("Down/Sub/Grid/BTN-Set/tanhao");
+        TanhaoKefu = Find("Down/Sub/Grid/BTN-Kefu/tanhao");
+        TanhaoQuit = Find("Down/Sub/Grid/BTN-Quit/tanhao");
 
         // On platform 7 there is no quit button, so the background sprite is shrunk to 478 to fit
         // the shorter grid.
@@ -164,45 +164,43 @@ public class MainWindow_Btns_TL : DialogBase
     /// </summary>
     private void TweenEnd()
     {
-        bool show = true;
-
         isUp = !isUp;
         isMoving = false;
         // Mirrors the switch arrow with a 180 degree Y rotation while the drawer is in the up
         // state.
         BTNSwitch.transform.GetChild(0).localEulerAngles = isUp ? new Vector3(0, 180, 0) : new Vector3(0, 0, 0);
-        // show is always true, so the switch badge object is visible exactly when isUp is true.
-        TanhouSwitch.SetActive(isUp == show);
+        // The switch badge object is visible exactly when isUp is true.
+        TanhaoSwitch.SetActive(isUp);
     }
-    private GameObject TanhouSwitch;
-    private GameObject TanhouSign;
-    private GameObject TanhouKefu;
-    private GameObject TanhouSetting;
-    private GameObject TanhouRank;
-    private GameObject TanhouQuit;
+    private GameObject TanhaoSwitch;
+    private GameObject TanhaoSign;
+    private GameObject TanhaoKefu;
+    private GameObject TanhaoSetting;
+    private GameObject TanhaoRank;
+    private GameObject TanhaoQuit;
 
     /// <summary>
     /// The sign-in badge appears when at least one day has passed since the last login reward and
     /// the clock is synced. The other badges are always off.
     /// </summary>
-    private void RefleshTaoHao()
+    private void RefleshTanhao()
     {
-        bool show = GameMgr.DiffDay(GameData.signData.Login_Reward_TimeStamp) > 0 && Clock.Instance.IsTimeSynchronized();
-        bool show2 = false;
-        bool show3 = false;
-        bool show4 = false;
-        TanhouSign.SetActive(show);
-        TanhouSetting.SetActive(show2);
-        TanhouKefu.SetActive(show3);
-        TanhouQuit.SetActive(show4);
+        bool showSign = GameMgr.DiffDay(GameData.signData.Login_Reward_TimeStamp) > 0 && Clock.Instance.IsTimeSynchronized();
+        bool showSetting = false;
+        bool showKefu = false;
+        bool showQuit = false;
+        TanhaoSign.SetActive(showSign);
+        TanhaoSetting.SetActive(showSetting);
+        TanhaoKefu.SetActive(showKefu);
+        TanhaoQuit.SetActive(showQuit);
 
         // The first child of the switch badge summarizes all the drawer badges, so it shows if any
         // one of them is on.
-        TanhouSwitch.transform.GetChild(0).gameObject.SetActive(show2 || show4 || show || show3);
+        TanhaoSwitch.transform.GetChild(0).gameObject.SetActive(showSetting || showQuit || showSign || showKefu);
     }
     public void Reflesh()
     {
-        RefleshTaoHao();
+        RefleshTanhao();
     }
 
     /// <summary>

@@ -48,13 +48,13 @@ public class MainWindow_Btns_TR : DialogBase
         BTNGG = Find("grid/BTN-GG");
         Register(BTNGG).onClick = OnClickFreeDiamond;
 
-        TanhouGift = Find("grid/BTN-Gift/tanhao");
-        TanhouShop = Find("grid/BTN-Shop/tanhao");
-        TanhouFirst = Find("grid/BTN-First/tanhao");
-        TanhouJiJie = Find("grid/BTN-JiJie/tanhao");
-        TanhouFreeDiamond = Find("grid/BTN-GG/tanhao");
-        TanhouShare = Find("grid/BTN-Share/tanhao");
-        TanhouRank = Find("BTN-Rank/tanhao");
+        TanhaoGift = Find("grid/BTN-Gift/tanhao");
+        TanhaoShop = Find("grid/BTN-Shop/tanhao");
+        TanhaoFirst = Find("grid/BTN-First/tanhao");
+        TanhaoJiJie = Find("grid/BTN-JiJie/tanhao");
+        TanhaoFreeDiamond = Find("grid/BTN-GG/tanhao");
+        TanhaoShare = Find("grid/BTN-Share/tanhao");
+        TanhaoRank = Find("BTN-Rank/tanhao");
 
         SingletonWindow<MainWindow>.Instance.AddMoveWidget(panel.GetComponent<MoveWidget>());
     }
@@ -148,15 +148,15 @@ public class MainWindow_Btns_TR : DialogBase
         SingletonWindow<AdWindow>.Instance.Open();
     }
 
-    private GameObject TanhouGift;
-    private GameObject TanhouShop;
-    private GameObject TanhouFirst;
-    private GameObject TanhouJiJie;
-    private GameObject TanhouRank;
-    private GameObject TanhouFreeDiamond;
-    private GameObject TanhouShare;
+    private GameObject TanhaoGift;
+    private GameObject TanhaoShop;
+    private GameObject TanhaoFirst;
+    private GameObject TanhaoJiJie;
+    private GameObject TanhaoRank;
+    private GameObject TanhaoFreeDiamond;
+    private GameObject TanhaoShare;
 
-    private void RefleshTaoHao()
+    private void RefleshTanhao()
     {
         // The shop badge needs an active month card (flag 1) and a reward timestamp at least one
         // day old.
@@ -176,14 +176,14 @@ public class MainWindow_Btns_TR : DialogBase
         int canLv = ConfigConstantDataMgr.GetInt("wujing_can_play_level");
         // The rank badge uses the same unlock rule as OnClickRank, max > canLv. It also needs a
         // nonzero last rank and a daily rank reward not yet taken.
-        bool show = GameData.globalData.lastRank != 0 && GameMgr.DiffDay(GameData.resultData.RankRewardTimestamp) > 0 && max > canLv;
-        TanhouShop.SetActive(showMonthCard);
-        TanhouGift.SetActive(showGift);
-        TanhouFirst.SetActive(showFirst);
-        TanhouJiJie.SetActive(showJiJie);
-        TanhouRank.SetActive(show);
-        TanhouFreeDiamond.SetActive(showFreeDiamond);
-        TanhouShare.SetActive(showShare);
+        bool showRank = GameData.globalData.lastRank != 0 && GameMgr.DiffDay(GameData.resultData.RankRewardTimestamp) > 0 && max > canLv;
+        TanhaoShop.SetActive(showMonthCard);
+        TanhaoGift.SetActive(showGift);
+        TanhaoFirst.SetActive(showFirst);
+        TanhaoJiJie.SetActive(showJiJie);
+        TanhaoRank.SetActive(showRank);
+        TanhaoFreeDiamond.SetActive(showFreeDiamond);
+        TanhaoShare.SetActive(showShare);
     }
 
     private GameObject BTNChest;
@@ -212,7 +212,7 @@ public class MainWindow_Btns_TR : DialogBase
 
     public void Reflesh()
     {
-        RefleshTaoHao();
+        RefleshTanhao();
         RefreshGiftIcon();
         RefreshDiamondFreeIcon();
         RefreshShareIcon();

@@ -12,11 +12,11 @@ public class MainWindow_Player : DialogBase {
     private GameObject BtnHero;
     private GameObject BtnZhanluopai;
     private GameObject BtnItems;
-    private GameObject TanhouJunzhu;
-    private GameObject TanhouJunshi;
-    private GameObject TanhouHero;
-    private GameObject TanhouZhanluopai;
-    private GameObject TanhouItems;
+    private GameObject TanhaoJunzhu;
+    private GameObject TanhaoJunshi;
+    private GameObject TanhaoHero;
+    private GameObject TanhaoZhanluopai;
+    private GameObject TanhaoItems;
     private GameObject drag;
     private Vector3 _dragStartPos;
     public int curPlayerId = 0;
@@ -48,11 +48,11 @@ public class MainWindow_Player : DialogBase {
         BtnHero = Find("down/offset/hero");
         BtnZhanluopai = Find("down/offset/zhanluopai");
         BtnItems = Find("down/offset/items");
-        TanhouJunzhu = Find("down/offset/junzhu/tanhao");
-        TanhouJunshi = Find("down/offset/junshi/tanhao");
-        TanhouHero = Find("down/offset/hero/tanhao");
-        TanhouZhanluopai = Find("down/offset/zhanluopai/tanhao");
-        TanhouItems = Find("down/offset/items/tanhao");
+        TanhaoJunzhu = Find("down/offset/junzhu/tanhao");
+        TanhaoJunshi = Find("down/offset/junshi/tanhao");
+        TanhaoHero = Find("down/offset/hero/tanhao");
+        TanhaoZhanluopai = Find("down/offset/zhanluopai/tanhao");
+        TanhaoItems = Find("down/offset/items/tanhao");
 
         Utils.Find<UILabel>(BtnJunzhu, "Name").text = ConfigMultilingualDataMgr.Get(1).value;
         Utils.Find<UILabel>(BtnJunshi, "Name").text = ConfigMultilingualDataMgr.Get(2).value;
@@ -85,7 +85,7 @@ public class MainWindow_Player : DialogBase {
         objs.Add(2);
         objs.Add(3);
 
-        RefleshTaoHao();
+        RefleshTanhao();
     }
 
     /// <summary>
@@ -587,7 +587,7 @@ public class MainWindow_Player : DialogBase {
     public void ShowUnlockEff() {
     }
 
-    public void RefleshTaoHao() {
+    public void RefleshTanhao() {
         // Each flag controls the exclamation mark on one bottom button.
         bool showKingTanHao = GameData.kingData.CanLevelup();
         bool showCounselorTanHao = GameData.CanCounsellorCreateOrLevelup();
@@ -596,10 +596,10 @@ public class MainWindow_Player : DialogBase {
         bool showStrengthen = StrengthenWindow.CanPayNextStrengthen() && !StrengthenWindow.IsAllMax();
         
 
-        TanhouJunzhu.SetActive(showKingTanHao);
-        TanhouJunshi.SetActive(showCounselorTanHao);
-        TanhouHero.SetActive(showHeroTanHao);
-        TanhouZhanluopai.SetActive(showRoleZhanPaoTanHao);
-        TanhouItems.SetActive(showStrengthen);
+        TanhaoJunzhu.SetActive(showKingTanHao);
+        TanhaoJunshi.SetActive(showCounselorTanHao);
+        TanhaoHero.SetActive(showHeroTanHao);
+        TanhaoZhanluopai.SetActive(showRoleZhanPaoTanHao);
+        TanhaoItems.SetActive(showStrengthen);
     }
 }

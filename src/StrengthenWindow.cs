@@ -61,7 +61,7 @@ public class StrengthenWindow : SingletonWindow<StrengthenWindow>
         {
             GameData.SetPropStrengthenData(m_propId, lv + 1);
             Reflesh();
-            SingletonWindow<MainWindow>.Instance.player.RefleshTaoHao();
+            SingletonWindow<MainWindow>.Instance.player.RefleshTanhao();
         }
     }
 
