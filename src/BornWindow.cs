@@ -21,7 +21,7 @@ public class BornWindow : SingletonWindow<BornWindow>
     /// only when the player closes that hero.
     /// </summary>
     private List<int> playerIds = new List<int>();//当前传进来的所有玩家
-    private List<int> _playerIds = new List<int>();//已展示的玩家
+    private List<int> shownPlayerIds = new List<int>();//已展示的玩家
     private int m_playerId;//当前正在展示的玩家
 
     public BornWindow()
@@ -36,7 +36,7 @@ public class BornWindow : SingletonWindow<BornWindow>
             return "BornWindow";
         }
     }
-    GameObject obj;
+    GameObject model;
     /// <summary>
     /// Static so that Close can reopen the map window that Reflesh hid. It is reset each time the
     /// window becomes active.
@@ -68,7 +68,7 @@ public class BornWindow : SingletonWindow<BornWindow>
     {
         playerIds.Add(playerId);
         AudioManager.PlayHeroChange(playerId);
-        _playerIds.Clear();
+        shownPlayerIds.Clear();
         base.Open();
     }
 
@@ -78,9 +78,9 @@ public class BornWindow : SingletonWindow<BornWindow>
     /// </summary>
     public void Reflesh()
     {
-        if (obj != null)
+        if (model != null)
         {
-            obj.SetActive(false);
+            model.SetActive(false);
         }
 
         // The map and hero-card windows are mutually exclusive here. Only the first open one is
@@ -129,9 +129,9 @@ public class BornWindow : SingletonWindow<BornWindow>
         m_playerId = playerIds[0];
         MainWindow_Player.ShowSinglePlayer(playerIds[0], (go) =>
         {
-            obj = go;
+            model = go;
             go.SetActive(true);
-            obj.GetComponent<CityPlayer>().ShowShadow(false);
+            model.GetComponent<CityPlayer>().ShowShadow(false);
             StartCoroutine(PlayHulu());
         }, false);
 
@@ -153,14 +153,14 @@ public class BornWindow : SingletonWindow<BornWindow>
     }
 
     /// <summary>
-    /// Assumes obj was set by ShowSinglePlayer. If Close runs before that callback, obj is null and
+    /// Assumes model was set by ShowSinglePlayer. If Close runs before that callback, model is null and
     /// this throws.
     /// </summary>
     public override void Close()
     {
         base.Close();
-        obj.SetActive(false);
-        obj.GetComponent<CityPlayer>().ShowShadow(true);
+        model.SetActive(false);
+        model.GetComponent<CityPlayer>().ShowShadow(true);
 
         SingletonWindow<MainFrameTopWindow>.Instance.Open();
         SingletonWindow<MainWindow>.Instance.Open();
@@ -213,7 +213,7 @@ public class BornWindow : SingletonWindow<BornWindow>
         if (!done)
             return;
 
-        _playerIds.Add(playerIds[0]);
+        shownPlayerIds.Add(playerIds[0]);
         playerIds.RemoveAt(0);
         if (playerIds.Count <= 0)
             Close();
@@ -233,7 +233,7 @@ public class BornWindow : SingletonWindow<BornWindow>
         share.SetActive(true);
         bg.SetActive(false);
         btn_close.SetActive(false);
-        obj.GetComponent<CityPlayer>().PlayStay(1);
+        model.GetComponent<CityPlayer>().PlayStay(1);
 
         //设置分享的奖励
         PluginResponse.Instance.curShareRewardType = PluginResponse.ShareRewardType.Type_OtherShare;
@@ -255,7 +255,7 @@ public class BornWindow : SingletonWindow<BornWindow>
         share.SetActive(true);
         bg.SetActive(false);
         btn_close.SetActive(false);
-        obj.GetComponent<CityPlayer>().PlayStay(1);
+        model.GetComponent<CityPlayer>().PlayStay(1);
 
         //设置分享的奖励
         PluginResponse.Instance.curShareRewardType = PluginResponse.ShareRewardType.Type_OtherShare;
@@ -274,7 +274,7 @@ public class BornWindow : SingletonWindow<BornWindow>
         share.SetActive(true);
         bg.SetActive(false);
         btn_close.SetActive(false);
-        obj.GetComponent<CityPlayer>().PlayStay(1);
+        model.GetComponent<CityPlayer>().PlayStay(1);
 
         //设置分享的奖励
         PluginResponse.Instance.curShareRewardType = PluginResponse.ShareRewardType.Type_OtherShare;
@@ -293,7 +293,7 @@ public class BornWindow : SingletonWindow<BornWindow>
         share.SetActive(true);
         bg.SetActive(false);
         btn_close.SetActive(false);
-        obj.GetComponent<CityPlayer>().PlayStay(1);
+        model.GetComponent<CityPlayer>().PlayStay(1);
 
         //设置分享的奖励
         PluginResponse.Instance.curShareRewardType = PluginResponse.ShareRewardType.Type_OtherShare;
@@ -340,7 +340,7 @@ public class BornWindow : SingletonWindow<BornWindow>
             });
         }
 
-        obj.GetComponent<CityPlayer>().PlaySkill(false, false);
+        model.GetComponent<CityPlayer>().PlaySkill(false, false);
         yield return new WaitForSeconds(1.0f);
         // An effect whose prefab has not loaded within the first second is still null here.
         if (levelEff != null) levelEff.SetActive(false);
@@ -375,7 +375,7 @@ public class BornWindow : SingletonWindow<BornWindow>
         share.SetActive(false);
         bg.SetActive(true);
         btn_close.SetActive(true);
-        obj.GetComponent<CityPlayer>().PlaySkill();
+        model.GetComponent<CityPlayer>().PlaySkill();
 
         // Time is restored before the plugin call, so the game is unpaused even while the share is
         // pending.
@@ -403,7 +403,7 @@ public class BornWindow : SingletonWindow<BornWindow>
         share.SetActive(false);
         bg.SetActive(true);
         btn_close.SetActive(true);
-        obj.GetComponent<CityPlayer>().PlaySkill();
+        model.GetComponent<CityPlayer>().PlaySkill();
 
         Time.timeScale = 1;
         PluginRequest.Instance.OnWechatShare(ConfigMultilingualDataMgr.Get(107).value, ConfigMultilingualDataMgr.Get(curTipId).value, ConfigMultilingualDataMgr.Get(106).value);
@@ -429,7 +429,7 @@ public class BornWindow : SingletonWindow<BornWindow>
         share.SetActive(false);
         bg.SetActive(true);
         btn_close.SetActive(true);
-        obj.GetComponent<CityPlayer>().PlaySkill();
+        model.GetComponent<CityPlayer>().PlaySkill();
 
         Time.timeScale = 1;
         PluginRequest.Instance.OnQQzoneShare(ConfigMultilingualDataMgr.Get(107).value, ConfigMultilingualDataMgr.Get(curTipId).value, ConfigMultilingualDataMgr.Get(106).value);
@@ -455,7 +455,7 @@ public class BornWindow : SingletonWindow<BornWindow>
         share.SetActive(false);
         bg.SetActive(true);
         btn_close.SetActive(true);
-        obj.GetComponent<CityPlayer>().PlaySkill();
+        model.GetComponent<CityPlayer>().PlaySkill();
 
         Time.timeScale = 1;
         PluginRequest.Instance.OnWechatMoments(ConfigMultilingualDataMgr.Get(107).value, ConfigMultilingualDataMgr.Get(curTipId).value, ConfigMultilingualDataMgr.Get(106).value);

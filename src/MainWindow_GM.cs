@@ -202,10 +202,10 @@ public class MainWindow_GM : DialogBase
                     if (strs.Length >= 1)
                     {
                         int GiftUiId = int.Parse(strs[1]);
-                        var gfitBagUI = ConfigGiftBagUIDataMgr.Get(GiftUiId);
-                        if (gfitBagUI != null)
+                        var giftBagUI = ConfigGiftBagUIDataMgr.Get(GiftUiId);
+                        if (giftBagUI != null)
                         {
-                            var purchaseData = ConfigPurchaseDataMgr.Get(gfitBagUI.purchase_id);
+                            var purchaseData = ConfigPurchaseDataMgr.Get(giftBagUI.purchase_id);
                             // Heroes owned from this bag are removed so that buying the bag can
                             // grant them again.
                             for (int i = 0; i < purchaseData.GetGiftItems().Count; i++)
@@ -220,13 +220,13 @@ public class MainWindow_GM : DialogBase
                             // moves the purchase time back by one day.
                             if (purchaseData.quota == 1)
                             {
-                                var playerPurchaseData = GameData.GetPurchaseDataById(gfitBagUI.purchase_id);
+                                var playerPurchaseData = GameData.GetPurchaseDataById(giftBagUI.purchase_id);
                                 if (playerPurchaseData != null)
                                     GameData.SetPurchaseData(playerPurchaseData.purchase_id, 0);
                             }
                             else if (purchaseData.quota == 2)
                             {
-                                var playerPurchaseData = GameData.GetPurchaseDataById(gfitBagUI.purchase_id);
+                                var playerPurchaseData = GameData.GetPurchaseDataById(giftBagUI.purchase_id);
                                 if (playerPurchaseData != null)
                                     GameData.SetPurchaseData(playerPurchaseData.purchase_id, playerPurchaseData.buy_num, playerPurchaseData.buy_timestamp - 86400);
                             }

@@ -34,13 +34,13 @@ public class MainWindow_Player : DialogBase {
     /// Models indexed by hero slot (heroId1..heroId3); an entry stays null while loading or when
     /// the slot has no hero.
     /// </summary>
-    private GameObject[] obj = new GameObject[3];
+    private GameObject[] models = new GameObject[3];
     private GameObject info;
     /// <summary>
-    /// Display position (1 to 3) of each slot, same indexing as obj; position 1 is the one treated
+    /// Display position (1 to 3) of each slot, same indexing as models; position 1 is the one treated
     /// as current. Starts as 1, 2, 3.
     /// </summary>
-    private List<int> objs = new List<int>();
+    private List<int> positions = new List<int>();
     public MainWindow_Player(GameObject go) : base(go) {
         panel.SetActive(false);
         BtnJunzhu = Find("down/offset/junzhu");
@@ -81,9 +81,9 @@ public class MainWindow_Player : DialogBase {
         SetMaskActive(false);
         info = Find("info");
 
-        objs.Add(1);
-        objs.Add(2);
-        objs.Add(3);
+        positions.Add(1);
+        positions.Add(2);
+        positions.Add(3);
 
         RefleshTanhao();
     }
@@ -98,16 +98,16 @@ public class MainWindow_Player : DialogBase {
             loadNum = value;
             if (value == 0) {
                 for (int i = 0; i < 3; i++) {
-                    if (objs[i] == 1) {
-                        if (obj[i] == null) {
-                            if (obj[0] != null || obj[1] != null || obj[2] != null) {
+                    if (positions[i] == 1) {
+                        if (models[i] == null) {
+                            if (models[0] != null || models[1] != null || models[2] != null) {
                                 // The first pass after a refresh only rotates positions and
                                 // reloads, so no move animation plays before models are in place.
                                 if (!rightNowMove) {
                                     MovePlayer();
                                 }
                                 else {
-                                    MoveObjs();
+                                    MovePositions();
                                     RefleshAllPlayer();
                                 }
                             }
@@ -121,9 +121,9 @@ public class MainWindow_Player : DialogBase {
                     rightNowMove = false;
                 }
                 for (int i = 0; i < 3; i++) {
-                    if (obj[i] != null && objs[i] == 1) {
-                        obj[i].GetComponent<CityPlayer>().PlaySkill(true, false);
-                        curPlayerId = obj[i].GetComponent<CityPlayer>().heroId;
+                    if (models[i] != null && positions[i] == 1) {
+                        models[i].GetComponent<CityPlayer>().PlaySkill(true, false);
+                        curPlayerId = models[i].GetComponent<CityPlayer>().heroId;
                         // The hero change sound is skipped for an empty id or while the formation
                         // window or a return from a result screen is in progress.
                         if (curPlayerId == 0 || ((SingletonWindow<HeroFormationWindow>.Instance != null
@@ -252,15 +252,15 @@ public class MainWindow_Player : DialogBase {
             // Moving right sends 1 to 2, 2 to 3 and 3 to 1; moving left sends 1 to 3, 2 to 1 and 3
             // to 2.
             if (moveRight) {
-                if (obj[i] != null) {
-                    if (objs[i] == 3) {
-                        obj[i].GetComponent<CityPlayer>().PlayMove(3, 1);
+                if (models[i] != null) {
+                    if (positions[i] == 3) {
+                        models[i].GetComponent<CityPlayer>().PlayMove(3, 1);
                     }
-                    else if (objs[i] == 2) {
-                        obj[i].GetComponent<CityPlayer>().PlayMove(2, 3);
+                    else if (positions[i] == 2) {
+                        models[i].GetComponent<CityPlayer>().PlayMove(2, 3);
                     }
                     else {
-                        obj[i].GetComponent<CityPlayer>().PlayMove(1, 2);
+                        models[i].GetComponent<CityPlayer>().PlayMove(1, 2);
                     }
                 }
                 else {
@@ -268,15 +268,15 @@ public class MainWindow_Player : DialogBase {
                 }
             }
             else {
-                if (obj[i] != null) {
-                    if (objs[i] == 3) {
-                        obj[i].GetComponent<CityPlayer>().PlayMove(3, 2);
+                if (models[i] != null) {
+                    if (positions[i] == 3) {
+                        models[i].GetComponent<CityPlayer>().PlayMove(3, 2);
                     }
-                    else if (objs[i] == 2) {
-                        obj[i].GetComponent<CityPlayer>().PlayMove(2, 1);
+                    else if (positions[i] == 2) {
+                        models[i].GetComponent<CityPlayer>().PlayMove(2, 1);
                     }
                     else {
-                        obj[i].GetComponent<CityPlayer>().PlayMove(1, 3);
+                        models[i].GetComponent<CityPlayer>().PlayMove(1, 3);
                     }
                 }
                 else {
@@ -284,23 +284,23 @@ public class MainWindow_Player : DialogBase {
                 }
             }
         }
-        this.MoveObjs();
+        this.MovePositions();
     }
 
     /// <summary>
     /// Rotates the position list the same way as the animations. Example: right turns 1,2,3 into
     /// 2,3,1.
     /// </summary>
-    private void MoveObjs() {
+    private void MovePositions() {
         if (moveRight) {
-            int obj = objs[0];
-            objs.RemoveAt(0);
-            objs.Insert(2, obj);
+            int pos = positions[0];
+            positions.RemoveAt(0);
+            positions.Insert(2, pos);
         }
         else {
-            int obj = objs[2];
-            objs.RemoveAt(2);
-            objs.Insert(0, obj);
+            int pos = positions[2];
+            positions.RemoveAt(2);
+            positions.Insert(0, pos);
         }
     }
     #endregion left right
@@ -327,9 +327,9 @@ public class MainWindow_Player : DialogBase {
     public void RefleshAllPlayer() {
         LoadDone = false;
         Module<MainManager>.Instance.HideAllPlayer();
-        obj[0] = obj[1] = obj[2] = null;
+        models[0] = models[1] = models[2] = null;
         for (int i = 1; i <= 3; i++) {
-            RefleshPlayer(i, objs[i - 1]);
+            RefleshPlayer(i, positions[i - 1]);
         }
     }
 
@@ -344,10 +344,10 @@ public class MainWindow_Player : DialogBase {
 
         if (playerId != 0) {
             Module<MainManager>.Instance.LoadPlayer(playerId, (GameObject go) => {
-                obj[playerIndex - 1] = go;
-                obj[playerIndex - 1].SetActive(true);
-                obj[playerIndex - 1].GetComponent<CityPlayer>().PlayStay(position);
-                obj[playerIndex - 1].GetComponent<CityPlayer>().heroId = playerId;
+                models[playerIndex - 1] = go;
+                models[playerIndex - 1].SetActive(true);
+                models[playerIndex - 1].GetComponent<CityPlayer>().PlayStay(position);
+                models[playerIndex - 1].GetComponent<CityPlayer>().heroId = playerId;
                 LoadNum++;
             });
         }

@@ -541,20 +541,18 @@ public class PluginRequest : MonoBehaviour
     /// </summary>
     public void AdsConfig()
     {
-        string config = "A0";
-
-        config = DCConfigParams.getParameterString("ads_value", "A0");
+        string config = DCConfigParams.getParameterString("ads_value", "A0");
         Debug.Log("config = " + config);
         string[] splits = config.Split('#');
         for (int i = 0; i < splits.Length; i++)
         {
             string firstChar = splits[i].Substring(0,1);
-            string lastChar = splits[i].Substring(1,splits[i].Length-1);
+            string rest = splits[i].Substring(1,splits[i].Length-1);
             Logger.Debug("firstChar " + firstChar);
             switch (firstChar)
             {
                 case "A":
-                    lanmei_ads_sort = int.Parse(lastChar);
+                    lanmei_ads_sort = int.Parse(rest);
                    lanmei_ads_show_flag = lanmei_ads_sort == 0 ? false : true;
                     break;
             }
@@ -566,14 +564,14 @@ public class PluginRequest : MonoBehaviour
 
     public int GetMax()
     {
-        int[] ss = { lanmei_ads_sort };
-        int a = ss[0];
-        for (int i = 1; i < ss.Length; i++)
+        int[] sorts = { lanmei_ads_sort };
+        int max = sorts[0];
+        for (int i = 1; i < sorts.Length; i++)
         {
-            if (ss[i] > a)
-                a = ss[i];
+            if (sorts[i] > max)
+                max = sorts[i];
         }
-        return a;
+        return max;
     }
 
 
