@@ -12,7 +12,7 @@ public class BoxOpenWindow: SingletonWindow<BoxOpenWindow>
     private int box_id;
     private List<GameObject>  objs = new List<GameObject>();
     private List<ItemData> datas = new List<ItemData>();
-    private bool isAnimator = false;
+    private bool animationDone = false;
     private UILabel[] nums;
     private UISprite[] icons;
     private UILabel[] names;
@@ -22,7 +22,7 @@ public class BoxOpenWindow: SingletonWindow<BoxOpenWindow>
     private bool need_ui_chengjiudacheng_effect = false;
     private GameObject ui_chengjiudacheng_effect001;
 
-    private int m_box;
+    private int m_boxType;
 
     private GameObject box_close1;
     private GameObject box_open1;
@@ -36,12 +36,12 @@ public class BoxOpenWindow: SingletonWindow<BoxOpenWindow>
 
     public override string Bundle { get { return "BoxOpenWindow"; } }
 
-    public void Open(List<ItemData> lists, bool _need_ui_chengjiudacheng_effect, int box)
+    public void Open(List<ItemData> lists, bool _need_ui_chengjiudacheng_effect, int boxType)
     {
         datas = lists;
         need_ui_chengjiudacheng_effect = _need_ui_chengjiudacheng_effect;
 
-        m_box = box;
+        m_boxType = boxType;
         Open();
     }
 
@@ -87,11 +87,11 @@ public class BoxOpenWindow: SingletonWindow<BoxOpenWindow>
     private void Refresh()
     {
         GameObject box_o = null;
-        if (m_box == 0)
+        if (m_boxType == 0)
         {
             box_o = box_open;
         }
-        else if(m_box == 1)
+        else if(m_boxType == 1)
         {
             box_o = box_open1;
         }
@@ -104,11 +104,11 @@ public class BoxOpenWindow: SingletonWindow<BoxOpenWindow>
         btn_sure.SetActive(false);
 
         GameObject box_c = null;
-        if (m_box == 0)
+        if (m_boxType == 0)
         {
             box_c = box_close;
         }
-        else if (m_box == 1)
+        else if (m_boxType == 1)
         {
             box_c = box_close1;
         }
@@ -138,11 +138,11 @@ public class BoxOpenWindow: SingletonWindow<BoxOpenWindow>
         yield return new WaitForSeconds(1);
 
         GameObject box_o = null;
-        if (m_box == 0)
+        if (m_boxType == 0)
         {
             box_o = box_open;
         }
-        else if (m_box == 1)
+        else if (m_boxType == 1)
         {
             box_o = box_open1;
         }
@@ -153,11 +153,11 @@ public class BoxOpenWindow: SingletonWindow<BoxOpenWindow>
         box_o.SetActive(true);
 
         GameObject box_c = null;
-        if (m_box == 0)
+        if (m_boxType == 0)
         {
             box_c = box_close;
         }
-        else if (m_box == 1)
+        else if (m_boxType == 1)
         {
             box_c = box_close1;
         }
@@ -205,12 +205,12 @@ public class BoxOpenWindow: SingletonWindow<BoxOpenWindow>
 
         yield return new WaitForSeconds(1);
         btn_sure.SetActive(true);
-        isAnimator = true;
+        animationDone = true;
     }
 
     private void OnClickSure(GameObject go)
     {
-        if (!isAnimator)
+        if (!animationDone)
         {
             return;
         }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 public class BoxWindow: SingletonWindow<BoxWindow>
 {
-    private GameObject box_close; 
+    private GameObject btn_close; 
     private GameObject opening_box;
     private GameObject box1;
     private GameObject box2;
@@ -24,7 +24,7 @@ public class BoxWindow: SingletonWindow<BoxWindow>
     protected override void OnStart()
     {
         base.OnStart();
-        box_close = Find("AnchorCenter/btn_close");
+        btn_close = Find("AnchorCenter/btn_close");
         opening_box = Find("AnchorCenter/opening_box");
         box1 = Find("AnchorCenter/box1_bg/box1");
         box2 = Find("AnchorCenter/box2_bg/box2");
@@ -33,7 +33,7 @@ public class BoxWindow: SingletonWindow<BoxWindow>
         tip = Find("AnchorCenter/tip");
 
 
-        Register(box_close).onClick = OnClickClose;
+        Register(btn_close).onClick = OnClickClose;
         Register(btn_sure).onClick = OnClickSure;
     }
 

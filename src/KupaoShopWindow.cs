@@ -529,19 +529,19 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
         }
 
         //开始扣除仙桃， 显示消耗特效
-        int coef = ConfigConstantDataMgr.GetInt("tili_wujing_cost");
+        int tiliCost = ConfigConstantDataMgr.GetInt("tili_wujing_cost");
         // A cost of zero or less skips the deduction, the spend task and the effect, but the scene
         // change still runs after the same delay.
-        if (coef > 0)
+        if (tiliCost > 0)
         {
             // A non-zero tili_infinite means the run does not cost stamina. The spend is still
             // reported to the task counter below.
             if (GameData.globalData.tili_infinite == 0)
             {
-                GameData.globalData.tili -= coef;
-		        PluginRequest.Instance.ConsumeItem("3", "仙桃", coef, "无尽消耗");
+                GameData.globalData.tili -= tiliCost;
+		        PluginRequest.Instance.ConsumeItem("3", "仙桃", tiliCost, "无尽消耗");
             }
-            GameData.TaskAddSpendTili(coef);
+            GameData.TaskAddSpendTili(tiliCost);
 
             // The mask is shown before the 1.6 s delay, presumably to block further clicks while
             // the effect plays.
@@ -810,7 +810,7 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
             this.sp_des = Utils.Find(m_panel, "sp_des");
 
             UIEventListener.Get(buy).onClick = OnClickBuy;
-            UIEventListener.Get(use).onClick = _OnUserFlagClick;
+            UIEventListener.Get(use).onClick = _OnUseFlagClick;
             UIEventListener.Get(sp_des).onClick = _OnClickDesc;
             Init();
         }
@@ -1052,7 +1052,7 @@ public class KupaoShopWindow : SingletonWindow<KupaoShopWindow>
             }
         }
 
-        private void _OnUserFlagClick(GameObject go)
+        private void _OnUseFlagClick(GameObject go)
         {
             AudioManager.PlayBtnClickSnd();
             // This toggles whether the item is used at the start of the next run. Ownership and

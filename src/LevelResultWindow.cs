@@ -49,7 +49,7 @@ public class LevelResultWindow : SingletonWindow<LevelResultWindow>
     public bool HasShowBgPanel;
     int curDungeonStar;
     public int clickBoxIndex;
-    float StartTime;
+    float ElapsedTime;
     LevelResultBgPanel levelBgPanel;
     LevelResultPassPanel levelPassPanel;
     LevelResultFailPanel levelFailPanel;
@@ -367,8 +367,8 @@ public class LevelResultWindow : SingletonWindow<LevelResultWindow>
         });
         Singleton<AssetMgr>.Instance.LoadEffect("fx_king_01_change", (prefab) =>
         {
-            GameObject old_effect = Utils.Instantiate(prefab, null, false);
-            old_effect.SafeGetComponent<AutoDestroy>().delayTime = 7.5f;
+            GameObject changeEffect = Utils.Instantiate(prefab, null, false);
+            changeEffect.SafeGetComponent<AutoDestroy>().delayTime = 7.5f;
             // The sound is scheduled 3000 ms after the effect spawns. The effect removes itself
             // after 7.5 seconds.
             Scheduler.RegisterEvent(3000, () => { AudioManager.PlayAudio(50, 0);   }, false); // 进阶音效
@@ -490,13 +490,13 @@ public class LevelResultWindow : SingletonWindow<LevelResultWindow>
     IEnumerator scoreAni()
     {
         // The score ticks in 0.01-second steps across RunTime, so about 50 label updates over 0.5
-        // seconds. StartTime is reset to 0 afterward so the next open animates again.
-        while (StartTime <= RunTime)
+        // seconds. ElapsedTime is reset to 0 afterward so the next open animates again.
+        while (ElapsedTime <= RunTime)
         {
-            int RunScore = StartScore + Mathf.CeilToInt(StartTime / RunTime * EndScore);
+            int RunScore = StartScore + Mathf.CeilToInt(ElapsedTime / RunTime * EndScore);
             levelPassPanel.RefreshScore(RunScore.ToString());
             AudioManager.PlayAudio(13);//分数滚动音效
-            StartTime += 0.01f;
+            ElapsedTime += 0.01f;
             yield return new WaitForSeconds(0.01f);
         }
 
@@ -509,7 +509,7 @@ public class LevelResultWindow : SingletonWindow<LevelResultWindow>
         // Shown experience also approaches a cap, here 80. A score of 4200 gives 4200 * 80 / 8400
         // = 40. The calculation is done in integer arithmetic.
         levelPassPanel.RefreshExp(EndScore * 80 / (EndScore + 4200));
-        StartTime = 0;
+        ElapsedTime = 0;
         AudioManager.StopSoundById(13);//分数滚动音效
         yield return new WaitForSeconds(RunTime);
         // The first-pass reward is shown only after the count-up finishes and a further RunTime
