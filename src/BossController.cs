@@ -42,11 +42,11 @@ public class BossController : SceneController {
 			return;
 		}
 		
-		// Hiding the boss at the same time as starting Job makes the activeSelf test fail on later
+		// Hiding the boss at the same time as starting Victory makes the activeSelf test fail on later
 		// frames, so the sequence starts only once per boss.
 		if(m_bossObject.activeSelf && bossScript.isEnd) {
 			m_bossObject.SetActive(false);
-			StartCoroutine(Job());
+			StartCoroutine(Victory());
 		}
 	}
 	
@@ -145,7 +145,7 @@ public class BossController : SceneController {
 	/// Victory sequence: the effect after 1 s, HUD win at 2 s, music change at 5 s, then
 	/// mode-specific bookkeeping.
 	/// </summary>
-	private System.Collections.IEnumerator Job() {
+	private System.Collections.IEnumerator Victory() {
 		yield return new WaitForSeconds(1.0f);
 		Singleton<AssetMgr>.Instance.LoadEffect("ui_jituicg_effect001", delegate(GameObject prefab) {
 			GameObject go = Utils.Instantiate(prefab, SingletonMonoBehaviour<GameMgr>.Instance.GUIRoot);

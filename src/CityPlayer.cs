@@ -24,7 +24,7 @@ public class CityPlayer : MonoBehaviour
     public static readonly string Out = "Base Layer.out";
 
     Animator animator;
-    Animator _animator;
+    Animator bodyAnimator;
 
     List<string> idles = new List<string>();
     string idle = string.Empty;
@@ -52,7 +52,7 @@ public class CityPlayer : MonoBehaviour
         // The root animator drives the stay, move, in and out states; the animator on the first
         // child drives the body idles, and the idle checks read only that child.
         animator = gameObject.GetComponent<Animator>();
-        _animator = gameObject.transform.GetChild(0).gameObject.GetComponent<Animator>();
+        bodyAnimator = gameObject.transform.GetChild(0).gameObject.GetComponent<Animator>();
         // idles[0] is the default idle. Random.Range(1, idles.Count) picks only from index 1
         // onward, so with these two entries it always yields idle_01.
         idles.Add("Base Layer.idle_02");
@@ -126,7 +126,7 @@ public class CityPlayer : MonoBehaviour
     public void PlayIn()
     {
         this.animator.Play(In, 0, 0f);
-        this._animator.Play(Run, 0, 0f);
+        this.bodyAnimator.Play(Run, 0, 0f);
         HideAllEffect();
         idle = string.Empty;
         
@@ -135,7 +135,7 @@ public class CityPlayer : MonoBehaviour
     public void PlayOut()
     {
         this.animator.Play(Out, 0, 0f);
-        this._animator.Play(Run, 0, 0f);
+        this.bodyAnimator.Play(Run, 0, 0f);
         HideAllEffect();
         idle = string.Empty;
         
@@ -146,7 +146,7 @@ public class CityPlayer : MonoBehaviour
     {
         // Any index other than 1 or 2 plays Stay3.
         this.animator.Play(index == 1 ? Stay1 : (index == 2 ? Stay2 : Stay3), 0, 0f);
-        this._animator.Play(Idle, 0, 0f);
+        this.bodyAnimator.Play(Idle, 0, 0f);
         HideAllEffect();
 
         if (index == 1)
@@ -168,8 +168,8 @@ public class CityPlayer : MonoBehaviour
         string stateName = (posStart == 1 && posEnd == 2) ? _1To2 : ((posStart == 1 && posEnd == 3) ? _1To3 : ((posStart == 2 && posEnd == 1) ? _2To1 : ((posStart == 2 && posEnd == 3) ? _2To3 : ((posStart == 3 && posEnd == 1) ? _3To1 : _3To2))));
         this.animator.speed = 1;
         this.animator.Play(stateName, 0, 0f);
-        this._animator.speed = 1;
-        this._animator.Play(CityPlayer.Idle, 0, 0f);
+        this.bodyAnimator.speed = 1;
+        this.bodyAnimator.Play(CityPlayer.Idle, 0, 0f);
         
         HideAllEffect();
         idle = string.Empty;
@@ -192,7 +192,7 @@ public class CityPlayer : MonoBehaviour
     #region 动画检测
     bool IsPlaying(string stateName)
     {
-        return this._animator.GetCurrentAnimatorStateInfo(0).IsName(stateName);
+        return this.bodyAnimator.GetCurrentAnimatorStateInfo(0).IsName(stateName);
     }
 
     /// <summary>
@@ -201,7 +201,7 @@ public class CityPlayer : MonoBehaviour
     /// </summary>
     bool IsPlayFinished(string stateName)
     {
-        var current = this._animator.GetCurrentAnimatorStateInfo(0);
+        var current = this.bodyAnimator.GetCurrentAnimatorStateInfo(0);
         return current.IsName(stateName) && (current.normalizedTime > 1);
     }
     #endregion
@@ -214,7 +214,7 @@ public class CityPlayer : MonoBehaviour
     void ChangeOtherIdle()
     {
         this.animator.speed = 1;
-        this._animator.speed = 1;
+        this.bodyAnimator.speed = 1;
         if (isStart)
         {
             idle = this.idles[UnityEngine.Random.Range(1, this.idles.Count)];
@@ -264,12 +264,12 @@ public class CityPlayer : MonoBehaviour
 
         // A zero fade at offset 0 switches at once and restarts the state, even when it is the
         // same one.
-        this._animator.CrossFade(idle, 0, 0, 0);
+        this.bodyAnimator.CrossFade(idle, 0, 0, 0);
     }
 
     void ChangeOtherWujingIdle()
     {
-        this._animator.CrossFade(wujingIdle, 0, 0, 0);
+        this.bodyAnimator.CrossFade(wujingIdle, 0, 0, 0);
     }
 
     public void PlayerBorn()
@@ -281,7 +281,7 @@ public class CityPlayer : MonoBehaviour
         // Since isStart is set, that call goes to a non-default idle.
         idle = Born;
         HideAllEffect();
-        this._animator.CrossFade(idle, 0, 0, 0);
+        this.bodyAnimator.CrossFade(idle, 0, 0, 0);
     }
 
 
@@ -313,7 +313,7 @@ public class CityPlayer : MonoBehaviour
         }
 
         // The child scale is reset to one each time effects change.
-        this._animator.transform.localScale = Vector3.one;
+        this.bodyAnimator.transform.localScale = Vector3.one;
         if (MainCityEff) {
             MainCityEff.gameObject.SetActive(false);
         }
@@ -366,7 +366,7 @@ public class CityPlayer : MonoBehaviour
             idle02_animation.Stop();
         }
 
-        this._animator.transform.localScale = Vector3.one;
+        this.bodyAnimator.transform.localScale = Vector3.one;
     }
 
     public void ShowShadow(bool show)
@@ -410,7 +410,7 @@ public class CityPlayer : MonoBehaviour
             idle02_animation.Play();
         }
 
-        this._animator.transform.localScale = Vector3.one;
+        this.bodyAnimator.transform.localScale = Vector3.one;
     }
 
     #endregion

@@ -6,16 +6,16 @@ namespace CodeTitans.JSon
 {
     internal class JSonObject : IJSonObject
     {
-        private readonly JsonElement e;
+        private readonly JsonElement m_element;
 
-        public JSonObject(JsonElement element) { e = element; }
+        public JSonObject(JsonElement element) { m_element = element; }
 
         public IJSonObject this[string name]
         {
             get
             {
                 JsonElement v;
-                return e.ValueKind == JsonValueKind.Object && e.TryGetProperty(name, out v) ? new JSonObject(v) : null;
+                return m_element.ValueKind == JsonValueKind.Object && m_element.TryGetProperty(name, out v) ? new JSonObject(v) : null;
             }
         }
 
@@ -23,10 +23,10 @@ namespace CodeTitans.JSon
         {
             get
             {
-                foreach (JsonElement v in e.EnumerateArray()) yield return new JSonObject(v);
+                foreach (JsonElement v in m_element.EnumerateArray()) yield return new JSonObject(v);
             }
         }
 
-        public int Int32Value { get { return e.GetInt32(); } }
+        public int Int32Value { get { return m_element.GetInt32(); } }
     }
 }
