@@ -39,9 +39,4 @@ public class BoxPanel : DialogBase
         lb_reward.gameObject.SetActive(true);
         lb_reward.text = ConfigItemDataMgr.Get(chest.id).name;
     }
-
-    public void Display()
-    {
-        Close();
-    }
 }

@@ -594,7 +594,7 @@ public class LevelResultWindow : SingletonWindow<LevelResultWindow>
         yield return new WaitForSeconds(2.0f);
         boxPanel.ShowBoxReward();
         yield return new WaitForSeconds(2.5f);
-        boxPanel.Display();
+        boxPanel.Close();
         OpenFreeBoxReward();
 
         levelPassPanel.RefreshRewardLists();
