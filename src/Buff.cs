@@ -297,8 +297,8 @@ public class Buff
     }
 
     /// <summary>
-    /// Returns null for a type with no case. Types without a case, such as EnergyFill and
-    /// TimeScale-like gaps, log an error and yield null, so callers must check the result.
+    /// Returns null for a type with no case. Types without a case, such as EnergyFill, log an
+    /// error and yield null, so callers must check the result.
     /// </summary>
     public static Buff Create(int buffId)
     {

@@ -6,7 +6,7 @@ using CodeTitans.JSon;
 
 /// <summary>
 /// The session with the game server. SendPost posts a packet's GetRequire() body to
-/// GameDef.ServerUrl + the packet's action (the local server answers at once); the answers wait in a queue
+/// GameDef.ServerUrl + the packet's action and waits for the answer; the answers wait in a queue
 /// until Update (called each frame by GameMgr) turns each into a packet through the factory
 /// registered for its action and gives it to the handle registered for that action.
 /// A failed post (no connection, no JSON answer) is logged and handled as an answer with

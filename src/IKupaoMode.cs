@@ -1,5 +1,5 @@
 /// <summary>
-/// A run mode (a class, since callers name its nested enums).
+/// A run mode.
 /// </summary>
 public abstract class IKupaoMode
 {

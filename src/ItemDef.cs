@@ -139,8 +139,8 @@ public class ItemDef
         Monster04,          // 手炮怪
         Monster05,          // 钩子怪
         /// <summary>
-        /// Lurker (11) has the same value as GoldCoin, and Role3 (33) has the same value as
-        /// IronBall+5 in another list. Compare a sub-type only together with its Types.
+        /// Lurker (11) has the same value as GoldCoin. Compare a sub-type only together with its
+        /// Types.
         /// </summary>
         Lurker = 11,        // 潜伏者
         IronBall = 28,      // 铁球

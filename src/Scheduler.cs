@@ -21,7 +21,7 @@ public static class Scheduler
     }
 
     /// <summary>
-    /// No caller asks for a loop; loop is not supported.
+    /// loop is not supported.
     /// </summary>
     public static void RegisterEvent(float delay, FunctionPointer fn, bool loop = false)
     {

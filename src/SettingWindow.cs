@@ -1,8 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The settings window. The game has no setting left to change here (IsRelease and the platform
-/// are fixed; restoring purchases is the phone's side), so it only closes.
+/// The settings window; it only closes.
 /// </summary>
 public class SettingWindow : SingletonWindow<SettingWindow>
 {
