@@ -27,7 +27,7 @@ public class ExchangeWindow : SingletonWindow<ExchangeWindow>
 		base.OnStart();
 		_input = Find<UIInput>("AnchorCenter/Input");
 		_lable = Find<UILabel>("AnchorCenter/Input/Label");
-		Register("AnchorCenter/BtnOk").onClick = onModifyExchangeNum;
+		Register("AnchorCenter/BtnOk").onClick = onSubmitExchangeCode;
 		Register("AnchorCenter/BG/btn_close").onClick = onBtnClose;
 	}
 
@@ -40,7 +40,7 @@ public class ExchangeWindow : SingletonWindow<ExchangeWindow>
 		}
 	}
 
-	private void onModifyExchangeNum(GameObject go)
+	private void onSubmitExchangeCode(GameObject go)
 	{
 		if(Utils.IsNullOrWhiteSpace(_input.value))
 		{

@@ -34,12 +34,12 @@ public class StarRewardItem
         petInfor.gameObject.SetActive(false);
         // Ids are looked up as items first, then as player characters; for a character the
         // background is shown.
-        ConfigItemData groupdata = ConfigItemDataMgr.Get(m_data.id);
+        ConfigItemData itemData = ConfigItemDataMgr.Get(m_data.id);
 
-        if (groupdata != null)
+        if (itemData != null)
         {
-            icon.spriteName = groupdata.icon;
-            lbName.text = groupdata.name;
+            icon.spriteName = itemData.icon;
+            lbName.text = itemData.name;
         }
         else if (ConfigPlayerDataMgr.IsPlayer(m_data.id))
         {

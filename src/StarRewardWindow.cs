@@ -12,7 +12,7 @@ public class StarRewardWindow : SingletonWindow<StarRewardWindow>
     UILabel lb_allget;
     UILabel lb_needstar;
     UILabel lb_curstar;
-    UILabel new_lb_star;
+    UILabel lb_star;
     public ConfigDungeonStarRewardData data;
     int m_type;
 
@@ -48,7 +48,7 @@ public class StarRewardWindow : SingletonWindow<StarRewardWindow>
         this.lb_allget = Find<UILabel>("AnchorCenter/lb_allget");
         this.lb_needstar = Find<UILabel>("AnchorCenter/lb_needstar");
         this.lb_curstar = Find<UILabel>("AnchorCenter/lb_curstar");
-        this.new_lb_star = Find<UILabel>("AnchorCenter/lb_star");
+        this.lb_star = Find<UILabel>("AnchorCenter/lb_star");
         this.btn_sure = Find("AnchorCenter/Btn_sure");
         this.btn_hasget = Find("AnchorCenter/Btn_hasget");
         Register("AnchorCenter/btn_reback").onClick = OnClickClose;
@@ -144,7 +144,7 @@ public class StarRewardWindow : SingletonWindow<StarRewardWindow>
                 itemTemplate.SetActive(false);
             }
 
-            new_lb_star.text = string.Format("{0}/{1}", GameData.GetAllDungeonStar(), data.star);
+            lb_star.text = string.Format("{0}/{1}", GameData.GetAllDungeonStar(), data.star);
 
             // Claimable only when enough stars are collected and the shown tier is exactly the
             // next unclaimed one.
