@@ -11,7 +11,7 @@ public class ProgressTests
         GameHost host = Play.ToMain();
         GameData.diamond = 300;
         host.Execute("click BTN-heroset");
-        // 关羽 is bought either way; sign-in gives 赵云, not him.
+        // 关羽 is bought (get_way 1).
         host.Execute("click Hero_10002/btn_get");
         Assert.Contains("确定花费200", host.Show());
         host.Execute("click MessageBox/AnchorCenter/btn_ok");
